@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty type.
+/// </summary>
+public class SearchEnemy {
+
+}

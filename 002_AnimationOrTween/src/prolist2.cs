@@ -1,0 +1,17 @@
+using UnityEngine;
+using Protocol;
+using Protocol.Base;
+using IODefine;
+using Protocol.Friend;
+using ProtoMission;
+
+public class prolist2 : MonoBehaviour {
+
+    void OnClick()
+    {
+        // All panels close before the shop opens, then the protect section is selected.
+        Client.GetUIMgr().HideAllPanel();
+        Client.GetUIMgr().ShowPanel("Shop_ClassUI",true);
+        Client.Find("Shop_ClassUI").GetComponent<shop_main>().SetProtectOpen();
+    }
+}

@@ -1,0 +1,17 @@
+using UnityEngine;
+using Protocol;
+using Protocol.Base;
+using Protocol.Role;
+using IODefine;
+using Protocol.Battle;
+
+public class right_fight_btn : MonoBehaviour {
+
+    void OnClick()
+    {
+        Client.GetUIMgr().HideAllPanel();
+        Client.GetUIMgr().ShowPanel("Shop_ClassUI",true);
+        // Clears the current building selection while the shop opens.
+        Client.GetOpMap().GetComponent<BulidManager>().DelectCurBuild();
+    }
+}
