@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.InteropServices;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Network constants shared by the socket code.

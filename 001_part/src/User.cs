@@ -1,10 +1,10 @@
 using UnityEngine;
-using Protocol.Login;
-using Protocol.User;
-using Protocol.Arena;
+using static Protocol.Login;
+using static Protocol.User;
+using static Protocol.Arena;
 using System;
 using System.Collections.Generic;
-using Protocol.GameActivity;
+using static Protocol.GameActivity;
 
 //用户类
 public class User : MonoBehaviour
@@ -292,7 +292,7 @@ public class User : MonoBehaviour
     public void CreateNameAck(IODefine.BodyData _data)
     {
         Client.print("Recevie CreateName:msgid="+ _data.nMsgID);
-        createname_ack recv = _data.body as createname_ack;
+        createname_ack recv = (createname_ack)_data.body;
         if (recv.nErrorCode == 90001002)
         {
             Client.ShowPanel("MsgTip_CreateName");
@@ -313,7 +313,7 @@ public class User : MonoBehaviour
 
     public void SynNotice(IODefine.BodyData _data)
     {
-        Notice msg = _data.body as Notice;
+        Notice msg = (Notice)_data.body;
 
 
 
@@ -323,14 +323,14 @@ public class User : MonoBehaviour
     public void SynDataAck(IODefine.BodyData _data)
     {
         Client.print("Recevie SynDataAck:msgid=" + _data.nMsgID);
-        synData msg = _data.body as synData;
+        Protocol.User.synData msg = (Protocol.User.synData)_data.body;
 
         pUserData.InitUserBaseData(msg);
     }
 
     public void SynUserConninfo(IODefine.BodyData _data)
     {
-        _conninfo recv = _data.body as _conninfo;
+        _conninfo recv = (_conninfo)_data.body;
 
         pUserConninfo.SetUserConninfo(recv);
     }
@@ -338,7 +338,7 @@ public class User : MonoBehaviour
     #region 用户资源变更
     public void MoneyChange(IODefine.BodyData _data)
     {
-        MoneyChange msg = _data.body as MoneyChange;
+        MoneyChange msg = (MoneyChange)_data.body;
 
         switch (msg.nType)
         {
@@ -385,7 +385,7 @@ public class User : MonoBehaviour
 
     public void SetBattleLogData(IODefine.BodyData _data)
     {
-        Arena_synbattlelog_ack recv = _data.body as Arena_synbattlelog_ack;
+        Arena_synbattlelog_ack recv = (Arena_synbattlelog_ack)_data.body;
         pUserData.GetEmailData().SetEMailData(recv._BattleLogData.szBuffer);
 
     }
@@ -394,7 +394,7 @@ public class User : MonoBehaviour
     #region 邮件
     public void SetEmailData(IODefine.BodyData _data)
     {
-        synEmail_ack recv = _data.body as synEmail_ack;
+        synEmail_ack recv = (synEmail_ack)_data.body;
         pUserData.GetEmailData().InitEmilData(recv._Email.szBuffer);
 
     }
@@ -405,7 +405,7 @@ public class User : MonoBehaviour
     #region 队列相关
     public void QueueChange(IODefine.BodyData _data)
     {
-        queue msg = _data.body as queue;
+        queue msg = (queue)_data.body;
 
         pUserData.ChangeQueue((int)msg.nIndex, (int)msg.nType, msg.nSecond);
 
@@ -415,7 +415,7 @@ public class User : MonoBehaviour
     #region 用户升级经验相关
     public void LvExpChange(IODefine.BodyData _data)
     {
-        lvexp msg = _data.body as lvexp;
+        lvexp msg = (lvexp)_data.body;
 
         pUserData.ChangeLv(msg.nLv);
         pUserData.ChangeExp(msg.nExp);
@@ -426,7 +426,7 @@ public class User : MonoBehaviour
     #region 服务器日志打印
     public void ServerClew(IODefine.BodyData _data)
     {
-        clew msg = _data.body as clew;
+        clew msg = (clew)_data.body;
         
         Client.ShowMsgTip(msg.nErrCode,msg.szParam);
     }
@@ -464,7 +464,7 @@ public class User : MonoBehaviour
     /// </summary>
     public void ActivityMaterailChanging(IODefine.BodyData _data)
     {
-        ActivityMaterialChange msg = _data.body as Protocol.User.ActivityMaterialChange;
+        ActivityMaterialChange msg = (Protocol.User.ActivityMaterialChange)_data.body;
         switch (msg.nType)
         {
             case (int)MaterialEnum.MATERIAL_SELECTHERO1:
@@ -515,7 +515,7 @@ public class User : MonoBehaviour
 
     public void GameActivityMaterialAward(IODefine.BodyData _data)
     {
-        ActivityMaterialAward msg = _data.body as ActivityMaterialAward;
+        ActivityMaterialAward msg = (ActivityMaterialAward)_data.body;
         CopyDroping(msg);
     }
 

@@ -2,9 +2,8 @@ using System;
 using System.Runtime.InteropServices;
 using System.Collections;
 
-using Protocol.User;
-using Protocol.Build;
-using Protocol.ExchangeActivity;
+using static Protocol.User;
+using static Protocol.Build;
 
 // 玩家数据中心
 public class UserData

@@ -1,4 +1,3 @@
-using stGlobal;
 using UnityEngine;
 
 /// <summary>

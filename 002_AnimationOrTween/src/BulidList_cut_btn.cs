@@ -1,4 +1,4 @@
-using Protocol;
+using static Protocol;
 using System;
 
 public class BulidList_cut_btn : UnityEngine.MonoBehaviour

@@ -170,7 +170,7 @@ public class BulidManager : MonoBehaviour
     }
     public int GetBuildType(long defId)
     {
-        return Client.GetBuildType(defId);
+        return Client.GetBuildType(defId, false);
     }
     /// <summary>
     /// Maps a building type to the operation ids shown as buttons. The ids match BuildOperateType
@@ -458,7 +458,7 @@ public class BulidManager : MonoBehaviour
 		}
         if (isFirst)
         {
-            int iType = Client.GetBuildType(data.i64DefID);
+            int iType = Client.GetBuildType(data.i64DefID, false);
             // After a player-placed Metal or Elixir building is confirmed, placement of its paired
             // definition starts at once. The pair comes from GetBuildDataID(defId, 1).
             if ((iType == (int)ConstDefineManager.BuildBuildType.Metal) || (iType == (int)ConstDefineManager.BuildBuildType.Elixir))
@@ -662,7 +662,7 @@ public class BulidManager : MonoBehaviour
         BulidObjList[data.iID].GetComponent<BaseBuild>().GainRessourceAck(data.iResNum);
         ShowBulidGainsIcon(data.iID);
 
-        UnityEngine.Object.print("gains ok! res:" + data.iResNum + ",tm:" + data.iGainsTm);
+        MonoBehaviour.print("gains ok! res:" + data.iResNum + ",tm:" + data.iGainsTm);
     }
 
     /// <summary>
@@ -714,7 +714,7 @@ public class BulidManager : MonoBehaviour
     public bool IsNumEnough(long defId)
     {
         int iMax = GetCanBuildMaxNum(defId);
-        int iCurNum = GetBuildData().GetBuildNumByDefId(defId, 0);
+        int iCurNum = GetBuildData().GetBuildNumByDefId(defId, 0, true);
         if (iCurNum >= iMax)
         {
             return false;

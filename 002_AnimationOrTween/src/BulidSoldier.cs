@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
 using synData;
-using SoldierData;
+using static SoldierData;
 
 /// <summary>
 /// Barracks training screen: lists the troops this building can train, its training queue, housing
@@ -272,7 +272,7 @@ public class BulidSoldier : MonoBehaviour {
 	{
 		int time = GetUserData().GetSoldierData().GetNeedAllTime(iBulidId); 
 		
-		mAllTime.text = Client.GetTimeShowType(time);
+		mAllTime.text = Client.GetTimeShowType(time, true);
 		
 		Client.GetTimerMgr().SetTimer( time ,new Timer.EventHandler(SetCutDownTime),1);
 		
@@ -283,7 +283,7 @@ public class BulidSoldier : MonoBehaviour {
 	{
 		int time = (int)_time;
 		
-		mAllTime.text = Client.GetTimeShowType(time);
+		mAllTime.text = Client.GetTimeShowType(time, true);
 	} 
 	
 	//空间 营房里最大的兵种容量

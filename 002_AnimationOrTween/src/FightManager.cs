@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Collections;
 using UnityEngine;
-using Yunva4NetMsgBase;
-using Yunva4NetMsgModul;
 
 public class FightManager : MonoBehaviour 
 {

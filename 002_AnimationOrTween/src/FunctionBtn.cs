@@ -1,9 +1,6 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Legion;
-using Protocol.Friend;
-using Protocol.Emoji;
-using IODefine;
+using static Protocol;
+using static IODefine;
 
 
 

@@ -1,7 +1,7 @@
 using System.Collections;
 using System.Collections.Generic;
-using Protocol.GameMap;
-using Protocol.User;
+using static Protocol.GameMap;
+using static Protocol.User;
 using UnityEngine;
 
 /// <summary>

@@ -59,7 +59,7 @@ public class MapDailyList : MonoBehaviour {
 	public void JionInActivity()
 	{
 		GameObject mp = Client.GetOpMap();
-		mp.GetComponent<GameMapManager>().OpenMap(iDefId);
+		mp.GetComponent<GameMapManager>().OpenMap(iDefId, 0);
 	}
 	
 }

@@ -280,7 +280,7 @@ public class MapMenu : MonoBehaviour
 				Client.GetUI().SendMessage("ShowBuyMoneyTip",(object)money);
 				return;
 			}
-			Client.GetOpMap().GetComponent<GameMapManager>().OpenMap((int)FightMapId);
+			Client.GetOpMap().GetComponent<GameMapManager>().OpenMap((int)FightMapId, 0);
 		}
 		else
 		{

@@ -55,7 +55,7 @@ public class MsgTipManager : MonoBehaviour {
 	/// Re-adding an id replaces its callbacks in place, so any holder of the old MsgCallBack sees
 	/// the new ones.
 	/// </summary>
-	public void AddMsgCallBack(int id,Fun_MsgCallBack ok,Fun_MsgCallBack cancel,Fun_MsgCallBack close)
+	public void AddMsgCallBack(int id,Fun_MsgCallBack ok,Fun_MsgCallBack cancel = null,Fun_MsgCallBack close = null)
 	{
 		if(!msgCallBackMap.ContainsKey(id))
 		{

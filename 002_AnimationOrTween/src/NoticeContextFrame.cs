@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using Protocol;
-using Protocol.User;
+using static Protocol;
+using static Protocol.User;
 
 /// <summary>
 /// The full-text frame for one notice.

@@ -1,8 +1,8 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Protocol;
-using Protocol.User;
+using static Protocol;
+using static Protocol.User;
 
 /// <summary>
 /// One title row on the notice board; its index selects the notice whose full text is shown on

@@ -2,8 +2,8 @@ using UnityEngine;
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using Protocol;
-using Protocol.User;
+using static Protocol;
+using static Protocol.User;
 
 /// <summary>
 /// Drives the announcement board: one title row per notice, a close button that either closes the

@@ -1,5 +1,5 @@
 using UnityEngine;
-using Protocol.User;
+using static Protocol.User;
 using System;
 using System.Collections.Generic;
 

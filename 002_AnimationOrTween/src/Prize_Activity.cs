@@ -1,9 +1,8 @@
 using UnityEngine;
 using System.Collections;
-using Protocol;
-using Protocol.User;
-using Protocol.GameActivity;
-using Protocol.Attribute;
+using static Protocol;
+using static Protocol.User;
+using static Protocol.GameActivity;
 /// <summary>
 /// Screen for the exchange event: intro labels, up to m_ExchangeBars.Length trade bars, and the
 /// reward popup opened after a successful trade.

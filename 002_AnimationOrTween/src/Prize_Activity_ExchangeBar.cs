@@ -1,8 +1,7 @@
 using UnityEngine;
 using System.Collections;
-using Protocol;
-using Protocol.User;
-using Protocol.PropertyData;
+using static Protocol;
+using static Protocol.User;
 
 /// <summary>
 /// One trade row: up to three required materials in slots 0 to 2, a reward icon, and a button

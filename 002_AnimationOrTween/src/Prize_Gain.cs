@@ -1,6 +1,5 @@
 using UnityEngine;
 using System.Collections;
-using Combat;
 using System;
 /// <summary>
 /// Reward popup with four slots: attribute rewards take the first slots, then item rewards fill the

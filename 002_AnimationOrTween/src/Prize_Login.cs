@@ -1,8 +1,6 @@
 using UnityEngine;
-using Combat;
-using Protocol;
-using Protocol.User;
-using Protocol.Attribute;
+using static Protocol;
+using static Protocol.User;
 
 /// <summary>
 /// One day in the sign-in panel; miIndex selects the DAYAWARD row, whose Awardid names the reward

@@ -1,4 +1,4 @@
-using Protocol.GameMap;
+using static Protocol.GameMap;
 /// <summary>
 /// Handler for story maps; also sends sweep and sweep-cancel requests.
 /// </summary>

@@ -83,7 +83,7 @@ public class SoldierInfoOfBulid : MonoBehaviour {
 		string _name = Client.GetLanguageById(name)  +  "(" + level + ")" + Client.GetLanguageById(527);
 		
 		mName.text = _name;
-		mCoolTime.text = Client.GetTimeShowType(CoolTime);
+		mCoolTime.text = Client.GetTimeShowType(CoolTime, true);
 		mHobby.text = GetHobbyShow(Hobby);
 		
 		//攻击弓类型也显示在攻击类型里面
@@ -95,7 +95,7 @@ public class SoldierInfoOfBulid : MonoBehaviour {
 		mFightTYpe.text = GetFightType(AirTargets ,GroundTargets);
 		
 		mPeople.text = "" + Population;
-		mTime.text = Client.GetTimeShowType(TrainingTime);
+		mTime.text = Client.GetTimeShowType(TrainingTime, true);
 		mSpeed.text = "" + Speed ;
 		mAttack.text = "" + Damage ;
 		mHp.text = "" + HP ;

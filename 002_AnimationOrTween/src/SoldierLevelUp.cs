@@ -2,7 +2,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using synData;
-using SoldierData;
+using static SoldierData;
 
 /// <summary>
 /// Lab upgrade screen: lists upgradable troops and the pending upgrade queue, which is also

@@ -1,6 +1,6 @@
 using UnityEngine;
-using Protocol;
-using Protocol.User;
+using static Protocol;
+using static Protocol.User;
 
 
 /// <summary>

@@ -1,8 +1,7 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Login;
-using Protocol.Base;
-using IODefine;
+using static Protocol;
+using static Protocol.Login;
+using static IODefine;
 
 public class left_btn2 : MonoBehaviour {
 

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Base;
-using Protocol.Role;
-using IODefine;
-using Protocol.Battle;
+using static Protocol;
+using static IODefine;
 
 public class left_tipbtn : MonoBehaviour {
 

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Mail;
-using IODefine;
-using Protocol.Legion;
-using ProtoMission;
+using static Protocol;
+using static IODefine;
 
 /// <summary>
 /// Hosts the three mail tabs (PK, mail, write) and picks which one is shown.

@@ -1,6 +1,5 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Mail;
+using static Protocol;
 
 public class mail_Mail_List : MonoBehaviour {
 

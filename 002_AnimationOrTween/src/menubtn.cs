@@ -1,8 +1,7 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Base;
-using Protocol.Login;
-using IODefine;
+using static Protocol;
+using static Protocol.Login;
+using static IODefine;
 
 public class menubtn : MonoBehaviour {
 

@@ -1,9 +1,6 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Base;
-using IODefine;
-using Protocol.Friend;
-using ProtoMission;
+using static Protocol;
+using static IODefine;
 
 public class prolist2 : MonoBehaviour {
 

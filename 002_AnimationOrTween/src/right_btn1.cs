@@ -1,10 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using Protocol;
-using Protocol.Base;
-using IODefine;
-using Protocol.Friend;
-using ProtoMission;
+using static Protocol;
+using static IODefine;
 
 public class right_btn1 : MonoBehaviour
 {

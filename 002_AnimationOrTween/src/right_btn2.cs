@@ -1,9 +1,7 @@
 using UnityEngine;
-using Protocol;
-using Protocol.Login;
-using Protocol.Base;
-using IODefine;
-using Protocol.Friend;
+using static Protocol;
+using static Protocol.Login;
+using static IODefine;
 
 public class right_btn2 : MonoBehaviour {
 

@@ -1,13 +1,10 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Protocol;
-using Protocol.Login;
-using Protocol.Base;
-using Protocol.Role;
-using IODefine;
+using static Protocol;
+using static Protocol.Login;
+using static IODefine;
 using synData;
-using Mission;
 
 /// <summary>
 /// Top bar showing name, level, resources against their storage caps, experience and queue counts.

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using Protocol;
+using static Protocol;
 
 public class shop_item_parent : MonoBehaviour
 {

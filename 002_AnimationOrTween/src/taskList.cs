@@ -465,14 +465,14 @@ public class taskList : MonoBehaviour {
 	public int GetBulidIdNum(int bulidId,int lv)
 	{
 		int result = 0;		
-		result = Client.GetUser().GetUserData().GetBulidData().GetBuildNumByDefId(bulidId,lv);
+		result = Client.GetUser().GetUserData().GetBulidData().GetBuildNumByDefId(bulidId,lv,false);
 		
 		return result;
 	}
 	public int GetBulidMaxLv(int bulidId)
 	{
 		int result = 0;		
-		result = Client.GetUser().GetUserData().GetBulidData().GetBulidMaxLv(bulidId);
+		result = Client.GetUser().GetUserData().GetBulidData().GetBulidMaxLv(bulidId, false);
 		
 		return result;
 	}
