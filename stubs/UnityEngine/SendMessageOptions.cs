@@ -1,0 +1,10 @@
+// Stand-in for Unity's UnityEngine.SendMessageOptions: whether a message without a receiver is
+// reported.
+namespace UnityEngine
+{
+    public enum SendMessageOptions
+    {
+        RequireReceiver = 0,
+        DontRequireReceiver = 1
+    }
+}
