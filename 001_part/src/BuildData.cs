@@ -22,6 +22,13 @@ public class BuildData
         ResNumAndGains,
 		Count,
     };
+    // Listener codes under the screens' names, equal to the ListenerTpye codes fired.
+    public enum BuildState { BASE = (int)ListenerTpye.Add, UPDATE = (int)ListenerTpye.Lv }
+    public enum BuildDataType
+    {
+        CreateOk = (int)ListenerTpye.Add, BuildSell = (int)ListenerTpye.Del, UpLevel = (int)ListenerTpye.Lv,
+        BuildMove = (int)ListenerTpye.XAndY, BuildGains = (int)ListenerTpye.ResNumAndGains,
+    }
 
     /// <summary>
     /// One building as held on the client. The timing and resource fields are filled only for

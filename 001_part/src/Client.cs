@@ -67,6 +67,22 @@ public class Client
 		public const int Bottom = 8000;
 		public const int Center = 9000;
 	}
+	// Success codes of the build and soldier replies (VarDef *_OK).
+	public enum ERROE_CODE
+	{
+		BUILD_CREATE = VarDef.CLIENTPROCODE_BUILD_CREATE_OK, BUILD_UPLEVEL = VarDef.CLIENTPROCODE_BUILD_UPLEVEL_OK,
+		BUILD_MOVE = VarDef.CLIENTPROCODE_BUILD_MOVE_OK, BUILD_SELL = VarDef.CLIENTPROCODE_BUILD_SELL_OK,
+		BUILD_GAINS = VarDef.CLIENTPROCODE_BUILD_GAINS_OK, SOLDIER_CRRATE = VarDef.CLIENTPROCODE_SOLDIER_CREATESOLDIER_OK,
+		SOLDIER_CANCEL = VarDef.CLIENTPROCODE_SOLDIER_CANCELSOLDIER_OK, SOLDIERM_UPLEVEL = VarDef.CLIENTPROCODE_SOLDIER_SOLDIERLEVELUP_OK,
+	}
+	// GetBuildType(defId, true) of walls and traps (User.BuildType).
+	public struct BuildZip
+	{
+		public const int BUILD_TYPE_WALL = User.BuildType.WALL;
+		public const int BUILD_TYPE_TRAP = User.BuildType.TRAP;
+	}
+	// Guide table ids of the guide steps on shop items.
+	public enum GUIDE_STATE { GUIDE_3 = 3, GUIDE_9 = 9, GUIDE_64 = 64, GUIDE_510 = 510 }
 
 	public static void print(object message)
 	{

@@ -2,6 +2,8 @@ using System;
 using System.Collections.Generic;
 
 public class ClientTools {
+	// Where OptimizeAStar delivers its paths; non-zero, so it differs from a type never set.
+	public enum CallBack_Type { To_fight = 1 }
 	
 	/// <summary>
 	/// Splits on a whole substring and keeps empty pieces; for example, "a,,b" split on "," gives

@@ -13,6 +13,7 @@ public class EmailData
     {
         AddEmail = 0
     };
+    public enum BigType { BigType_email = (int)ListenerType.AddEmail }
 
     public int iIndex = 0;
     public Listener EmailDataListener = new Listener();
@@ -229,7 +230,7 @@ public class EmailData
         if (isPKData == 1)
         {
             // Listeners receive the raw buffer and parse it themselves.
-            Client.GetUser().GetUserData().GetMapData().mapDataListener.CallAllFun(b, (int)MapData.ListenerTpye.PK_DATA);
+            Client.GetUser().GetUserData().GetMapData().mapDataListener.CallAllFun(b, (int)MapData.ListenerType.PK_DATA);
         }
     }
 

@@ -22,6 +22,12 @@ public class ExchangeActivityData
         Exchange,
 		HideActivity
     };
+    // Listener codes under Prize_Activity's names; ClientIO fires the exchange reply as 2 (Exchange).
+    public enum ChangeState
+    {
+        active = (int)ListenerType.All, changeItem = (int)ListenerType.MaterialChange,
+        exchangeItem = (int)ListenerType.Exchange, noExchange = (int)ListenerType.HideActivity,
+    }
     public Listener listener = new Listener();		//监听器
 
 

@@ -17,6 +17,14 @@ public class FriendData{
         Recomment,
         RequestCount,
     }
+    // Listener codes under FriendManager's names, equal to the ListenerTpye codes fired.
+    public enum FriendDataType
+    {
+        SetFriendDataType = (int)ListenerTpye.Init, ReSetFriendDataType = (int)ListenerTpye.Recomment,
+        ApplyFriendData = (int)ListenerTpye.Apply, DelFriendDataType = (int)ListenerTpye.Del,
+        AgreetToDataType = (int)ListenerTpye.Add, SlightlyDataType = (int)ListenerTpye.Slightly,
+        SlightlyAllDataType = (int)ListenerTpye.SlightlyAll,
+    }
     public Listener FriendDataListener = new Listener ();
     public void InitFriendData(byte[] b)
     {

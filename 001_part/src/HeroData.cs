@@ -64,6 +64,15 @@ public class HeroData
         LevelUpSkill,                            //技能升级
         HeroCanclePractice,                            //取消修炼
     };
+    // Listener codes under HeroManager's names, equal to the ListenerType codes fired.
+    public enum BigType
+    {
+        BigType_EmployHero = (int)ListenerType.AddHeroInfo, BigType_Fire = (int)ListenerType.CutHero,
+        BigType_HeroIntensifyEquip = (int)ListenerType.Intensify, BigType_Practice = (int)ListenerType.HeroPractice,
+        BigType_HeroUseDrug = (int)ListenerType.usetdDrug, BigType_HeroSkillLevelUp = (int)ListenerType.LevelUpSkill,
+        BigType_BuyDrug = (int)ListenerType.HeroDrug, BigType_HeroTip = (int)ListenerType.HeroTim,
+        BigType_CancelPractise = (int)ListenerType.HeroCanclePractice, BigType_SetWork = (int)ListenerType.HeroWork,
+    }
     #endregion
 
     #region 技能

@@ -17,6 +17,7 @@ public class IAP : MonoBehaviour {
 	
 	public static void UnityPurchaseProUpgrade(int productId)
 	{
+		Client.GetClient().SendMessage("BuyProSuccess", AppStore.Purchase(productId.ToString()));
 	}
 	
 	

@@ -9,6 +9,13 @@ public class Listener
     /// listener must cast it to the type its event sends.
     /// </summary>
     public delegate void Fun_Call(object args);
+    // SoldierData listener codes under SoldierManager's names, equal to SoldierData.ListenerTpye.
+    public enum LISTENER_FLAG
+    {
+        SOLDIERDATAMGR_ADD = (int)SoldierData.ListenerTpye.Add, SOLDIERDATAMGR_CUT = (int)SoldierData.ListenerTpye.Del,
+        SOLDIERDATAMGR_SOLIDER_UP = (int)SoldierData.ListenerTpye.Lv, SOLDIERDATAMGR_FINISH_BUILD = (int)SoldierData.ListenerTpye.Num,
+        SOLDIERDATAMGR_FASTBUILD_LIST = (int)SoldierData.ListenerTpye.fast,
+    }
 
 	private Dictionary<int,ArrayList> CallFun = new Dictionary<int,ArrayList>();
 

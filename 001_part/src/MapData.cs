@@ -65,7 +65,22 @@ public class MapData
         addCount,
         reCount,
         openPvp,
-        tip
+        tip,
+        PK_DATA
+    }
+
+    // Listener codes under the screens' names, equal to the ListenerType codes fired.
+    public class MapDataEvent
+    {
+        public const int MapEventType_SynPveData = (int)ListenerType.AllPveData;
+        public const int MapEventType_SetPve = (int)ListenerType.AllPveEctivityData;
+        public const int MapEventType_SetPveData = (int)ListenerType.mapdata;
+        public const int MapEventType_BeginMopUp = (int)ListenerType.mop;
+        public const int MapEventType_EndMopUp = (int)ListenerType.mopend;
+        public const int MapEventType_AddActivtyCount = (int)ListenerType.addCount;
+        public const int MapEventType_ResetActivtyCount = (int)ListenerType.reCount;
+        public const int MapEventType_OpenPvpMap = (int)ListenerType.openPvp;
+        public const int MapEventType_EmailPvpMap = (int)ListenerType.PK_DATA;
     }
 
     public PvpOtherInfoData m_PvpOtherInfoData = new PvpOtherInfoData();

@@ -39,6 +39,23 @@ public class TaskData
 		QuickenCount,
 		All
 	}
+	// Listener codes under TaskManager's names, equal to the ListenerType codes fired.
+	public enum TaskDataType
+	{
+		TaskDataStructOne = (int)ListenerType.Add, TaskDataDelStruct = (int)ListenerType.Del, TaskDataEndStruct = (int)ListenerType.End,
+		TaskDataUpMapStar = (int)ListenerType.MapStar, TaskDataUpMapCount = (int)ListenerType.MapCount,
+		TaskDataQuickenCount = (int)ListenerType.QuickenCount, TaskDataUpMapResult = (int)ListenerType.All,
+	}
+	// Requirement columns of the Task table (TaskDef); END is the first column after them.
+	public enum TaskNeedData
+	{
+		USERMONEY = TaskDef.TASK_GOLDNUMBER, USERCOIN = TaskDef.TASK_ELIXIRNUMBER, USERRES = TaskDef.TASK_PRESTIGENUMBER,
+		USERLV = TaskDef.TASK_COMPLETELV, PVEPOINT = TaskDef.TASK_CHECKID, MAPSTAR = TaskDef.TASK_CHECKLEVEL,
+		USERPVESCORE = TaskDef.TASK_CHECKCOUNT, ARMYID = TaskDef.TASK_SOLDIERID, ARMYLV = TaskDef.TASK_NUMBERSOLDIERS,
+		ARMYSTARLV = TaskDef.TASK_SOLDIERLV, BUILDID = TaskDef.TASK_BUILDID, BUILDLV = TaskDef.TASK_BUILDNUMBER,
+		BUILDMAX = TaskDef.TASK_BUILDLV, QUICKEN_TASK = TaskDef.TASK_QUICKENID, QUICKEN = TaskDef.TASK_QUICKENCOUNT,
+		END = TaskDef.TASK_AWARDGOLDNUMBER,
+	}
 	
 	//-------------------------------------------------------------------------------
 	//解析服务器同步数据

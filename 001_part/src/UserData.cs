@@ -63,6 +63,12 @@ public class UserData
 		cup,
 		FightSign//主界面战斗令
 	}
+	// Listener codes under the screens' names, equal to the ListenerTpye codes fired.
+	public class UserDataEvent
+	{
+		public const int UserEventType_EctivityFetas = (int)ListenerTpye.Feats;
+	}
+	public enum BigType { BigType_Sincerity = (int)ListenerTpye.SincerityValue }
 
 	//-----------------------------------数据包头-------------------------------------
 	private UserBaseData mUserBaseData = new UserBaseData();
