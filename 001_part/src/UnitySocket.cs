@@ -209,6 +209,11 @@ public class UnitySocket
             // Blocks until data arrives; a zero-length read adds nothing and leaves parsing to the
             // carried bytes.
             int len = mSocket.Receive(bytes, IODefine.BUF_SIZE, 0);
+            // Nothing read: the server closed the connection; the thread's catch closes the socket.
+            if (len == 0)
+            {
+                throw new SocketException((int)SocketError.ConnectionReset);
+            }
             // Grows the carry buffer when a partial frame plus new data exceeds its size, so large
             // frames can span reads.
             if (opebytespos + len > opebytes.Length)

@@ -9,7 +9,7 @@ public class WebServer : MonoBehaviour {
 	/// CheckWebServer appends "?version=" to this address, so the address itself must not carry a
 	/// query string.
 	/// </summary>
-	public const string WebServerAddress = "http://203.0.113.10:20001/serverlist.aspx"; //服务器登陆地址
+	public static string WebServerAddress = "http://203.0.113.10:20001/serverlist.aspx"; //服务器登陆地址
 	/// <summary>
 	/// Each server entry has six '&amp;'-separated fields: flag, address, type, name, state,
 	/// version. Entries with fewer fields are skipped.

@@ -84,6 +84,7 @@ public class RegisterUI : MonoBehaviour {
             return;
         }
         bIsLock = false;
+        Client.GetIO().UserIOConnect();
         Client.GetIO().Fastregi(new ClientIO.Fun_CallBack(ReturnQuickm));
     }
     public void ReturnRegister(IODefine.BodyData _data)
@@ -94,6 +95,7 @@ public class RegisterUI : MonoBehaviour {
         if (ea.nErrorCode == 90000030)
         {
             this.gameObject.SetActive(false);
+            mLoad.SetActive(true);
 
         }
         else
@@ -111,6 +113,7 @@ public class RegisterUI : MonoBehaviour {
         {
             mParent.SetActive(false);
             Client.print("ReturnQuickm  szAccount" + ea.szAccount);
+            m_pLoadUI.SaveInCofig(ea.szAccount, ea.szPassword);
             WriterInfoInTxt(ea.szAccount,ea.szPassword);
         }
         else

@@ -1,5 +1,6 @@
 // Stand-in for Unity's UnityEngine.Input, Touch, TouchPhase and KeyCode. There is no pointer,
-// touch screen or keyboard: nothing is ever pressed and the mouse stays at the screen origin.
+// touch screen or keyboard: nothing is pressed unless the host hands a key in (keyUp), and the
+// mouse stays at the screen origin.
 using System;
 
 namespace UnityEngine
@@ -31,9 +32,15 @@ namespace UnityEngine
             throw new ArgumentException("Index out of bounds.");
         }
 
+        /// <summary>
+        /// The key released in this frame: the host hands a key press in by setting it for one
+        /// frame. None (the default): no key.
+        /// </summary>
+        public static KeyCode keyUp = KeyCode.None;
+
         public static bool GetKeyUp(KeyCode key)
         {
-            return false;
+            return key != KeyCode.None && key == keyUp;
         }
     }
 

@@ -1,0 +1,111 @@
+// Stands in for the player's hand on Unity's player and for NGUI's UICamera, which hands input in
+// during a frame: each line "object method [arg]" reaches the object's components as an NGUI button
+// message (UICamera.Notify) or an animation event would; a line naming a key (Escape, Android's back
+// key) presses and releases it in that frame. One line per frame.
+using System;
+using System.Collections.Generic;
+using System.Globalization;
+using System.Reflection;
+using UnityEngine;
+
+namespace Host
+{
+    public static class Input
+    {
+        static readonly Queue<string> s_lines = new Queue<string>();
+
+        /// <summary>
+        /// Queues a line for the next frame (any thread). The object is found by name or path
+        /// ("LoadUI/Login/UserId"); the argument is converted to the type the method takes (int,
+        /// float, bool or string).
+        /// </summary>
+        public static void Deliver(string line)
+        {
+            lock (s_lines)
+            {
+                s_lines.Enqueue(line);
+            }
+        }
+
+        /// <summary>The component that hands the lines in, first in each frame (Scene.Build adds it).</summary>
+        public sealed class Pump : MonoBehaviour
+        {
+            void Update()
+            {
+                string line = null;
+                lock (s_lines)
+                {
+                    if (s_lines.Count > 0)
+                    {
+                        line = s_lines.Dequeue();
+                    }
+                }
+                if (line != null)
+                {
+                    Hand(line);
+                }
+            }
+
+            void LateUpdate()
+            {
+                UnityEngine.Input.keyUp = KeyCode.None;
+            }
+        }
+
+        static void Hand(string line)
+        {
+            string[] parts = line.Trim().Split(new char[] { ' ' }, 3, StringSplitOptions.RemoveEmptyEntries);
+            KeyCode key;
+            if (parts.Length == 1 && Enum.TryParse(parts[0], out key) && key.ToString() == parts[0])
+            {
+                UnityEngine.Input.keyUp = key;
+                return;
+            }
+            if (parts.Length < 2)
+            {
+                return;
+            }
+            GameObject go = GameObject.Find(parts[0]);
+            if (go == null)
+            {
+                Debug.Log("Host: no active object " + parts[0]);
+                return;
+            }
+            UICamera.Notify(go, parts[1], parts.Length > 2 ? Arg(go, parts[1], parts[2]) : null);
+        }
+
+        static object Arg(GameObject go, string method, string text)
+        {
+            Type type = typeof(string);
+            foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
+            {
+                for (Type t = mb.GetType(); mb.gameObject == go && t != typeof(MonoBehaviour); t = t.BaseType)
+                {
+                    foreach (MethodInfo mi in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                    {
+                        if (mi.Name == method && mi.GetParameters().Length == 1)
+                        {
+                            type = mi.GetParameters()[0].ParameterType;
+                        }
+                    }
+                }
+            }
+            int i;
+            float f;
+            bool b;
+            if (type == typeof(int) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
+            {
+                return i;
+            }
+            if (type == typeof(float) && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
+            {
+                return f;
+            }
+            if (type == typeof(bool) && bool.TryParse(text, out b))
+            {
+                return b;
+            }
+            return text;
+        }
+    }
+}
