@@ -1,0 +1,91 @@
+extern alias gs;
+using System;
+using System.IO;
+using UnityEngine;
+using Server = gs::GameServer.Server;
+
+/// <summary>
+/// One test's world: the server stand-in on free loopback ports, and the client's scene built by
+/// the Host's own code, pointed at it. Input goes in as the Host's input lines.
+/// </summary>
+public sealed class World : IDisposable
+{
+    public readonly Server Server = new Server();
+    private readonly string m_sPrefs = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".json");
+
+    public World()
+    {
+        Engine.Reset();
+        Engine.PlayerPrefsPath = m_sPrefs;
+        UICamera.hoveredObject = null;
+        Server.Start(0, 0);
+        Host.Scene.Build("http://127.0.0.1:" + Server.HttpPort + "/serverlist.aspx");
+    }
+
+    /// <summary>Hands in one input line and runs the frame that delivers it.</summary>
+    public void Do(string line)
+    {
+        Host.Input.Deliver(line);
+        Engine.RunFrame();
+    }
+
+    /// <summary>Runs frames until cond holds; fails the test if it never does.</summary>
+    public void Until(Func<bool> cond, string what)
+    {
+        if (!Host.Scene.RunUntil(cond, 3000))
+        {
+            throw new Xunit.Sdk.XunitException("never happened: " + what);
+        }
+    }
+
+    /// <summary>Runs frames for about the given seconds of real time (replies that must not come).</summary>
+    public void Wait(float fSeconds)
+    {
+        DateTime end = DateTime.Now.AddSeconds(fSeconds);
+        Host.Scene.RunUntil(() => DateTime.Now > end, 100000);
+    }
+
+    public gs::GameServer.Account Account(string name)
+    {
+        lock (Server.Lock)
+        {
+            gs::GameServer.Account a;
+            return Server.Accounts.TryGetValue(name, out a) ? a : null;
+        }
+    }
+
+    public void Register(string id, string pwd)
+    {
+        Do("LoadUI ClickRegister");
+        Do("RegisterUI/UserId OnInput " + id);
+        Do("RegisterUI/Password1 OnInput " + pwd);
+        Do("RegisterUI/Password2 OnInput " + pwd);
+        Do("RegisterUI ClickRegister");
+        Until(() => Account(id) != null && GameObject.Find("LoadUI/Login/UserId") != null, "account registered, login shown");
+    }
+
+    public void Login(string id, string pwd)
+    {
+        Do("LoadUI/Login/UserId OnInput " + id);
+        Do("LoadUI/Login/Password OnInput " + pwd);
+        Do("LoadUI ClickLoading");
+    }
+
+    /// <summary>A new account from the start to its home base: register, log in, name, loading ends.</summary>
+    public void EnterHome(string id, string pwd, string nick)
+    {
+        Register(id, pwd);
+        Login(id, pwd);
+        Until(() => GameObject.Find("MsgTip_CreateName") != null && Client.GetUIMgr().GetPanelState("MsgTip_CreateName"), "name prompt");
+        Do("MsgTip_CreateName/Input OnInput " + nick);
+        Do("MsgTip_CreateName SureClick");
+        Until(() => Account(id).EnteredScreen, "home base entered");
+    }
+
+    public void Dispose()
+    {
+        Engine.Reset();
+        Server.Stop();
+        File.Delete(m_sPrefs);
+    }
+}
