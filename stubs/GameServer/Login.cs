@@ -29,7 +29,7 @@ namespace GameServer
             On<Protocol.Login._enter_PLATFORM2g>(P.LOGINPRO_ENTER_PLATFORM2g, (s, r) => OnPlatformEnter(s, "2g", r.szUIN), false);
             On<Protocol.Login._enter_PLATFORM3g>(P.LOGINPRO_ENTER_PLATFORM3g, (s, r) => OnPlatformEnter(s, "3g", r.szMid), false);
             On<Protocol.Login._enter_PLATFORM4g>(P.LOGINPRO_ENTER_PLATFORM4g, (s, r) => OnPlatformEnter(s, "4g", r.szToken), false);
-            On<Protocol.Login.Heartbeat>(P.LOGINPRO_HEARTBEAT, (s, r) => { }, false);
+            On<Protocol.Login.Heartbeat>(P.LOGINPRO_HEARTBEAT, (s, r) => { Heartbeats++; }, false);
             On<Protocol.User.createname>(P.USER_CREATENAME, OnCreateName);
             On<Protocol.User.EnterScreen>(P.USER_ENTER_SCREEN, OnEnterScreen);
             // buildings, soldiers, queues

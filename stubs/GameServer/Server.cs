@@ -35,6 +35,9 @@ namespace GameServer
         /// <summary>Bug reports received (CLIENTPRO_BUG): "account: text".</summary>
         public readonly List<string> BugReports = new List<string>();
 
+        /// <summary>Heartbeats received (LOGINPRO_HEARTBEAT).</summary>
+        public int Heartbeats;
+
         public Tables Data { get; private set; }
         public int HttpPort { get; private set; }
         public int TcpPort { get; private set; }

@@ -234,14 +234,17 @@ namespace UnityEngine
                 throw new InvalidOperationException("Engine.Reset called from inside a frame");
             }
             s_iSceneDepth = 0;
-            // An OnDestroy may create objects (Client.GetClient makes a ClientData): they go too.
-            for (int i = 0; i < 10 && s_objects.Exists(go => !go.m_bDestroyed); ++i)
+            // An OnDestroy may make a new object (BaseBuild.OnDestroy reaches Client.GetClient,
+            // which makes a ClientData from its prefab): that one goes too, in a further pass.
+            for (bool bAny = true; bAny; )
             {
+                bAny = false;
                 foreach (GameObject go in s_objects.ToArray())
                 {
                     if (!go.m_bDestroyed && go.m_transform.m_parent == null)
                     {
                         DestroyNow(go);
+                        bAny = true;
                     }
                 }
             }

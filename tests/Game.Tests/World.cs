@@ -71,6 +71,14 @@ public sealed class World : IDisposable
         Do("LoadUI ClickLoading");
     }
 
+    /// <summary>Quits the client and starts it again (same server and PlayerPrefs), as a new run of the Host.</summary>
+    public void Restart()
+    {
+        Engine.Reset();
+        Host.Scene.Build("http://127.0.0.1:" + Server.HttpPort + "/serverlist.aspx");
+        Engine.RunFrame();
+    }
+
     /// <summary>A new account from the start to its home base: register, log in, name, loading ends.</summary>
     public void EnterHome(string id, string pwd, string nick)
     {
