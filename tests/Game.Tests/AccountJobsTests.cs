@@ -9,7 +9,7 @@ public class AccountJobsTests
     {
         foreach (MsgTip tip in Object.FindObjectsOfType(typeof(MsgTip)))
         {
-            if (tip.GetInfo().id == id && tip.GetInfo().state)
+            if (tip.info.id == id && tip.info.state)
             {
                 return true;
             }
