@@ -1,6 +1,7 @@
 // Stands in for the player's hand on Unity's player and for NGUI's UICamera, which hands input in
 // during a frame: each line "object method [arg]" reaches the object's components as an NGUI button
-// message (UICamera.Notify) or an animation event would; a line naming a key (Escape, Android's back
+// message (UICamera.Notify) or an animation event would (a call with several int arguments, as
+// the engine's drag makes one, goes straight to the method); a line naming a key (Escape, Android's back
 // key) presses and releases it in that frame. One line per frame.
 using System;
 using System.Collections.Generic;
@@ -71,7 +72,29 @@ namespace Host
                 Debug.Log("Host: no active object " + parts[0]);
                 return;
             }
+            if (parts.Length > 2 && parts[2].Contains(" ") && Call(go, parts[1], parts[2].Split(' ')))
+            {
+                return;
+            }
             UICamera.Notify(go, parts[1], parts.Length > 2 ? Arg(go, parts[1], parts[2]) : null);
+        }
+
+        // A call the engine makes with several arguments (a drag that ends on a map cell calls
+        // BaseBuild.SendMoveMsg(x, y)): the method of that many parameters on the object's
+        // components, each argument read as its parameter's type. False when there is none.
+        static bool Call(GameObject go, string method, string[] args)
+        {
+            foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
+            {
+                MethodInfo mi = mb.gameObject != go ? null : mb.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+                    Array.ConvertAll(args, a => typeof(int)), null);
+                if (mi != null)
+                {
+                    mi.Invoke(mb, Array.ConvertAll(args, a => (object)int.Parse(a, CultureInfo.InvariantCulture)));
+                    return true;
+                }
+            }
+            return false;
         }
 
         static object Arg(GameObject go, string method, string text)
@@ -96,6 +119,11 @@ namespace Host
             if (type == typeof(int) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
             {
                 return i;
+            }
+            long l;
+            if (type == typeof(long) && long.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out l))
+            {
+                return l;
             }
             if (type == typeof(float) && float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out f))
             {

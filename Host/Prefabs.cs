@@ -29,6 +29,13 @@ namespace Host
             { UI + "gonggao", Notices },
             { UI + "GongGaoTitleFrame", () => Node(null, "GongGaoTitleFrame").AddComponent<UITable>().gameObject },
             { UI + "GongGaoTitleList", NoticeTitle },
+            { UI + "CreateBuild_Btn", CreateBuildButtons },
+            { UI + "FunctionBtn_parent", FunctionButton },
+            { UI + "LevelUpUI", LevelUpPanel },
+            { UI + "LevelUp_progress_parent", LevelUpProgress },
+            { UI + "LevelUp_open_icon", LevelUpOpenIcon },
+            { UI + "QueueParentUI", QueuePanel },
+            { UI + "Queue", () => QueueRow(Node(null, "Queue")).gameObject },
             { "prefabs/game/MapBlock", MapBlock },
             { "prefabs/game/ClientData", () => ClientData(Node(null, "ClientData")) },
         };
@@ -247,6 +254,115 @@ namespace Host
             build.m_gGrass = Part<tk2dTiledSprite>(go, "Grass").gameObject;
             build.m_gAnimation = Node(go, "Animation");
             return go;
+        }
+
+        // The confirm and cancel buttons over a building being placed: the confirm button's image.
+        static GameObject CreateBuildButtons()
+        {
+            GameObject go = Node(null, "CreateBuild_Btn");
+            go.AddComponent<CreateBuildBtn>().m_gSureGo = Part<UIImageButton>(go, "Sure").gameObject;
+            return go;
+        }
+
+        // One action button of a selected building (FunctionBtnManager names it FunctionBtn<index>).
+        static GameObject FunctionButton()
+        {
+            GameObject go = Node(null, "FunctionBtn_parent");
+            FunctionBtn btn = Part<FunctionBtn>(go, "FunctionBtn");
+            btn.mCostNum = Label(btn.gameObject, "CostNum");
+            btn.mFunName = Label(btn.gameObject, "FunName");
+            btn.mCostIcon = Part<UISprite>(btn.gameObject, "CostIcon");
+            btn.mIcon = Part<UISprite>(btn.gameObject, "Icon");
+            return go;
+        }
+
+        // The upgrade panel: name, level, time, icon, cost, the bars' grid, the unlock lists and
+        // the ensure button.
+        static GameObject LevelUpPanel()
+        {
+            GameObject go = Node(null, "LevelUpUI");
+            LevelUpUI ui = go.AddComponent<LevelUpUI>();
+            ui.mName = Label(go, "Name");
+            ui.mLv = Label(go, "Lv");
+            ui.mTime = Label(go, "Time");
+            ui.mIcon = Node(go, "Icon");
+            ui.mInfo1 = Label(go, "Info1").gameObject;
+            ui.mInfo2 = Label(go, "Info2").gameObject;
+            ui.mButton = Node(go, "LevelUp_btn");
+            Label(ui.mButton, "LevelUp_btn_cost");
+            Part<UISprite>(ui.mButton, "LevelUp_btn_cost_icon");
+            ui.grid = Part<UIGrid>(go, "LevelUp_res_praent");
+            ui.mOpenParent = Part<UIGrid>(go, "OpenParent").gameObject;
+            ui.mOpenInfParent = Node(go, "OpenInfParent");
+            Part<LevelUpEnsure>(go, "LevelUp_btn_ensure");
+            return go;
+        }
+
+        // One bar of the upgrade panel (what the level adds).
+        static GameObject LevelUpProgress()
+        {
+            GameObject go = Node(null, "LevelUp_progress_parent");
+            LevelUp_progress_parent bar = go.AddComponent<LevelUp_progress_parent>();
+            bar.mProgressIcon = Part<UISprite>(go, "Icon");
+            bar.mNum = Label(go, "Num");
+            bar.MoneyName = Label(go, "Name");
+            bar.mPorgressBk = Part<UISlicedSprite>(go, "Bk");
+            bar.mProgress = Part<UISlider>(go, "Progress");
+            bar.mProgressAdd = Part<UISprite>(go, "Add");
+            return go;
+        }
+
+        // One building (or soldier) the next main-building level opens.
+        static GameObject LevelUpOpenIcon()
+        {
+            GameObject go = Node(null, "LevelUp_open_icon");
+            LevelUp_open_icon icon = go.AddComponent<LevelUp_open_icon>();
+            icon.mNum = Label(go, "Num");
+            icon.mIcon = Node(go, "Icon");
+            icon.mName = Label(go, "Name");
+            icon.mNewObj = Node(go, "New");
+            icon.mNumObj = Node(go, "NumObj");
+            return go;
+        }
+
+        // The work queue panel: the list's grid, the add row and the tabs (their Start fills the
+        // list).
+        static GameObject QueuePanel()
+        {
+            GameObject go = Node(null, "QueueParentUI");
+            QueueParentUI ui = go.AddComponent<QueueParentUI>();
+            ui.mQueueParent = Node(go, "QueueParent");
+            ui.grid = Part<UIGrid>(ui.mQueueParent, "Queue_list_parent");
+            ui.mQueueAdd = QueueRow(Node(go, "Queue_add")).gameObject;
+            QueueParent_Radio_parent tabs = Part<QueueParent_Radio_parent>(Node(go, "Radio"), "QueueParent_Radio_parent");
+            tabs.Radio0 = QueueTab(tabs.gameObject, "Radio0", 1);
+            tabs.Radio1 = QueueTab(tabs.gameObject, "Radio1", 2);
+            tabs.Radio2 = QueueTab(tabs.gameObject, "Radio2", 3);
+            return go;
+        }
+
+        static UIImageButton QueueTab(GameObject parent, string name, int index)
+        {
+            UIImageButton btn = Part<UIImageButton>(parent, name);
+            QueueParentUI_Radio tab = btn.gameObject.AddComponent<QueueParentUI_Radio>();
+            tab.iIndex = index;
+            tab.mObject = btn;
+            Part<UISprite>(btn.gameObject, "Background");
+            return btn;
+        }
+
+        // A queue row (and the panel's add row): icon, time, cost and its buttons.
+        static Queue QueueRow(GameObject go)
+        {
+            Queue q = go.AddComponent<Queue>();
+            q.mIcon = Part<UISprite>(go, "Icon");
+            q.mCostIcon = Part<UISprite>(go, "CostIcon");
+            q.mName = Label(go, "Name");
+            q.mTime = Label(go, "Time");
+            q.mCost = Label(go, "Cost");
+            q.mBtnWord = Label(go, "BtnWord");
+            q.mAdd = Part<UIImageButton>(go, "Add");
+            return q;
         }
 
         // A tip window: title and body labels (MsgTipWindow.InitShowData).

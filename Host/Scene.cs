@@ -136,7 +136,11 @@ namespace Host
             playerMap.AddComponent<PlayerBuildManager>();
             playerMap.AddComponent<MapManager>().mOpMapArea = playerMap;
 
-            new GameObject("MoveArrows").AddComponent<MoveArrows>();
+            MoveArrows arrows = new GameObject("MoveArrows").AddComponent<MoveArrows>();
+            arrows.arrow1 = Child(arrows.gameObject, "Arrow1");
+            arrows.arrow2 = Child(arrows.gameObject, "Arrow2");
+            arrows.arrow3 = Child(arrows.gameObject, "Arrow3");
+            arrows.arrow4 = Child(arrows.gameObject, "Arrow4");
             BuildAttRange range = new GameObject("bulidRange").AddComponent<BuildAttRange>();
             range.m_pRangeWhite = Child(range.gameObject, "White").AddComponent<tk2dSprite>();
             range.m_pRangeRed = Child(range.gameObject, "Red").AddComponent<tk2dSprite>();
