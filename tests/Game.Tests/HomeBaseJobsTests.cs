@@ -111,4 +111,223 @@ public class HomeBaseJobsTests
             Assert.Single(w.Account("player01").Buildings);
         }
     }
+
+    [Fact]
+    public void MoveABuilding()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            w.Do("model(Clone) SendMoveMsg 30 31");
+
+            w.Until(() => Builds().BuildDataMap[1].iX == 30 && Builds().BuildDataMap[1].iY == 31, "main building moved");
+            Assert.Equal(30, w.Account("player01").Buildings[1].X);
+            Assert.Equal(31, w.Account("player01").Buildings[1].Y);
+        }
+    }
+
+    [Fact]
+    public void AMoveOntoAnotherBuildingIsRefused()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            int id = Build(w, 2020201);
+            BuildData.BuildBaseData b = Builds().BuildDataMap[id];
+            w.Do("model(Clone) SendMoveMsg " + b.iX + " " + b.iY);
+
+            w.Until(() => TipShown(70002102), "tip: the place is taken");
+            Assert.Equal(20, Builds().BuildDataMap[1].iX);
+            Assert.Equal(20, w.Account("player01").Buildings[1].X);
+        }
+    }
+
+    [Fact]
+    public void UpgradeTheMainBuilding()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            w.Do("OpMapArea OnSelectBuild 1");
+            w.Do("FunctionBtn1/FunctionBtn OnClick");
+            w.Do("OpMapArea SendUpLevelMsg 1");
+
+            w.Until(() => Builds().BuildDataMap[1].iLv == 2, "level 2");
+            Assert.Equal(2, w.Account("player01").Buildings[1].Lv);
+            w.Until(() => Client.GetMoney() == w.Account("player01").Gold, "gold paid");
+            Assert.Equal(2000, Builds().GetBulidMoneyMax());
+        }
+    }
+
+    [Fact]
+    public void AnUpgradeTheServerRefusesLeavesTheLevel()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            w.Do("OpMapArea OnSelectBuild 1");
+            w.Do("FunctionBtn1/FunctionBtn OnClick");
+            Server(w, a => a.Gold = 10);
+            w.Do("OpMapArea SendUpLevelMsg 1");
+
+            w.Until(() => TipShown(70001009), "tip: not enough gold");
+            Assert.Equal(1, Builds().BuildDataMap[1].iLv);
+            Assert.Equal(1, w.Account("player01").Buildings[1].Lv);
+        }
+    }
+
+    [Fact]
+    public void SellABuilding()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            int id = Build(w, 2020201);
+            w.Do("OpMapArea SendSellBuildMsg " + id);
+
+            w.Until(() => !Builds().BuildDataMap.ContainsKey(id) && !Manager().BulidObjList.ContainsKey(id), "building gone");
+            Assert.False(w.Account("player01").Buildings.ContainsKey(id));
+        }
+    }
+
+    [Fact]
+    public void TheMainBuildingCannotBeSold()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            w.Do("OpMapArea SendSellBuildMsg 1");
+
+            w.Until(() => TipShown(70002104), "tip: cannot be sold");
+            Assert.True(Builds().BuildDataMap.ContainsKey(1));
+            Assert.True(w.Account("player01").Buildings.ContainsKey(1));
+        }
+    }
+
+    [Fact]
+    public void CollectGold()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            Build(w, 2020201);              // pays gold, so the gold store has room
+            int mine = Build(w, 2010201);
+            w.Server.Advance(120);
+            long gold = w.Account("player01").Gold;
+            w.Do("OpMapArea BuildGains " + mine);
+
+            w.Until(() => w.Account("player01").Gold > gold, "gold collected");
+            w.Until(() => Client.GetMoney() == w.Account("player01").Gold, "gold pushed");
+            Assert.Equal(1000, w.Account("player01").Gold);     // 400 made, as much as the store takes
+        }
+    }
+
+    [Fact]
+    public void NothingIsCollectedIntoAFullStore()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            int mine = Build(w, 2010201);   // pays elixir; the gold store stays full
+            w.Server.Advance(120);
+            w.Do("OpMapArea BuildGains " + mine);
+            w.Wait(0.3f);
+
+            Assert.True(TipShown(10008), "tip: gold store full");
+            Assert.Equal(1000, w.Account("player01").Gold);
+        }
+    }
+
+    // A build starts a 60 s build queue; the queue panel's row and the tip's OK end it for money.
+    [Fact]
+    public void SpeedUpABuildQueue()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            Build(w, 2020201);
+            w.Until(() => ((synData.SynUserQueue)Base().aAllQueue[0]).iTm > 0, "queue running");
+            w.Do("role OpenQueueUi");
+            w.Do("Queue0 ClickClear");
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+
+            w.Until(() => ((synData.SynUserQueue)Base().aAllQueue[0]).iTm == 0, "queue ended");
+            Assert.Equal(499, w.Account("player01").Money);
+            Assert.True(w.Account("player01").Queues[0].EndTm <= w.Server.Now());
+        }
+    }
+
+    [Fact]
+    public void ASpeedUpWithoutMoneyLeavesTheQueueRunning()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            Build(w, 2020201);
+            w.Until(() => ((synData.SynUserQueue)Base().aAllQueue[0]).iTm > 0, "queue running");
+            Server(w, a => a.Money = 0);
+            w.Do("role OpenQueueUi");
+            w.Do("Queue0 ClickClear");
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+
+            w.Until(() => ((synData.SynUserQueue)Base().aAllQueue[0]).iTm == 0, "slot reset by the reply");
+            w.Until(() => ((synData.SynUserQueue)Base().aAllQueue[0]).iTm > 0, "queue time back");
+            Assert.True(w.Account("player01").Queues[0].EndTm > w.Server.Now());
+        }
+    }
+
+    [Fact]
+    public void BuyABuildQueue()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            int n = Base().aAllQueue.Count;
+            w.Do("role OpenQueueUi");
+            w.Do("QueueParentUI/Queue_add ClickAddQueue");
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+
+            w.Until(() => Base().aAllQueue.Count == n + 1, "queue added");
+            Assert.Equal(1, ((synData.SynUserQueue)Base().aAllQueue[n]).iType);
+            Assert.Equal(n + 1, w.Account("player01").Queues.Count);
+            Assert.Equal(300, w.Account("player01").Money);
+        }
+    }
+
+    [Fact]
+    public void AQueueWithoutMoneyIsNotAdded()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            int n = Base().aAllQueue.Count;
+            Server(w, a => a.Money = 0);
+            w.Do("role OpenQueueUi");
+            w.Do("QueueParentUI/Queue_add ClickAddQueue");
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+
+            w.Wait(0.3f);
+            Assert.Equal(n, Base().aAllQueue.Count);
+            Assert.Equal(n, w.Account("player01").Queues.Count);
+        }
+    }
+
+    // O3, O8: selecting a producer shows its action buttons (info, upgrade, collect); after
+    // 120 s of game time the producers' icons are refreshed without a throw.
+    [Fact]
+    public void SelectABuildingAndShowItsProduction()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            int id = Build(w, 2020201);
+            w.Do("OpMapArea OnSelectBuild " + id);
+
+            Assert.Equal(3, Manager().GetBuildOperateByType(Manager().GetBuildType(20202)).Count);
+            Assert.Equal(new Vector3(0, 0, 0), GameObject.Find("FunctionBtn2/FunctionBtn").transform.localPosition);
+            Engine.RunFrame(121f);
+            Engine.RunFrame();
+            Assert.True(Builds().GetGainsNum(id) > 0);
+        }
+    }
 }
