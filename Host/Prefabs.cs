@@ -29,6 +29,20 @@ namespace Host
             { UI + "gonggao", Notices },
             { UI + "GongGaoTitleFrame", () => Node(null, "GongGaoTitleFrame").AddComponent<UITable>().gameObject },
             { UI + "GongGaoTitleList", NoticeTitle },
+            { UI + "TaskInform", TaskInform },
+            { UI + "TaskDaily", TaskDaily },
+            { UI + "TaskDaily_List", TaskDailyRow },
+            { UI + "qiandao", SignIn },
+            { UI + "jishijiangli", TimedAward },
+            { UI + "huanqujiangli", ActivityGain },
+            { UI + "Ranking", Ranking },
+            { UI + "Ranking_viewUI", () => Node(null, "Ranking_viewUI").AddComponent<UITable>().gameObject },
+            { UI + "Ranking_list", RankingRow },
+            { UI + "Attowsup", () => GuideArrow("Attowsup") },
+            { UI + "Attowsbottom", () => GuideArrow("Attowsbottom") },
+            { UI + "Attowsleft", () => GuideArrow("Attowsleft") },
+            { UI + "Attowsright", () => GuideArrow("Attowsright") },
+            { UI + "AttowsNoAttows", () => GuideArrow("AttowsNoAttows") },
             { "prefabs/game/MapBlock", MapBlock },
             { "prefabs/game/ClientData", () => ClientData(Node(null, "ClientData")) },
         };
@@ -159,6 +173,13 @@ namespace Host
             tasks.mInfo = Label(tasks.mInfoParent, "Text");
             tasks.mCount = Label(tasks.mInfoParent, "Count");
             tasks.mName = Label(tasks.mInfoParent, "Name");
+            tasks.mJia.AddComponent<tasklist_jia_btn>().mParentName = tasks.gameObject;
+            tasks.mJian.AddComponent<tasklist_jian_btn>().mParentName = tasks.gameObject;
+
+            // The left-hand buttons: daily tasks, ranking, campaign menu.
+            Part<left_tipbtn>(go, "left_tipbtn");
+            Part<left_btn2>(go, "left_btn2");
+            Part<left_fight_btn>(go, "left_fight_btn");
             return go;
         }
 
@@ -196,6 +217,7 @@ namespace Host
                 GameObject m = map.gameObject;
                 map.mBtnbk = Part<UISprite>(m, "Bk");
                 map.mBtn = Part<UIImageButton>(m, "Btn");
+                map.mBtn.gameObject.AddComponent<BoxCollider>();
                 map.mStar1 = Node(m, "Star1");
                 map.mStar2 = Node(m, "Star2");
                 map.mStar3 = Node(m, "Star3");
@@ -279,6 +301,198 @@ namespace Host
         {
             GameObject go = Node(null, "MsgTip_CreateName");
             go.AddComponent<CreateName>().lable = Input(go, "Input").label.gameObject;
+            return go;
+        }
+        // The task popup (TaskInform_Leave_btn / OnShowTipPress move the task queue on).
+        static GameObject TaskInform()
+        {
+            GameObject go = Node(null, "TaskInform");
+            TaskInform t = go.AddComponent<TaskInform>();
+            t.mTitle = Label(go, "Title");
+            t.mName = Label(go, "Name");
+            t.mTaskInfo = Label(go, "TaskInfo");
+            t.mMoney = Label(go, "Money");
+            t.mJade = Label(go, "Jade");
+            t.mPrestige = Label(go, "Prestige");
+            t.mExp = Label(go, "Exp");
+            Part<TaskInform_Leave_btn>(go, "Leave");
+            return go;
+        }
+
+        // The daily task panel: the grid its rows go under, and its close button.
+        static GameObject TaskDaily()
+        {
+            GameObject go = Node(null, "TaskDaily");
+            go.AddComponent<TaskDaily>();
+            Part<UIGrid>(go, "TaskDaily_List_parent");
+            Part<TaskDaily_close_btn>(go, "Close");
+            return go;
+        }
+
+        static GameObject TaskDailyRow()
+        {
+            GameObject go = Node(null, "TaskDaily_List");
+            TaskDaily_List row = go.AddComponent<TaskDaily_List>();
+            row.mName = Label(go, "Name");
+            row.mInfo = Label(go, "Info");
+            row.mMoney = Label(go, "Money");
+            row.mRes = Label(go, "Res");
+            row.mPrestige = Label(go, "Prestige");
+            row.mExp = Label(go, "Exp");
+            row.mCount = Label(go, "Count");
+            return go;
+        }
+
+        // The award panel: the sign-in days (tab 0), the exchange code (tab 1, its text box
+        // "Ma_Label") and the material-exchange activity (tab 2), switched by qiandao_Radio_parent.
+        static GameObject SignIn()
+        {
+            GameObject go = Node(null, "qiandao");
+            Prize_Login_ui ui = go.AddComponent<Prize_Login_ui>();
+            ui.mPrizeLoginList = Node(go, "LoginPrize_ui");
+            for (int i = 1; i <= 7; ++i)
+            {
+                Prize_Login_List day = Part<Prize_Login_List>(ui.mPrizeLoginList, "Day" + i);
+                day.miIndex = i;
+                GameObject d = day.gameObject;
+                day.mAwardParent1 = Node(d, "Award1");
+                day.mAwardParent2 = Node(d, "Award2");
+                day.mAwardParent3 = Node(d, "Award3");
+                day.mAwardParent4 = Node(d, "Award4");
+                day.mAwardText1 = Label(day.mAwardParent1, "Text");
+                day.mAwardText2 = Label(day.mAwardParent2, "Text");
+                day.mAwardText3 = Label(day.mAwardParent3, "Text");
+                day.mAwardText4 = Label(day.mAwardParent4, "Text");
+                day.mAwardIcon1 = Part<UISprite>(day.mAwardParent1, "Icon");
+                day.mAwardIcon2 = Part<UISprite>(day.mAwardParent2, "Icon");
+                day.mAwardIcon3 = Part<UISprite>(day.mAwardParent3, "Icon");
+                day.mAwardIcon4 = Part<UISprite>(day.mAwardParent4, "Icon");
+                day.mButton = Part<UIImageButton>(d, "Button");
+                day.mWord = Node(d, "Word");
+            }
+            ui.mExchange = Node(go, "Ma_reward_ui");
+            Input(ui.mExchange, "Ma_Input").label.gameObject.name = "Ma_Label";
+            ui.mExchangeReward = Node(go, "Prize_Activity");
+            Prize_Activity act = ui.mExchangeReward.AddComponent<Prize_Activity>();
+            act.m_ExchangeLabels = new GameObject[3];
+            for (int i = 0; i < 3; ++i)
+            {
+                act.m_ExchangeLabels[i] = Node(ui.mExchangeReward, "Label" + i);
+                Label(act.m_ExchangeLabels[i], "Label");
+            }
+            act.m_ExchangeBars = new GameObject[3];
+            for (int i = 0; i < 3; ++i)
+            {
+                GameObject b = Node(ui.mExchangeReward, "Bar" + i);
+                Prize_Activity_ExchangeBar bar = b.AddComponent<Prize_Activity_ExchangeBar>();
+                bar.m_Show01 = Shown(b, "Show01");
+                bar.m_Show02 = Shown(b, "Show02");
+                bar.m_Show03 = Shown(b, "Show03");
+                bar.m_Reward = Shown(b, "Reward");
+                bar.m_ClickButton = Part<UIImageButton>(b, "Button").gameObject;
+                bar.mName = new GameObject[] { Label(b, "Name1").gameObject, Label(b, "Name2").gameObject, Label(b, "Name3").gameObject };
+                act.m_ExchangeBars[i] = b;
+            }
+            RadioParent tabs = Part<RadioParent>(Node(go, "GameObject"), "qiandao_Radio_parent");
+            tabs.target = go;
+            tabs.functionName = "SetShowState";
+            tabs.Radio0 = Tab(tabs.gameObject, "Radio0", 0);
+            tabs.Radio1 = Tab(tabs.gameObject, "Radio1", 1);
+            tabs.Radio2 = Tab(tabs.gameObject, "Radio2", 2);
+            return go;
+        }
+
+        // An icon with its count (an exchange bar's material or reward).
+        static GameObject Shown(GameObject parent, string name)
+        {
+            GameObject go = Node(parent, name);
+            Part<UISprite>(go, "Icon");
+            Label(go, "Num");
+            return go;
+        }
+
+        // A tab of a RadioParent: Radio on the button, whose "Background" sprite it swaps.
+        static UIImageButton Tab(GameObject parent, string name, int index)
+        {
+            UIImageButton btn = Part<UIImageButton>(parent, name);
+            Radio r = btn.gameObject.AddComponent<Radio>();
+            r.iIndex = index;
+            r.mObject = btn;
+            Part<UISprite>(btn.gameObject, "Background");
+            return btn;
+        }
+
+        // The timed award: award slots (each a UIPanel with "num" and "icon") and the claim button.
+        static GameObject TimedAward()
+        {
+            GameObject go = Node(null, "jishijiangli");
+            Prize_time_ui ui = go.AddComponent<Prize_time_ui>();
+            ui.mAwardText1 = Label(go, "Text1");
+            ui.mAwardText2 = Label(go, "Text2");
+            ui.mAwardText3 = Label(go, "Text3");
+            ui.mAwardText4 = Label(go, "Text4");
+            ui.mAwardGameObj = new GameObject[4];
+            for (int i = 0; i < 4; ++i)
+            {
+                GameObject slot = Node(go, "Award" + i);
+                slot.AddComponent<UIPanel>();
+                Label(slot, "num");
+                Part<UISprite>(slot, "icon");
+                ui.mAwardGameObj[i] = slot;
+            }
+            ui.mButton = Part<UIImageButton>(go, "Button");
+            return go;
+        }
+
+        // The activity reward popup: four slots, each an attribute icon, an item icon and a count.
+        static GameObject ActivityGain()
+        {
+            GameObject go = Node(null, "huanqujiangli");
+            Prize_Gain gain = go.AddComponent<Prize_Gain>();
+            gain.m_Gains = new GameObject[4];
+            gain.m_ICoins = new GameObject[4];
+            gain.m_ICoins2 = new GameObject[4];
+            gain.m_Nums = new UILabel[4];
+            for (int i = 0; i < 4; ++i)
+            {
+                gain.m_Gains[i] = Node(go, "Gain" + i);
+                gain.m_ICoins[i] = Part<UISprite>(gain.m_Gains[i], "Icon").gameObject;
+                gain.m_ICoins2[i] = Part<UISprite>(gain.m_Gains[i], "Icon2").gameObject;
+                gain.m_Nums[i] = Label(gain.m_Gains[i], "Num");
+            }
+            return go;
+        }
+
+        // The ranking panel: the list's view corners and its drag surface.
+        static GameObject Ranking()
+        {
+            GameObject go = Node(null, "Ranking");
+            go.AddComponent<UIDragCamera>();
+            RankDataSet set = go.AddComponent<RankDataSet>();
+            set.m_pViewUILeftTop = Node(go, "LeftTop").transform;
+            set.m_pViewUIRightBottom = Node(go, "RightBottom").transform;
+            go.AddComponent<UIRank>().pRankDataSet = set;
+            Part<Rank_close_btn>(go, "Close");
+            return go;
+        }
+
+        // One ranking row (under Ranking_viewUI).
+        static GameObject RankingRow()
+        {
+            GameObject go = Node(null, "Ranking_list");
+            go.AddComponent<UIDragCamera>();
+            RankingList row = Part<RankingList>(go, "Row");
+            row.mName = Label(row.gameObject, "Name");
+            row.mCupNum = Label(row.gameObject, "CupNum");
+            row.mRanking = Label(row.gameObject, "Ranking");
+            return go;
+        }
+
+        // A tutorial arrow beside its target: the text under it.
+        static GameObject GuideArrow(string name)
+        {
+            GameObject go = Node(null, name);
+            go.AddComponent<GuideArrow>().mWord = Label(go, "Word");
             return go;
         }
     }

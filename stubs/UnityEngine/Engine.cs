@@ -234,11 +234,18 @@ namespace UnityEngine
                 throw new InvalidOperationException("Engine.Reset called from inside a frame");
             }
             s_iSceneDepth = 0;
-            foreach (GameObject go in s_objects.ToArray())
+            // An OnDestroy may make new objects (BaseBuild.OnDestroy: Client.GetClient makes a
+            // ClientData from its prefab); they go too.
+            for (bool again = true; again; )
             {
-                if (!go.m_bDestroyed && go.m_transform.m_parent == null)
+                again = false;
+                foreach (GameObject go in s_objects.ToArray())
                 {
-                    DestroyNow(go);
+                    if (!go.m_bDestroyed && go.m_transform.m_parent == null)
+                    {
+                        DestroyNow(go);
+                        again = true;
+                    }
                 }
             }
             s_objects.Clear();

@@ -1,0 +1,184 @@
+extern alias gs;
+using System.Collections;
+using UnityEngine;
+using Xunit;
+
+// J, K, L, M, N and the O jobs of issue 12: tasks, awards, the activity, ranking, notices, tips,
+// the HUD pushes and the tutorial, from the Host's scene against the server stand-in.
+public class TaskAwardJobsTests
+{
+    static UserData Data()
+    {
+        return Client.GetUser().GetUserData();
+    }
+
+    static bool Shown(string panel)
+    {
+        return GameObject.Find(panel) != null && Client.GetUIMgr().GetPanelState(panel);
+    }
+
+    static string Text(string path)
+    {
+        return GameObject.Find(path).GetComponent<UILabel>().text;
+    }
+
+    // The windowless tips on screen, as MsgTipNoWindowSub shows them.
+    static bool TipShown(string text)
+    {
+        foreach (MsgTipNoWindowSub sub in Object.FindObjectsOfType(typeof(MsgTipNoWindowSub)))
+        {
+            if (sub.m_pLable.GetComponent<UILabel>().text.Contains(text))
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    static string Tid(int id)
+    {
+        return Client.GetLanguageById(id);
+    }
+
+    // J1: building the elixir mine finishes task 100001: TASK_MODIFY {3, 2, 1 100002}; the finished
+    // and the new task each wait in TaskInform until it is closed.
+    [Fact]
+    public void TaskChangesArriveThroughTaskInform()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            TaskData tasks = Data().GetTaskData();
+            w.Until(() => tasks.TaskDataMap.ContainsKey(100001), "tasks synced");
+            Client.GetIO().BuildCreate(20202, 10, 10);
+            w.Until(() => Shown("TaskInform") && tasks.TaskDataMap[100001].bEnd, "task 100001 finished");
+            Assert.Equal(Tid(858), Text("TaskInform/Title"));
+            w.Do("TaskInform/Leave OnClick");
+            w.Until(() => Shown("TaskInform") && tasks.TaskDataMap.ContainsKey(100002), "task 100002 added");
+            Assert.False(tasks.TaskDataMap.ContainsKey(100001));
+            Assert.Equal(Tid(857), Text("TaskInform/Title"));
+            Assert.Equal(Tid(1403), Text("mainUI/taskList/Info/Name"));
+            w.Do("TaskInform/Leave OnClick");
+            w.Until(() => !Shown("TaskInform"), "TaskInform closed");
+            Assert.Contains(w.Account("player01").Tasks, t => t.Id == 100002);
+            Assert.DoesNotContain(w.Account("player01").Tasks, t => t.Id == 100001);
+        }
+    }
+
+    // J3, O19: the daily list holds a row per daily task; the task list folds and unfolds.
+    [Fact]
+    public void DailyListAndTaskListFold()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            w.Until(() => Data().GetTaskData().TaskDataMap.ContainsKey(200001), "tasks synced");
+            w.Do("mainUI/left_tipbtn OnClick");
+            w.Until(() => Shown("TaskDaily"), "daily panel");
+            Transform rows = GameObject.Find("TaskDaily/TaskDaily_List_parent").transform;
+            int n = 0;
+            foreach (int id in Data().GetTaskData().TaskDataMap.Keys)
+            {
+                n++;
+                Assert.NotNull(rows.Find("TaskDaily_List" + id));
+            }
+            Assert.Equal(n, rows.childCount);
+            Assert.Equal(Client.GetMoney() + "/500", rows.Find("TaskDaily_List200001/Count").GetComponent<UILabel>().text);
+            w.Do("TaskDaily/Close OnClick");
+            Assert.False(Shown("TaskDaily"));
+
+            w.Do("mainUI/taskList/Jia OnClick");
+            Assert.Null(GameObject.Find("mainUI/taskList/Jia"));
+            Assert.Equal(0f, GameObject.Find("mainUI/taskList/Info").transform.localPosition.z);
+            w.Do("mainUI/taskList/Jian OnClick");
+            Assert.NotNull(GameObject.Find("mainUI/taskList/Jia"));
+            Assert.Equal(20000f, GameObject.Find("mainUI/taskList/Info").transform.localPosition.z);
+        }
+    }
+
+    // K1: the day's award is claimed once: the index turns negative, the award's gold arrives;
+    // a second claim gets 90001201 and nothing more.
+    [Fact]
+    public void DailySignInAwardOnce()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            int day = Data().GetUserFlag().iDayAwardID;
+            Assert.True(day > 0);
+            int gold = Client.GetMoney();
+            w.Do("mainUI/role/Prize_Login_btn OnClick");
+            w.Until(() => Shown("qiandao"), "sign-in panel");
+            w.Do("qiandao ClickCall");
+            w.Until(() => w.Account("player01").DayAwardId == -day, "claimed on the server");
+            int awardGold = Client.GetDB().Award.Get(Client.GetDB().DAYAWARD.Get(day).GetInt("Awardid")).GetInt("Gold");
+            w.Until(() => Client.GetMoney() == gold + awardGold, "award gold pushed");
+            Assert.False(GameObject.Find("qiandao/LoginPrize_ui/Day" + day + "/Word") == null);
+            Assert.False(GameObject.Find("mainUI/role/Prize_Login_btn/Effect") != null);
+
+            w.Do("qiandao ClickCall");
+            w.Until(() => TipShown(Tid(70001201)), "already claimed tip");
+            Assert.Equal(gold + awardGold, Client.GetMoney());
+            Assert.Equal(-day, w.Account("player01").DayAwardId);
+        }
+    }
+
+    // K2: the first timed award after its countdown, then the next one's countdown; a claim before
+    // the time is refused by the button and, when sent, by the server.
+    [Fact]
+    public void TimedAwardAfterItsCountdown()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            Assert.Equal(1, Data().GetUserFlag().iCountAwardID);
+            int gold = Client.GetMoney();
+            w.Do("mainUI/role/Prize_time_btn OnClick");
+            w.Until(() => Shown("jishijiangli"), "timed award panel");
+            w.Do("jishijiangli ClickGetPrize");
+            w.Wait(0.3f);
+            Assert.Equal(1, w.Account("player01").CountAwardId);
+
+            w.Server.Advance(60);
+            Engine.RunFrame(61f);
+            w.Until(() => Text("mainUI/role/Prize_time_btn/CutTime") == Tid(2040), "countdown over");
+            w.Do("mainUI/role/Prize_time_btn OnClick");
+            w.Do("jishijiangli ClickGetPrize");
+            w.Until(() => w.Account("player01").CountAwardId == 2, "claimed on the server");
+            w.Until(() => Client.GetMoney() == gold + 100, "award gold pushed");
+            Assert.NotEqual(Tid(2040), Text("mainUI/role/Prize_time_btn/CutTime"));
+            Assert.False(GameObject.Find("jishijiangli/Button").GetComponent<UIImageButton>().isEnabled);
+        }
+    }
+
+    // K3: a code is exchanged once; an unknown or used code gets 90000320.
+    [Fact]
+    public void ExchangeCodeOnce()
+    {
+        using (World w = new World())
+        {
+            lock (w.Server.Lock)
+            {
+                w.Server.ExchangeCodes["GIFT2024"] = 3001;
+            }
+            w.EnterHome("player01", "secret1", "Hero");
+            int gold = Client.GetMoney();
+            w.Do("mainUI/role/Prize_Login_btn OnClick");
+            w.Do("qiandao/GameObject/qiandao_Radio_parent/Radio1 OnClick");
+            w.Do("qiandao/Ma_reward_ui/Ma_Input OnInput GIFT2024");
+            w.Do("qiandao ExchangeClick");
+            w.Until(() => !Shown("qiandao"), "page closed on success");
+            Assert.Contains("GIFT2024", w.Account("player01").UsedCodes);
+            int awardGold = Client.GetDB().Award.Get(3001).GetInt("Gold");
+            w.Until(() => Client.GetMoney() == gold + awardGold, "award gold pushed");
+
+            w.Do("mainUI/role/Prize_Login_btn OnClick");
+            w.Do("qiandao/GameObject/qiandao_Radio_parent/Radio1 OnClick");
+            w.Do("qiandao/Ma_reward_ui/Ma_Input OnInput GIFT2024");
+            w.Do("qiandao ExchangeClick");
+            w.Until(() => TipShown(Tid(70000320)), "used code tip");
+            Assert.True(Shown("qiandao"));
+            Assert.Equal(gold + awardGold, Client.GetMoney());
+        }
+    }
+}
