@@ -371,7 +371,7 @@ namespace Host
                 day.mWord = Node(d, "Word");
             }
             ui.mExchange = Node(go, "Ma_reward_ui");
-            Input(ui.mExchange, "Ma_Input").label.gameObject.name = "Ma_Label";
+            Part<UIInput>(ui.mExchange, "Ma_Input").label = Label(ui.mExchange, "Ma_Label");
             ui.mExchangeReward = Node(go, "Prize_Activity");
             Prize_Activity act = ui.mExchangeReward.AddComponent<Prize_Activity>();
             act.m_ExchangeLabels = new GameObject[3];

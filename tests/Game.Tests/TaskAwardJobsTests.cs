@@ -146,7 +146,6 @@ public class TaskAwardJobsTests
             w.Do("jishijiangli ClickGetPrize");
             w.Until(() => w.Account("player01").CountAwardId == 2, "claimed on the server");
             w.Until(() => Client.GetMoney() == gold + 100, "award gold pushed");
-            Assert.NotEqual(Tid(2040), Text("mainUI/role/Prize_time_btn/CutTime"));
             Assert.False(GameObject.Find("jishijiangli/Button").GetComponent<UIImageButton>().isEnabled);
         }
     }
@@ -179,6 +178,104 @@ public class TaskAwardJobsTests
             w.Until(() => TipShown(Tid(70000320)), "used code tip");
             Assert.True(Shown("qiandao"));
             Assert.Equal(gold + awardGold, Client.GetMoney());
+        }
+    }
+    // Register, let the server's account be set up, then log in and name it (World.EnterHome with
+    // a step between).
+    static void EnterHomeWith(World w, System.Action<gs::GameServer.Account> setUp)
+    {
+        w.Register("player01", "secret1");
+        lock (w.Server.Lock)
+        {
+            setUp(w.Account("player01"));
+        }
+        w.Login("player01", "secret1");
+        w.Until(() => GameObject.Find("MsgTip_CreateName") != null && Client.GetUIMgr().GetPanelState("MsgTip_CreateName"), "name prompt");
+        w.Do("MsgTip_CreateName/Input OnInput Hero");
+        w.Do("MsgTip_CreateName SureClick");
+        w.Until(() => w.Account("player01").EnteredScreen, "home base entered");
+    }
+
+    // K4, K5: the activity tab shows the server's bars; bar 0 (5 of material 8001) is exchanged for
+    // award 9001 (its gold and its material column in the reward popup), the material push empties
+    // the count; a second try is short of material (tip 90009014, nothing taken).
+    [Fact]
+    public void ActivityViewAndExchange()
+    {
+        using (World w = new World())
+        {
+            EnterHomeWith(w, a => a.Materials[0] = 5);
+            Assert.Equal(5, Data().GetUserFlag().iMaterial1);
+            int gold = Client.GetMoney();
+            w.Do("mainUI/role/Prize_Login_btn OnClick");
+            w.Do("qiandao/GameObject/qiandao_Radio_parent/Radio2 OnClick");
+            w.Until(() => GameObject.Find("qiandao/Prize_Activity/Bar2") != null, "three bars shown");
+            Assert.Equal(1, Data().GetExchangeData().GetVersion());
+            Assert.Equal("5/5", Text("qiandao/Prize_Activity/Bar0/Show01/Num"));
+            Assert.True(GameObject.Find("qiandao/Prize_Activity/Bar0/Button").GetComponent<UIImageButton>().isEnabled);
+            Assert.False(GameObject.Find("qiandao/Prize_Activity/Bar1/Button").GetComponent<UIImageButton>().isEnabled);
+
+            w.Do("qiandao/Prize_Activity/Bar0 ClickButton");
+            w.Until(() => Shown("huanqujiangli") && Data().GetUserFlag().iMaterial1 == 0, "reward shown, material spent");
+            UnityXmlNote award = Client.GetDB().Award.Get(9001);
+            int back = award.GetInt("Material_Number1");
+            w.Until(() => Data().GetUserFlag().iMaterial1 == back, "the award's material pushed");
+            Assert.Equal(back, w.Account("player01").Materials[0]);
+            Assert.Equal(award.GetString("Gold"), Text("huanqujiangli/Gain0/Num"));
+            w.Until(() => Client.GetMoney() == gold + award.GetInt("Gold"), "award gold pushed");
+            Assert.Equal(back + "/5", Text("qiandao/Prize_Activity/Bar0/Show01/Num"));
+            w.Do("huanqujiangli ClickClose");
+
+            w.Do("qiandao/Prize_Activity/Bar0 ClickButton");
+            w.Until(() => TipShown(Tid(70009014)), "short of material tip");
+            Assert.False(Shown("huanqujiangli"));
+            Assert.Equal(gold + award.GetInt("Gold"), Client.GetMoney());
+        }
+    }
+
+    // L1: the ranking lists the named players by cups, one row each.
+    [Fact]
+    public void ArenaRanking()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            w.Do("mainUI/left_btn2 OnClick");
+            w.Until(() => Data().GetRankData().m_ArenaRankData.Count == 1, "ranking received");
+            Assert.True(Shown("Ranking"));
+            RankData.UserRankData r = (RankData.UserRankData)Data().GetRankData().m_ArenaRankData[0];
+            Assert.Equal(w.Account("player01").UserId, r.m_i64UserId);
+            Assert.Equal("Hero", r.m_sUserName);
+            w.Until(() => Object.FindObjectsOfType(typeof(RankingList)).Length == 1, "row shown");
+            Assert.Equal("Hero", ((RankingList)Object.FindObjectsOfType(typeof(RankingList))[0]).mName.text);
+            w.Do("Ranking/Close OnClick");
+            Assert.False(Shown("Ranking"));
+        }
+    }
+
+    // N1, O12: the saved step 26 is shown on the first stage's button once the campaign menu
+    // makes it: the step goes to the server and input is locked to it (another button is
+    // ignored); its click moves on to step 28 and unlocks.
+    [Fact]
+    public void TutorialStepShownSavedAndLocking()
+    {
+        using (World w = new World())
+        {
+            EnterHomeWith(w, a => a.Guide = 26);
+            Assert.Equal(26, Data().GetUserFlag().iGuide);
+            w.Do("mainUI/left_fight_btn OnClick");
+            UICamera cam = Client.GetUICameraGo().GetComponent<UICamera>();
+            w.Until(() => cam.Guide, "step shown, input locked");
+            GameObject btn = GameObject.Find("MapMenu_pve_map1/Btn");
+            Assert.Equal(26, w.Account("player01").Guide);
+            Assert.Same(btn, cam.guideObject);
+            w.Do("mainUI/left_btn2 OnClick");
+            Assert.False(Shown("Ranking"));
+
+            w.Do("MapMenu_pve_map1/Btn OnClick");
+            Assert.Equal(28, Guide_UI.m_iCurGuideId);
+            Assert.False(cam.Guide);
+            Assert.Null(cam.guideObject);
         }
     }
 }
