@@ -27,6 +27,10 @@ namespace Host
             { UI + "MapMenu", MapMenu },
             { UI + "MapMenu_group", MapMenuGroup },
             { UI + "gonggao", Notices },
+            { UI + "Shop_ClassUI", ShopClassUI },
+            { UI + "Shop_Bulid_btn_parent", ShopBuildItem },
+            { UI + "Shop_Gold_btn", ShopGoldItem },
+            { UI + "Shop_yuanbao", ShopPay },
             { UI + "GongGaoTitleFrame", () => Node(null, "GongGaoTitleFrame").AddComponent<UITable>().gameObject },
             { UI + "GongGaoTitleList", NoticeTitle },
             { "prefabs/game/MapBlock", MapBlock },
@@ -128,6 +132,7 @@ namespace Host
             go.AddComponent<mainUI>();
             Part<UIGrid>(go, "mainfoot_fun_btn_parent");
             Label(go, "BuildNameAndLv");
+            Part<right_fight_btn>(go, "right_fight_btn");
 
             role r = Part<role>(go, "role");
             GameObject bar = r.gameObject;
@@ -138,6 +143,7 @@ namespace Host
             r.gold = Label(bar, "gold");
             r.prolist1 = Label(bar, "prolist1");
             r.prolist2 = Part<UIImageButton>(bar, "proList_btn");
+            r.prolist2.gameObject.AddComponent<prolist2>();
             Label(r.prolist2.gameObject, "time");
             r.exp = Part<UISlider>(bar, "exp");
             r.mExpWord = Label(bar, "mExpWord");
@@ -227,6 +233,84 @@ namespace Host
             GameObject go = Node(null, "GongGaoTitleList");
             go.AddComponent<UIDragCamera>();
             Part<NoticeList>(go, "Title").mTitle = Label(go, "Label");
+            return go;
+        }
+
+        // The shop: title, the category buttons Shop_Class_0..5 (shop_btn types 1..6) under
+        // Shop_Class_Drag, the item list Shop_Item_parent with its grid Shop_time_uigrid, the
+        // currency bars with their "num" labels, the return and close buttons.
+        static GameObject ShopClassUI()
+        {
+            GameObject go = Node(null, "Shop_ClassUI");
+            shop_main shop = go.AddComponent<shop_main>();
+            shop.m_title = Part<UISprite>(go, "Title");
+            shop.m_footbk = Node(go, "footbk");
+            shop.m_footbk2 = Node(go, "footbk2");
+            Part<shop_return_btn>(go, "Shop_return_btn");
+            Part<shop_close_btn>(go, "Shop_close_btn");
+            foreach (string bar in new string[] { "Shop_coin_parent", "Shop_jade_parent", "Shop_res_parent" })
+            {
+                Label(Node(go, bar), "num");
+            }
+            GameObject classes = Node(go, "Shop_Class_Drag");
+            for (int i = 0; i < 6; ++i)
+            {
+                Part<shop_btn>(classes, "Shop_Class_" + i).m_type = i + 1;
+            }
+            GameObject items = Node(go, "Shop_Item_parent");
+            items.AddComponent<shop_item_parent>();
+            items.AddComponent<UIDraggablePanel>();
+            Part<UIGrid>(items, "Shop_time_uigrid");
+            return go;
+        }
+
+        // A building entry of the shop: the button (shop_bulid_btn) with its labels, icon and
+        // condition marks, beside the info, can-buy and cannot-buy faces.
+        static GameObject ShopBuildItem()
+        {
+            GameObject go = Node(null, "Shop_Bulid_btn_parent");
+            shop_bulid_btn btn = Part<shop_bulid_btn>(go, "Shop_Bulid_btn");
+            GameObject b = btn.gameObject;
+            b.AddComponent<UIImageButton>();
+            btn.m_icon = Node(b, "Icon");
+            btn.mCondition = Label(b, "Condition").gameObject;
+            btn.mNumOver = Node(b, "NumOver");
+            Part<UISprite>(b, "BUlid_cost_icon");
+            Label(b, "Bulid_name");
+            Label(b, "Bulid_time");
+            Label(b, "Bulid_cost_num");
+            Label(b, "Bulid_bulid_num");
+            GameObject info = Part<UIImageButton>(go, "Shop_Bulid_info_btn").gameObject;
+            Label(info, "Label");
+            Part<UISprite>(info, "Background");
+            Node(go, "Bulid_info_can_buy_btn");
+            Node(go, "Bulid_info_cannot_btn");
+            return go;
+        }
+
+        // A resource pack or shield entry of the shop.
+        static GameObject ShopGoldItem()
+        {
+            GameObject go = Node(null, "Shop_Gold_btn");
+            Shop_Gold_btn btn = go.AddComponent<Shop_Gold_btn>();
+            btn.mName = Label(go, "Name");
+            btn.mNum = Label(go, "Num");
+            btn.mCost = Label(go, "Cost");
+            btn.mIcon = Node(go, "Icon");
+            return go;
+        }
+
+        // The top-up panel: the buttons Pay0..Pay4 (shop_Pay_button 0..4) send ButtonClick to it.
+        static GameObject ShopPay()
+        {
+            GameObject go = Node(null, "Shop_yuanbao");
+            go.AddComponent<Shop_Pay>();
+            for (int i = 0; i < 5; ++i)
+            {
+                shop_Pay_button btn = Part<shop_Pay_button>(go, "Pay" + i);
+                btn.mIndex = i;
+                btn.mParentManager = go;
+            }
             return go;
         }
 

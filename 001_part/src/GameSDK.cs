@@ -5,8 +5,8 @@ using UnityEngine;
 /// ClientData. There is no platform SDK here, so the game keeps its own flow: the account and
 /// password from the login screen go to the game's server, recharge opens the game's own top-up
 /// panel (Shop_yuanbao), there is no platform toolbar, and exit shows the game's own quit prompt.
-/// A payment is handed to the app-store stand-in (AppStore), which answers unpaid unless a test
-/// set it to paid.
+/// A payment is the game's in-app purchase (ClientIO.BuyBegin, then IAP to the app-store
+/// stand-in, which answers unpaid unless a test set it to paid).
 /// </summary>
 public class GameSDK : MonoBehaviour
 {
@@ -99,19 +99,15 @@ public class GameSDK : MonoBehaviour
     }
 
     /// <summary>
-    /// Top-up of money (RMB, Shop_Pay amounts 10 to 500). The purchase goes to the app store; an
-    /// unpaid one credits nothing. A paid one is credited by the server when the store tells it,
-    /// not by the client.
+    /// Top-up of money (RMB, Shop_Pay amounts 10 to 500). The game's own top-up panel is the
+    /// in-app purchase: the amount is the item of ClientIO.BuyBegin (region 充值), the server's
+    /// order comes back to User.BuyBeginAck, which hands the product to the store (IAP), and the
+    /// store's answer reaches User.BuyProSuccess. Unpaid, nothing is sent on; a paid purchase is
+    /// credited by the server after its receipt check, not by the client.
     /// </summary>
     public void Pay(string money)
     {
-        string sReceipt = AppStore.Purchase(money);
-        if (string.IsNullOrEmpty(sReceipt))
-        {
-            Client.print("Pay fail! money=" + money);
-            return;
-        }
-        Client.print("Pay " + money + " receipt=" + sReceipt);
+        Client.GetIO().BuyBegin(System.Convert.ToInt32(money));
     }
 
     public bool IsSDKToolbar()

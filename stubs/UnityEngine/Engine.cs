@@ -234,11 +234,18 @@ namespace UnityEngine
                 throw new InvalidOperationException("Engine.Reset called from inside a frame");
             }
             s_iSceneDepth = 0;
-            foreach (GameObject go in s_objects.ToArray())
+            // An OnDestroy may make a new object (BaseBuild.OnDestroy reaches Client.GetClient,
+            // which makes a ClientData from its prefab): that one goes too, in a further pass.
+            for (bool bAny = true; bAny; )
             {
-                if (!go.m_bDestroyed && go.m_transform.m_parent == null)
+                bAny = false;
+                foreach (GameObject go in s_objects.ToArray())
                 {
-                    DestroyNow(go);
+                    if (!go.m_bDestroyed && go.m_transform.m_parent == null)
+                    {
+                        DestroyNow(go);
+                        bAny = true;
+                    }
                 }
             }
             s_objects.Clear();
