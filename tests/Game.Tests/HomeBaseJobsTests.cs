@@ -150,7 +150,7 @@ public class HomeBaseJobsTests
             Enter(w);
             w.Do("OpMapArea OnSelectBuild 1");
             w.Do("FunctionBtn1/FunctionBtn OnClick");
-            w.Do("OpMapArea SendUpLevelMsg 1");
+            w.Do("LevelUpUI/LevelUp_btn_ensure OnClick");
 
             w.Until(() => Builds().BuildDataMap[1].iLv == 2, "level 2");
             Assert.Equal(2, w.Account("player01").Buildings[1].Lv);
