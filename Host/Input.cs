@@ -17,7 +17,7 @@ namespace Host
         /// <summary>
         /// Queues a line for the next frame (any thread). The object is found by name or path
         /// ("LoadUI/Login/UserId"); the argument is converted to the type the method takes (int,
-        /// float, bool or string).
+        /// float, bool, string, or a point "x,y,z" as a ground tap's raycast hit gives it).
         /// </summary>
         public static void Deliver(string line)
         {
@@ -104,6 +104,11 @@ namespace Host
             if (type == typeof(bool) && bool.TryParse(text, out b))
             {
                 return b;
+            }
+            string[] xyz = text.Split(',');
+            if (type == typeof(Vector3) && xyz.Length == 3)
+            {
+                return new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture));
             }
             return text;
         }

@@ -26,6 +26,12 @@ namespace Host
             { UI + "FBloading", () => Node(null, "FBloading").AddComponent<FBloading>().gameObject },
             { UI + "MapMenu", MapMenu },
             { UI + "MapMenu_group", MapMenuGroup },
+            { UI + "MapOpenAndMop", MapOpenAndMop },
+            { UI + "MapMopUI", MapMopUI },
+            { UI + "FiightUI", FiightUI },
+            { UI + "FightUI_Soldier_icon", SoldierIcon },
+            { UI + "FiightEndUI", FiightEndUI },
+            { UI + "ResourceGainText", GainText },
             { UI + "gonggao", Notices },
             { UI + "GongGaoTitleFrame", () => Node(null, "GongGaoTitleFrame").AddComponent<UITable>().gameObject },
             { UI + "GongGaoTitleList", NoticeTitle },
@@ -51,7 +57,10 @@ namespace Host
             }
             if (path.StartsWith("prefabs/soldier/"))
             {
-                return Node(null, path.Substring(path.LastIndexOf('/') + 1)).AddComponent<BaseSoldier>().gameObject;
+                GameObject soldier = Node(null, path.Substring(path.LastIndexOf('/') + 1));
+                soldier.AddComponent<BaseSoldier>();
+                TopInfo(soldier);
+                return soldier;
             }
             return null;
         }
@@ -127,6 +136,7 @@ namespace Host
             GameObject go = Node(null, "mainUI");
             go.AddComponent<mainUI>();
             Part<UIGrid>(go, "mainfoot_fun_btn_parent");
+            Part<left_fight_btn>(go, "left_fight_btn");
             Label(go, "BuildNameAndLv");
 
             role r = Part<role>(go, "role");
@@ -207,6 +217,107 @@ namespace Host
             return go;
         }
 
+        // A stage's dialog: open it, or sweep it n times (the count typed into Input).
+        static GameObject MapOpenAndMop()
+        {
+            GameObject go = Node(null, "MapOpenAndMop");
+            MapOpenAndMop dlg = go.AddComponent<MapOpenAndMop>();
+            dlg.mCost = Label(go, "Cost");
+            dlg.mTime = Label(go, "Time");
+            dlg.mJade = Label(go, "Jade");
+            dlg.mInput = Input(go, "Input");
+            dlg.mMop = Part<UIImageButton>(go, "Mop");
+            return go;
+        }
+
+        // A running sweep: its labels, the state words and its Finish and Cancel buttons.
+        static GameObject MapMopUI()
+        {
+            GameObject go = Node(null, "MapMopUI");
+            MapMopUI mop = go.AddComponent<MapMopUI>();
+            mop.mName = Label(go, "Name");
+            mop.mTime = Label(go, "Time");
+            mop.mMopNum = Label(go, "MopNum");
+            mop.mWordMoping = Node(go, "WordMoping");
+            mop.mWordMoped = Node(go, "WordMoped");
+            mop.mIconObject = Node(go, "Icon");
+            mop.mFinish = Node(go, "Finish");
+            mop.mCancel = Node(go, "Cancel");
+            mop.mShowReward = Node(go, "ShowReward");
+            return go;
+        }
+
+        // The battle screen: both sides' labels and bars, the stars, the hero pictures and the
+        // troop icons' grid "Grid".
+        static GameObject FiightUI()
+        {
+            GameObject go = Node(null, "FiightUI");
+            FiightUI ui = go.AddComponent<FiightUI>();
+            ui.mUIDraggablePanel = Part<UIDraggablePanel>(go, "Panel");
+            ui.mGrid = Part<UIGrid>(ui.mUIDraggablePanel.gameObject, "Grid");
+            ui.mOtherIcon = Part<UISprite>(go, "OtherIcon");
+            ui.mOtherName = Label(go, "OtherName");
+            ui.mOtherMoney = Label(go, "OtherMoney");
+            ui.mOtherJade = Label(go, "OtherJade");
+            ui.mSelfMoney = Label(go, "SelfMoney");
+            ui.mSelfJade = Label(go, "SelfJade");
+            ui.mSelfGold = Label(go, "SelfGold");
+            ui.mPlan = Label(go, "Plan");
+            ui.mCutTime = Label(go, "CutTime");
+            ui.mMoneySilider = Part<UISlider>(go, "MoneySlider");
+            ui.mJadeSilider = Part<UISlider>(go, "JadeSlider");
+            ui.mFindNext = Part<UIImageButton>(go, "FindNext");
+            ui.mPvpCup = Node(go, "PvpCup");
+            ui.mWinCup = Label(ui.mPvpCup, "WinCup");
+            ui.mFailCup = Label(ui.mPvpCup, "FailCup");
+            ui.mMaxMoney = Label(go, "MaxMoney");
+            ui.mMaxJade = Label(go, "MaxJade");
+            ui.mOtherHeroIcon = Node(go, "OtherHeroIcon");
+            ui.mSelfIcon = Node(go, "SelfIcon");
+            ui.mOtherHeroWord = Node(go, "OtherHeroWord");
+            ui.mSelfHeroWord = Node(go, "SelfHeroWord");
+            ui.mStar1 = Node(go, "Star1");
+            ui.mStar2 = Node(go, "Star2");
+            ui.mStar3 = Node(go, "Star3");
+            ui.mInfoWord = Node(go, "InfoWord");
+            return go;
+        }
+
+        // One troop icon of the battle and result screens.
+        static GameObject SoldierIcon()
+        {
+            GameObject go = Node(null, "FightUI_Soldier_icon");
+            FightUI_Soldier_icon icon = go.AddComponent<FightUI_Soldier_icon>();
+            icon.mNum = Label(go, "Num");
+            icon.mLv = Label(go, "Lv");
+            icon.mIcon = Node(go, "Icon");
+            icon.mLight = Node(go, "Light");
+            icon.mBtn = Node(go, "Btn");
+            return go;
+        }
+
+        // The result screen: stars, win/lose words, the reward labels and the used troops' grid.
+        static GameObject FiightEndUI()
+        {
+            GameObject go = Node(null, "FiightEndUI");
+            FiightEndUI end = go.AddComponent<FiightEndUI>();
+            end.mStar1 = Node(go, "Star1");
+            end.mStar2 = Node(go, "Star2");
+            end.mStar3 = Node(go, "Star3");
+            end.mStar1ed = Node(go, "Star1ed");
+            end.mStar2ed = Node(go, "Star2ed");
+            end.mStar3ed = Node(go, "Star3ed");
+            end.mWinWord = Node(go, "WinWord");
+            end.mFailureWord = Node(go, "FailureWord");
+            end.mReward2 = Label(go, "Reward2");
+            end.mReward3 = Label(go, "Reward3");
+            end.mReward4 = Label(go, "Reward4");
+            end.mReward5 = Label(go, "Reward5");
+            end.mUIDraggablePanel = Part<UIDraggablePanel>(go, "Panel");
+            end.mGrid = Part<UIGrid>(end.mUIDraggablePanel.gameObject, "SoldierGrid");
+            return go;
+        }
+
         // The notice board shown at the end of loading when there are notices: its view corners
         // and its close button (NoticeView.ClickCloseSure ends the loading).
         static GameObject Notices()
@@ -246,7 +357,24 @@ namespace Host
             build.m_gBuild = Node(go, "Build");
             build.m_gGrass = Part<tk2dTiledSprite>(go, "Grass").gameObject;
             build.m_gAnimation = Node(go, "Animation");
+            TopInfo(go);
             return go;
+        }
+
+        // A floating number (a collection, or the hit points a fighter loses).
+        static GameObject GainText()
+        {
+            GameObject go = Node(null, "ResourceGainText");
+            go.AddComponent<ResourceGainText>().m_pLable = Label(go, "Label");
+            return go;
+        }
+
+        // The life bar over a building or a soldier (the battle's hit points and effect anchor).
+        static void TopInfo(GameObject parent)
+        {
+            BuildTopInfo top = Part<BuildTopInfo>(parent, "TopInfo");
+            top.m_gBuildLife = Part<BuildLife>(top.gameObject, "Life");
+            top.m_gBuildLife.m_pLife = Part<tk2dSlicedSprite>(top.m_gBuildLife.gameObject, "Bar");
         }
 
         // A tip window: title and body labels (MsgTipWindow.InitShowData).

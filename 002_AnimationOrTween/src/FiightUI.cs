@@ -450,6 +450,7 @@ public class FiightUI : MonoBehaviour {
         ArrayList SoldierDataList = new ArrayList();
         SoldierDataObj.i64DefID = iDefId;
         SoldierDataObj.iCount = 1;
+        SoldierDataList.Add(SoldierDataObj);
         FightBeginDataObj.FightSoldierDataList = SoldierDataList;
 
         if(!bIsStart){
