@@ -230,6 +230,7 @@ public class MapOpenAndMop : MonoBehaviour
         _data.iCount = 0;
         _data.iEndcount = iMopCount;
         _data.iTm = 0;
+        Client.GetUser().GetUserData().GetMapData().m_dPveData.dMopUpData = _data;
         Client.HidePanel("MapOpenAndMop");
         Client.ShowPanel("MapMopUI");
         Client.Find("MapMopUI").GetComponent<MapMopUI>().SetMopData(_data);

@@ -64,7 +64,7 @@ public class PveMap : BaseMap
     {
         // IsMop is true when no sweep is running, so a cancel is sent only when no sweep is
         // active.
-        if (!IsMop( ))
+        if (IsMop( ))
             return;
         Protocol.GameMap.MopUpMapCencel m_Data = PackBuild.GetPackBuild( ).GetGameMapMopCancle( _mapid );
         Client.GetIO( ).SendIoMsg( m_Data.nMsgID , m_Data );

@@ -7,6 +7,8 @@ using Account = gs::GameServer.Account;
 // F: the map and battle jobs, from the Host's scene against the server stand-in.
 public class MapBattleJobsTests
 {
+    const string Ground = "-1120,0,1120";   // a free tile of the battle map (tile 2,2)
+
     // Registers, sets the account up on the server, then logs in, names it and enters home.
     static void Enter(World w, string id, Action<Account> setup)
     {
@@ -27,34 +29,422 @@ public class MapBattleJobsTests
         a.Soldiers[201] = new gs::GameServer.Soldier { Kind = 201, Count = 5, Lv = 1 };
     }
 
+    static MapData Maps()
+    {
+        return Client.GetUser().GetUserData().GetMapData();
+    }
+
+    static long FightSign()
+    {
+        return Client.GetUser().GetUserData().GetUserBaseData().userRes.i64FightSign;
+    }
+
+    // Whether a tip with this id is up (a tip window or a windowless line).
+    static bool Tip(int id)
+    {
+        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MsgTip)))
+        {
+            MsgTip t = (MsgTip)o;
+            if (t.info.id == id && t.info.state)
+            {
+                return true;
+            }
+        }
+        return false;
+    }
+
+    static void Frames(int n)
+    {
+        for (int i = 0; i < n; i++)
+        {
+            Engine.RunFrame();
+        }
+    }
+
+    // The campaign menu, then stage n's dialog.
+    static void StageDialog(World w, int n)
+    {
+        w.Do("mainUI/left_fight_btn OnClick");
+        w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
+        w.Do("MapMenu_group1/MapMenu_group_grid/MapMenu_pve_map" + n + " ClickOpen");
+    }
+
+    // The curtain's close animation ends: the open request goes; then the battle screen is built.
+    static void Curtain(World w, Func<bool> open)
+    {
+        w.Until(() => GameObject.Find("FBloading") != null, "curtain");
+        w.Do("FBloading CloseAniPlayEnd");
+        w.Until(open, "battle map open");
+        w.Until(() => GameObject.Find("FiightUI") != null, "battle screen");
+        Frames(3);
+    }
+
+    // The first deploy starts the fight; leaving after it ends it; the result screen's home button.
+    static void DeployLeaveAndGoHome(World w, string id)
+    {
+        w.Do("FiightUI CreateSoldier " + Ground);
+        w.Until(() => w.Account(id).MapStarted, "map started");
+        w.Do("FiightUI SetLeaveMap");
+        w.Until(() => GameObject.Find("FiightEndUI") != null, "result screen");
+        w.Do("FiightEndUI ClickBackHome");
+        w.Do("FBloading CloseAniPlayEnd");
+        w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME && GameObject.Find("mainUI") != null, "home");
+    }
+
     [Fact]
-    public void FightAPveMap()
+    public void CampaignMenuShowsStarsAndFightSignsAndRefreshes()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => a.PveStars[10101] = 2);
+            w.Do("mainUI/left_fight_btn OnClick");
+            w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
+            MapMenu menu = GameObject.Find("MapMenu").GetComponent<MapMenu>();
+            Assert.Equal(2, Maps().m_dPveData.dPveEndData[10101].iStar);
+            Assert.Equal("2/180", menu.mPveStar.text);
+            Assert.Equal("50/360", menu.mFightSign.text);
+
+            // The mapdata event refreshes the menu.
+            Maps().AddPveEndData(10102, 3);
+            Assert.Equal("5/180", menu.mPveStar.text);
+        }
+    }
+
+    [Fact]
+    public void ALockedStageDoesNotOpen()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => { });
+            StageDialog(w, 2);
+            Frames(3);
+            Assert.Null(GameObject.Find("MapOpenAndMop"));
+        }
+    }
+
+    [Fact]
+    public void FightAPveMapFromOpenToHome()
     {
         using (World w = new World())
         {
             Enter(w, "player01", Troops);
-            UserData data = Client.GetUser().GetUserData();
-            w.Do("mainUI/left_fight_btn OnClick");
-            w.Until(() => GameObject.Find("MapMenu") != null, "menu");
-            w.Do("MapMenu_group1/MapMenu_group_grid/MapMenu_pve_map1 ClickOpen");
-            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "open/mop");
+            StageDialog(w, 1);
+            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
             w.Do("MapOpenAndMop OpenMap");
+            Curtain(w, () => w.Account("player01").MapId == 10101);
+            w.Until(() => FightSign() == 45, "fight signs paid");
+            Assert.Equal(User.MapType.FB, Client.GetUser().GetCurMapType());
+            Assert.Equal(10101, GameObject.Find("FiightUI").GetComponent<FiightUI>().GetFBMapId());
+
+            DeployLeaveAndGoHome(w, "player01");
+            Assert.Equal(45, w.Account("player01").FightSign);
+            Assert.Equal(4, w.Account("player01").Soldiers[201].Count);
+            Assert.Equal(4, Client.GetUser().GetUserData().GetSoldierData().UserSoldierDataList[201].iCount);
+            Assert.Equal(0, w.Account("player01").MapId);
+        }
+    }
+
+    [Fact]
+    public void AStageDoesNotOpenWithoutFightSignsOrTroops()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => a.FightSign = 4);
+            StageDialog(w, 1);
+            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
+            w.Do("MapOpenAndMop OpenMap");
+            w.Until(() => Tip(10053), "tip 10053");
+
+            // Enough signs, but no troops.
+            lock (w.Server.Lock)
+            {
+                w.Account("player01").FightSign = 50;
+            }
+            Client.GetUser().GetUserData().GetUserBaseData().userRes.i64FightSign = 50;
+            w.Do("MapOpenAndMop OpenMap");
+            w.Until(() => Tip(10075), "tip 10075");
+            Frames(3);
+            Assert.Null(GameObject.Find("FBloading"));
+            Assert.Equal(0, w.Account("player01").MapId);
+        }
+    }
+
+    [Fact]
+    public void RetreatWhenTheCountdownEndsBeforeTheFirstDeploy()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", Troops);
+            StageDialog(w, 1);
+            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
+            w.Do("MapOpenAndMop OpenMap");
+            Curtain(w, () => w.Account("player01").MapId == 10101);
+            for (int i = 0; i < 32; i++)
+            {
+                Engine.RunFrame(1f);
+            }
+            w.Until(() => w.Account("player01").MapId == 0, "left on the server");
             w.Do("FBloading CloseAniPlayEnd");
-            w.Until(() => w.Account("player01").MapId == 10101, "map open");
-            w.Until(() => GameObject.Find("FiightUI") != null, "fight ui");
-            for (int i = 0; i < 5; i++) Engine.RunFrame();
-            FiightUI fui = GameObject.Find("FiightUI").GetComponent<FiightUI>();
-            Console.WriteLine("DBG sel=" + fui.GetSelectSoldier() + " enable=" + fui.m_pMapEnableShow.IsEnableByPoint(new Vector3(-1120, 0, 1120)));
-            w.Do("FiightUI CreateSoldier -1120,0,1120");
-            w.Until(() => w.Account("player01").MapStarted, "map started");
-            for (int i = 0; i < 4; i++) w.Do("FiightUI CreateSoldier -1120,0,1120");
-            for (int i = 0; i < 1200 && GameObject.Find("FiightEndUI") == null; i++) Engine.RunFrame(0.1f);
-            Console.WriteLine("DBG after sim end=" + (GameObject.Find("FiightEndUI") != null));
-            w.Do("FiightUI SetLeaveMap");
-            w.Until(() => GameObject.Find("FiightEndUI") != null, "end ui");
-            w.Do("FiightEndUI ClickBackHome");
+            w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME, "home");
+            Assert.Equal(50, w.Account("player01").FightSign);
+            Assert.Equal(5, w.Account("player01").Soldiers[201].Count);
+        }
+    }
+
+    static Account Foe(World w)
+    {
+        Account foe = w.Server.NewAccount("enemy01", "secret1");
+        lock (w.Server.Lock)
+        {
+            foe.NickName = "Foe";
+            foe.Gold = 500;
+        }
+        return foe;
+    }
+
+    [Fact]
+    public void PvpRaidBuildsTheOpponentsBaseAndMovesCups()
+    {
+        using (World w = new World())
+        {
+            Account foe = Foe(w);
+            Enter(w, "player01", a => { Troops(a); a.Lv = 10; a.Cups = 100; });
+            w.Do("mainUI/left_fight_btn OnClick");
+            w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
+            w.Do("MapMenu FindPvpMap");
+            Curtain(w, () => w.Account("player01").MapId == 30001);
+            w.Until(() => Maps().m_PvpOtherInfoData.sName == "Foe", "opponent in MapData");
+            Assert.Equal(foe.Buildings.Count, Maps().m_PvpOtherBuildMap.dPvpOtherBuildMap.Count);
+            Assert.Equal(User.MapType.FB, Client.GetUser().GetCurMapType());
+
+            DeployLeaveAndGoHome(w, "player01");
+            Account me = w.Account("player01");
+            Assert.Equal(800, me.Gold);
+            Assert.Equal(90, me.Cups);
+            Assert.Equal(10, foe.Cups);
+            Assert.Single(foe.BattleLogs);
+            Assert.Equal(me.UserId, foe.BattleLogs[0].EnemyId);
+        }
+    }
+
+    [Fact]
+    public void PvpRaidNeedsLevelTenAndNoShield()
+    {
+        using (World w = new World())
+        {
+            Foe(w);
+            Enter(w, "player01", Troops);
+            w.Do("mainUI/left_fight_btn OnClick");
+            w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
+            w.Do("MapMenu FindPvpMap");
+            w.Until(() => Tip(10067), "tip 10067");
+
+            Client.GetUser().GetUserData().GetUserBaseData().nLv = 10;
+            Client.GetUser().GetUserData().GetUserBaseData().nShield = 3600;
+            w.Do("MapMenu FindPvpMap");
+            w.Until(() => Tip(10027), "tip 10027");
+            Frames(3);
+            Assert.Null(GameObject.Find("FBloading"));
+            Assert.Equal(0, w.Account("player01").MapId);
+            Assert.Equal(1000, w.Account("player01").Gold);
+        }
+    }
+
+    [Fact]
+    public void RevengeOpensTheAttackersBase()
+    {
+        using (World w = new World())
+        {
+            Account foe = Foe(w);
+            Enter(w, "player01", Troops);
+            // Pkrizhi_list_parent.Revenge's call, with the attacker of the battle log.
+            Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(30002, foe.UserId);
+            Curtain(w, () => w.Account("player01").MapId == 30002);
+            w.Until(() => Maps().m_PvpOtherInfoData.sName == "Foe", "attacker in MapData");
+            Assert.Equal(foe.UserId, w.Account("player01").FoeId);
+            Assert.Equal(800, w.Account("player01").Gold);
+        }
+    }
+
+    [Fact]
+    public void FriendlyBattleOpensTheFriendsBaseOnlyForAFriend()
+    {
+        using (World w = new World())
+        {
+            Account foe = Foe(w);
+            Enter(w, "player01", a => { Troops(a); a.Friends.Add(foe.UserId); foe.Friends.Add(a.UserId); });
+            w.Until(() => Client.GetUser().GetUserData().GetFriendData().GetFriendDataById(foe.UserId) != null, "friend synced");
+            // FriendFunBtn_parent.LookClan's call.
+            Client.GetOpMap().GetComponent<FriendManager>().CompareNotes(foe.UserId);
+            Curtain(w, () => w.Account("player01").MapId == 30003);
+            w.Until(() => Maps().m_PvpOtherInfoData.sName == "Foe", "friend's base in MapData");
+            DeployLeaveAndGoHome(w, "player01");
+            Assert.Equal(1000, w.Account("player01").Gold);
+            Assert.Equal(0, foe.Cups);
+            Assert.Empty(foe.BattleLogs);
+
+            // Not a friend: nothing is sent.
+            Client.GetOpMap().GetComponent<FriendManager>().CompareNotes(foe.UserId + 100);
+            Frames(3);
+            Assert.False(Client.GetUIMgr().GetPanelState("FBloading"));
+        }
+    }
+
+    [Fact]
+    public void ActivityMapUsesAnAttemptAndTheDailyResetRefillsIt()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => { Troops(a); a.Ectivity[20001][0] = 1; });
+            w.Until(() => Maps().m_dPveEctivityData.dPveEctivitySingleData.ContainsKey(20001), "attempts synced");
+            Assert.Equal(1, Maps().m_dPveEctivityData.dPveEctivitySingleData[20001].iCount);
+            // MapDailyList.JionInActivity's call.
+            Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(20001, 0);
+            Curtain(w, () => w.Account("player01").MapId == 20001);
+            Assert.Equal(0, w.Account("player01").Ectivity[20001][0]);
+            DeployLeaveAndGoHome(w, "player01");
+
+            // No attempt left: the server refuses and nothing opens.
+            Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(20001, 0);
             w.Do("FBloading CloseAniPlayEnd");
-            w.Until(() => GameObject.Find("mainUI") != null, "home");
+            w.Wait(0.5f);
+            Assert.Equal(0, w.Account("player01").MapId);
+
+            w.Server.Advance(86400);
+            w.Until(() => Maps().m_dPveEctivityData.dPveEctivitySingleData[20001].iCount == 3, "attempts reset");
+            Assert.Equal(3, w.Account("player01").Ectivity[20001][0]);
+        }
+    }
+
+    static void Sweeper(Account a)
+    {
+        a.Lv = 5;
+        a.PveStars[10101] = 3;
+    }
+
+    static void BeginMop(World w, int count)
+    {
+        StageDialog(w, 1);
+        w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
+        w.Do("MapOpenAndMop/Input/Label OnInput x");
+        GameObject.Find("MapOpenAndMop").GetComponent<MapOpenAndMop>().mInput.label.text = count.ToString();
+        w.Do("MapOpenAndMop BeginMop");
+    }
+
+    [Fact]
+    public void MopUpRunsItsCountdownAndEndsWithThePush()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", Sweeper);
+            BeginMop(w, 2);
+            w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
+            MapMopUI ui = GameObject.Find("MapMopUI").GetComponent<MapMopUI>();
+            Assert.Equal("0/2", ui.mMopNum.text);
+            Assert.True(ui.mCancel.activeSelf);
+            Assert.Equal(2, w.Account("player01").MopUp.Count);
+            w.Until(() => FightSign() == 40, "fight signs paid");
+
+            w.Server.Advance(120);
+            w.Until(() => !ui.mCancel.activeSelf, "sweep over");
+            Assert.Null(w.Account("player01").MopUp);
+            Assert.True(ui.mShowReward.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void MopUpNeedsLevelFive()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => a.PveStars[10101] = 3);
+            BeginMop(w, 2);
+            w.Until(() => Tip(10062), "tip 10062");
+            Assert.Null(w.Account("player01").MopUp);
+        }
+    }
+
+    [Fact]
+    public void CancelARunningMopUp()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", Sweeper);
+            BeginMop(w, 2);
+            w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
+            w.Until(() => FightSign() == 40, "fight signs paid");
+            w.Do("MapMopUI ClickCancle");
+            w.Until(() => w.Account("player01").MopUp == null, "sweep cancelled");
+            Assert.Equal(50, w.Account("player01").FightSign);
+            w.Until(() => !GameObject.Find("MapMopUI").GetComponent<MapMopUI>().mCancel.activeSelf, "panel ended");
+        }
+    }
+
+    [Fact]
+    public void FinishAMopUpNowForMoney()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", Sweeper);
+            BeginMop(w, 2);
+            w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
+            MapMopUI ui = GameObject.Find("MapMopUI").GetComponent<MapMopUI>();
+            w.Do("MapMopUI ClickFinish");
+            w.Until(() => !ui.mCancel.activeSelf, "sweep over");
+            Assert.Null(w.Account("player01").MopUp);
+            Assert.Equal(497, w.Account("player01").Money);
+        }
+    }
+
+    [Fact]
+    public void FinishAMopUpNowWithoutMoneyShowsTheTip()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => { Sweeper(a); a.Money = 0; });
+            BeginMop(w, 2);
+            w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
+            w.Do("MapMopUI ClickFinish");
+            w.Wait(0.5f);
+            Assert.NotNull(w.Account("player01").MopUp);
+            Assert.True(GameObject.Find("MapMopUI").GetComponent<MapMopUI>().mCancel.activeSelf);
+        }
+    }
+
+    [Fact]
+    public void BuyFightSigns()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => { });
+            w.Do("mainUI/left_fight_btn OnClick");
+            w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
+            w.Do("MapMenu ClickAddFightSign");
+            w.Until(() => Tip(10085), "tip 10085");
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+            w.Until(() => FightSign() == 150, "fight signs bought");
+            Assert.Equal(1, Client.GetUser().GetUserData().GetUserFlag().iBuyFightSignCount);
+            Assert.Equal("150/360", GameObject.Find("MapMenu").GetComponent<MapMenu>().mFightSign.text);
+            Assert.Equal(150, w.Account("player01").FightSign);
+            Assert.Equal(450, w.Account("player01").Money);
+        }
+    }
+
+    [Fact]
+    public void FightSignsAboveTheCapAreRefused()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => a.FightSign = 300);
+            w.Do("mainUI/left_fight_btn OnClick");
+            w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
+            w.Do("MapMenu ClickAddFightSign");
+            w.Until(() => Tip(10085), "tip 10085");
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+            w.Wait(0.5f);
+            Assert.Equal(0, Client.GetUser().GetUserData().GetUserFlag().iBuyFightSignCount);
+            Assert.Equal(300, w.Account("player01").FightSign);
+            Assert.Equal(500, w.Account("player01").Money);
         }
     }
 }
