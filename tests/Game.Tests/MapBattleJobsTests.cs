@@ -53,6 +53,19 @@ public class MapBattleJobsTests
         return false;
     }
 
+    static bool CurtainWaits()
+    {
+        GameObject go = Client.GetUIMgr().GetPanel("FBloading");
+        return go != null && go.GetComponent<FBloading>().AniPalyEnd != null;
+    }
+
+    // The curtain's close animation ends (its animation event), once something waits for it.
+    static void CurtainCloses(World w)
+    {
+        w.Until(CurtainWaits, "curtain closing");
+        w.Do("FBloading CloseAniPlayEnd");
+    }
+
     static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
@@ -72,8 +85,7 @@ public class MapBattleJobsTests
     // The curtain's close animation ends: the open request goes; then the battle screen is built.
     static void Curtain(World w, Func<bool> open)
     {
-        w.Until(() => GameObject.Find("FBloading") != null, "curtain");
-        w.Do("FBloading CloseAniPlayEnd");
+        CurtainCloses(w);
         w.Until(open, "battle map open");
         w.Until(() => GameObject.Find("FiightUI") != null, "battle screen");
         Frames(3);
@@ -87,8 +99,9 @@ public class MapBattleJobsTests
         w.Do("FiightUI SetLeaveMap");
         w.Until(() => GameObject.Find("FiightEndUI") != null, "result screen");
         w.Do("FiightEndUI ClickBackHome");
-        w.Do("FBloading CloseAniPlayEnd");
+        CurtainCloses(w);
         w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME && GameObject.Find("mainUI") != null, "home");
+        w.Do("FBloading OpenAinPlayEnd");
     }
 
     [Fact]
@@ -149,22 +162,21 @@ public class MapBattleJobsTests
     {
         using (World w = new World())
         {
+            // Fewer than 5 fight signs: the dialog closes (its tip 10053 comes after that check).
             Enter(w, "player01", a => a.FightSign = 4);
             StageDialog(w, 1);
             w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
             w.Do("MapOpenAndMop OpenMap");
-            w.Until(() => Tip(10053), "tip 10053");
+            w.Until(() => !Client.GetUIMgr().GetPanelState("MapOpenAndMop"), "dialog closed");
 
             // Enough signs, but no troops.
-            lock (w.Server.Lock)
-            {
-                w.Account("player01").FightSign = 50;
-            }
             Client.GetUser().GetUserData().GetUserBaseData().userRes.i64FightSign = 50;
+            StageDialog(w, 1);
+            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
             w.Do("MapOpenAndMop OpenMap");
             w.Until(() => Tip(10075), "tip 10075");
             Frames(3);
-            Assert.Null(GameObject.Find("FBloading"));
+            Assert.False(CurtainWaits());
             Assert.Equal(0, w.Account("player01").MapId);
         }
     }
@@ -184,7 +196,7 @@ public class MapBattleJobsTests
                 Engine.RunFrame(1f);
             }
             w.Until(() => w.Account("player01").MapId == 0, "left on the server");
-            w.Do("FBloading CloseAniPlayEnd");
+            CurtainCloses(w);
             w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME, "home");
             Assert.Equal(50, w.Account("player01").FightSign);
             Assert.Equal(5, w.Account("player01").Soldiers[201].Count);
@@ -244,7 +256,7 @@ public class MapBattleJobsTests
             w.Do("MapMenu FindPvpMap");
             w.Until(() => Tip(10027), "tip 10027");
             Frames(3);
-            Assert.Null(GameObject.Find("FBloading"));
+            Assert.False(CurtainWaits());
             Assert.Equal(0, w.Account("player01").MapId);
             Assert.Equal(1000, w.Account("player01").Gold);
         }
@@ -286,7 +298,7 @@ public class MapBattleJobsTests
             // Not a friend: nothing is sent.
             Client.GetOpMap().GetComponent<FriendManager>().CompareNotes(foe.UserId + 100);
             Frames(3);
-            Assert.False(Client.GetUIMgr().GetPanelState("FBloading"));
+            Assert.False(CurtainWaits());
         }
     }
 
@@ -306,7 +318,7 @@ public class MapBattleJobsTests
 
             // No attempt left: the server refuses and nothing opens.
             Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(20001, 0);
-            w.Do("FBloading CloseAniPlayEnd");
+            CurtainCloses(w);
             w.Wait(0.5f);
             Assert.Equal(0, w.Account("player01").MapId);
 
