@@ -29,6 +29,13 @@ namespace Host
             { UI + "gonggao", Notices },
             { UI + "GongGaoTitleFrame", () => Node(null, "GongGaoTitleFrame").AddComponent<UITable>().gameObject },
             { UI + "GongGaoTitleList", NoticeTitle },
+            { UI + "friend", Friends },
+            { UI + "Friend_List", FriendRow },
+            { UI + "FriendFunBtn_parent", FriendMenu },
+            { UI + "mail", Mail },
+            { UI + "mail_Mail_List", MailRow },
+            { UI + "Bug", BugReport },
+            { UI + "VisitPlayerUI", VisitPlayer },
             { "prefabs/game/MapBlock", MapBlock },
             { "prefabs/game/ClientData", () => ClientData(Node(null, "ClientData")) },
         };
@@ -152,6 +159,11 @@ namespace Host
             r.mTimePrize.mCutTime = Label(r.mTimePrize.gameObject, "CutTime");
             r.mTimePrize.mEffect = Node(r.mTimePrize.gameObject, "Effect");
 
+            // The side buttons of the friend, mail and bug-report panels.
+            Part<right_btn2>(go, "right_btn2");
+            Part<left_btn1>(go, "left_btn1");
+            Part<left_btn0>(go, "left_btn0");
+
             taskList tasks = Part<taskList>(go, "taskList");
             tasks.mJia = Node(tasks.gameObject, "Jia");
             tasks.mJian = Node(tasks.gameObject, "Jian");
@@ -227,6 +239,150 @@ namespace Host
             GameObject go = Node(null, "GongGaoTitleList");
             go.AddComponent<UIDragCamera>();
             Part<NoticeList>(go, "Title").mTitle = Label(go, "Label");
+            return go;
+        }
+
+        // A tab bar: RadioParent sending functionName(index) to target, with tabs Radio0..n-1
+        // (each a button with its Radio and the "Background" sprite Radio.SetLight changes).
+        static RadioParent Tabs(GameObject parent, string name, GameObject target, int n)
+        {
+            RadioParent tabs = Part<RadioParent>(parent, name);
+            tabs.target = target;
+            tabs.functionName = "SetShowState";
+            for (int i = 0; i < n; ++i)
+            {
+                UIImageButton button = Part<UIImageButton>(tabs.gameObject, "Radio" + i);
+                Part<UISprite>(button.gameObject, "Background");
+                Radio radio = button.gameObject.AddComponent<Radio>();
+                radio.iIndex = i;
+                radio.mObject = button;
+                typeof(RadioParent).GetField("Radio" + i).SetValue(tabs, button);
+            }
+            return tabs;
+        }
+
+        // A list tab: its grid, which is also the rows' parent.
+        static T ListTab<T>(GameObject parent, string name, out UIGrid grid) where T : Component
+        {
+            T tab = Part<T>(parent, name);
+            grid = Part<UIGrid>(tab.gameObject, "Grid");
+            return tab;
+        }
+
+        // The friend panel: tabs 0 friends, 1 requests (with the ignore-all button), 2 find (with
+        // the search box).
+        static GameObject Friends()
+        {
+            GameObject go = Node(null, "friend");
+            FriendUI ui = go.AddComponent<FriendUI>();
+            UIGrid grid;
+            HandFriend hand = ListTab<HandFriend>(go, "Friend", out grid);
+            hand.mGrid = grid;
+            hand.item_parent = grid.transform;
+            RequestFriend request = ListTab<RequestFriend>(go, "Request", out grid);
+            request.mGrid = grid;
+            request.item_parent = grid.transform;
+            request.mSlightlyBtn = Node(request.gameObject, "SlightlyAll");
+            FindFriend find = ListTab<FindFriend>(go, "Find", out grid);
+            find.mGrid = grid;
+            find.item_parent = grid.transform;
+            ui.mFriend = hand.gameObject;
+            ui.mRequest = request.gameObject;
+            ui.mFind = find.gameObject;
+            ui.mSerchFriend = Node(go, "Serch");
+            ui.mFindFriend = Input(ui.mSerchFriend, "Input");
+            ui.mRadioParent = Tabs(go, "Tabs", go, 3);
+            return go;
+        }
+
+        // One player row of the friend panel's lists.
+        static GameObject FriendRow()
+        {
+            GameObject go = Node(null, "Friend_List");
+            FriendList row = go.AddComponent<FriendList>();
+            row.mIcon = Part<UISprite>(go, "Icon");
+            row.mName = Label(go, "Name");
+            row.mCup = Label(go, "Cup");
+            return go;
+        }
+
+        // The action menu on a player (top menu layer): one button group per type.
+        static GameObject FriendMenu()
+        {
+            GameObject go = Node(null, "FriendFunBtn_parent");
+            FriendFunBtn_parent menu = go.AddComponent<FriendFunBtn_parent>();
+            menu.mParent = Node(go, "Parent");
+            menu.mName = Label(menu.mParent, "Name");
+            menu.mFriend = Node(menu.mParent, "Friend");
+            menu.mRequest = Node(menu.mParent, "Request");
+            menu.mFind = Node(menu.mParent, "Find");
+            menu.mRanking = Node(menu.mParent, "Ranking");
+            foreach (GameObject group in new[] { menu.mFriend, menu.mRequest, menu.mFind, menu.mRanking })
+            {
+                Part<UISlicedSprite>(group, "Background");
+            }
+            menu.mSprite = menu.mFriend.GetComponentInChildren<UISlicedSprite>();
+            return go;
+        }
+
+        // The mail panel: tabs 0 battle log, 1 mail, 2 write, under "GameObject/Mail_yeqian".
+        static GameObject Mail()
+        {
+            GameObject go = Node(null, "mail");
+            mail m = go.AddComponent<mail>();
+            UIGrid grid;
+            Mail_pk pk = ListTab<Mail_pk>(go, "Mail_PK", out grid);
+            pk.gameObject.AddComponent<UIDragCamera>();
+            pk.mGrid = grid;
+            pk.item_parent = grid.transform;
+            pk.m_pViewUILeftTop = Node(pk.gameObject, "LeftTop").transform;
+            pk.m_pViewUIRightBottom = Node(pk.gameObject, "RightBottom").transform;
+            Mail_mail box = ListTab<Mail_mail>(go, "Mail_Mail", out grid);
+            box.mGrid = grid;
+            box.item_parent = grid.transform;
+            Mail_write write = Part<Mail_write>(go, "Mail_Write");
+            write.mName = Label(write.gameObject, "Name");
+            write.mInfo = Input(write.gameObject, "Info");
+            m.mMail_PK = pk.gameObject;
+            m.mMail_Mail = box.gameObject;
+            m.mMail_Write = write.gameObject;
+            m.mRadioParent = Tabs(Node(go, "GameObject"), "Mail_yeqian", go, 3);
+            return go;
+        }
+
+        // One mail row.
+        static GameObject MailRow()
+        {
+            GameObject go = Node(null, "mail_Mail_List");
+            mail_Mail_List row = go.AddComponent<mail_Mail_List>();
+            row.mName = Label(go, "Name");
+            row.mClan = Label(go, "Clan");
+            row.mContent = Label(go, "Content");
+            row.mTime = Label(go, "Time");
+            return go;
+        }
+
+        // The bug report: its text box, whose label Bug_mail reads.
+        static GameObject BugReport()
+        {
+            GameObject go = Node(null, "Bug");
+            go.AddComponent<Bug_mail>().mTextLabel = Input(go, "Input").label;
+            return go;
+        }
+
+        // The bar over a visited base: the player's name and cups, the own resources.
+        static GameObject VisitPlayer()
+        {
+            GameObject go = Node(null, "VisitPlayerUI");
+            VisitPlayerUI ui = go.AddComponent<VisitPlayerUI>();
+            ui.m_pPlayName = Label(go, "Name");
+            ui.m_pPlaynCup = Label(go, "Cup");
+            ui.mSelfMoney = Label(go, "SelfMoney");
+            ui.mSelfJade = Label(go, "SelfJade");
+            ui.mMaxMoney = Label(go, "MaxMoney");
+            ui.mMaxJade = Label(go, "MaxJade");
+            ui.mMoneySilider = Part<UISlider>(go, "MoneySlider");
+            ui.mJadeSilider = Part<UISlider>(go, "JadeSlider");
             return go;
         }
 

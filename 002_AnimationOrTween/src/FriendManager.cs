@@ -193,9 +193,9 @@ public class FriendManager : MonoBehaviour {
 	//忽略某人
 	public void Slightly(long _userId)
 	{
-		// Ignoring only works for users found in the reset data; others are dropped without any
+		// Ignoring only works for users found in the request data; others are dropped without any
 		// message.
-		if(GetFriendData().GetReSetDataById(_userId) == null)
+		if(GetFriendData().GetApplyDataById(_userId) == null)
 		{
 			return ;
 		}
@@ -298,7 +298,8 @@ public class FriendManager : MonoBehaviour {
 	//获取数据
 	public void GetFriendDataAtOnce()
 	{
-		Protocol.User.friend_getsyndata sClearmsg;
+		Protocol.User.friend_getsyndata sClearmsg = PackBuild.GetPackBuild().GetGetSyndataPack();
+	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
 	}
 
 	public void InitFriendData(IODefine.BodyData _data)
