@@ -34,6 +34,8 @@ namespace Host
             { UI + "FriendFunBtn_parent", FriendMenu },
             { UI + "mail", Mail },
             { UI + "mail_Mail_List", MailRow },
+            { UI + "Pkrizhi_viewUI", () => Node(null, "Pkrizhi_viewUI").AddComponent<UITable>().gameObject },
+            { UI + "Pkrizhi_list_parent", BattleLogRow },
             { UI + "Bug", BugReport },
             { UI + "VisitPlayerUI", VisitPlayer },
             { "prefabs/game/MapBlock", MapBlock },
@@ -359,6 +361,29 @@ namespace Host
             row.mClan = Label(go, "Clan");
             row.mContent = Label(go, "Content");
             row.mTime = Label(go, "Time");
+            return go;
+        }
+
+        // One battle report of the log: its labels and the three stars, filled and empty.
+        static GameObject BattleLogRow()
+        {
+            GameObject go = Node(null, "Pkrizhi_list_parent");
+            go.AddComponent<UIDragCamera>();
+            Pkrizhi_list_parent row = go.AddComponent<Pkrizhi_list_parent>();
+            row.mName = Label(go, "Name");
+            row.mLostMoney = Label(go, "LostMoney");
+            row.mLostJade = Label(go, "LostJade");
+            row.mTime = Label(go, "Time");
+            row.mOtherCup = Label(go, "OtherCup");
+            row.mResult = Label(go, "Result");
+            row.mPercent = Label(go, "Percent");
+            row.mSeflCup = Label(go, "SelfCup");
+            row.mStar1 = Node(go, "Star1");
+            row.mStar1ed = Node(go, "Star1ed");
+            row.mStar2 = Node(go, "Star2");
+            row.mStar2ed = Node(go, "Star2ed");
+            row.mStar3 = Node(go, "Star3");
+            row.mStar3ed = Node(go, "Star3ed");
             return go;
         }
 

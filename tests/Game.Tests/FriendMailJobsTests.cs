@@ -141,6 +141,7 @@ public class FriendMailJobsTests
         {
             w.EnterHome("player01", "secret1", "Hero");
             w.Do("right_btn2 OnClick");
+            w.Do("friend/Tabs/Radio2 OnClick");
             w.Do("friend FindFriendBtn");
             w.Until(() => TipShown(10000001), "empty name tip");
             w.Do("friend/Serch/Input OnInput Hero");
@@ -322,8 +323,12 @@ public class FriendMailJobsTests
             Assert.Equal("Bob", log.dPKInfoDate.szNickName);
             Assert.Equal(30, log.dPKInfoDate.iGold);
 
-            // I3: a mail while logged in is pushed and listed on the mail tab.
+            // The mail panel opens on the battle log.
             w.Do("left_btn1 OnClick");
+            w.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(Pkrizhi_list_parent)).Length == 1, "battle log row");
+            Assert.Equal("Bob", ((Pkrizhi_list_parent)UnityEngine.Object.FindObjectsOfType(typeof(Pkrizhi_list_parent))[0]).mName.text);
+
+            // I3: a mail while logged in is pushed and listed on the mail tab.
             w.Do("mail/GameObject/Mail_yeqian/Radio1 OnClick");
             bob.Send(P.USER_SENDMAIL, new gs::Protocol.User.sendmail { nReceiveUserID = Id(w, "player01"), nText = "second one" });
             w.Until(() => Mails().mAllEmailData.dEmailInfoMap.dEmailInfo.Count == 2, "new mail pushed");
