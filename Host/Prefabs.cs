@@ -33,6 +33,7 @@ namespace Host
             { UI + "Shop_yuanbao", ShopPay },
             { UI + "GongGaoTitleFrame", () => Node(null, "GongGaoTitleFrame").AddComponent<UITable>().gameObject },
             { UI + "GongGaoTitleList", NoticeTitle },
+            { UI + "GongGaoContentFrame", NoticeContent },
             { UI + "CreateBuild_Btn", CreateBuildButtons },
             { UI + "FunctionBtn_parent", FunctionButton },
             { UI + "LevelUpUI", LevelUpPanel },
@@ -262,6 +263,16 @@ namespace Host
             GameObject go = Node(null, "GongGaoTitleList");
             go.AddComponent<UIDragCamera>();
             Part<NoticeList>(go, "Title").mTitle = Label(go, "Label");
+            return go;
+        }
+
+        // A notice's full text (NoticeList.ClickShowContent shows it in place of the titles).
+        static GameObject NoticeContent()
+        {
+            GameObject go = Node(null, "GongGaoContentFrame");
+            NoticeContextFrame frame = go.AddComponent<NoticeContextFrame>();
+            frame.mContent = Part<UIDragCamera>(go, "Content").gameObject;
+            frame.m_Label = Label(go, "Label");
             return go;
         }
 

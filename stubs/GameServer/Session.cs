@@ -136,9 +136,17 @@ namespace GameServer
             m_Server.Log((Account != null ? Account.Name : "#" + Id) + " <- " + msgId + " " + Server.NameOf(msgId));
         }
 
-        /// <summary>USER_CLEW: the client shows the code with ShowMsgTip.</summary>
+        /// <summary>
+        /// USER_CLEW: the client looks the code up in MssageTipDef as sent (User.ServerClew, no
+        /// remap), so a 9000xxxx error code goes as its tip row 7000xxxx, as Client.ShowMsgTip(int)
+        /// maps it.
+        /// </summary>
         public void Clew(int code, string param)
         {
+            if (code > 90000000)
+            {
+                code -= 20000000;
+            }
             Send(new Protocol.User.clew { nMsgID = Protocol._MESSAGE_ID.USER_CLEW, nErrCode = code, szParam = param });
         }
 

@@ -147,6 +147,9 @@ public class TaskAwardJobsTests
             w.Until(() => w.Account("player01").CountAwardId == 2, "claimed on the server");
             w.Until(() => Client.GetMoney() == gold + 100, "award gold pushed");
             Assert.False(GameObject.Find("jishijiangli/Button").GetComponent<UIImageButton>().isEnabled);
+            // The next award's countdown (300 s) shows from its first tick, one second on.
+            Engine.RunFrame(1f);
+            Assert.Equal(Client.GetTimeShowType(299, true), Text("mainUI/role/Prize_time_btn/CutTime"));
         }
     }
 
