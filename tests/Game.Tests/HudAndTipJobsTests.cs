@@ -98,4 +98,91 @@ public class HudAndTipJobsTests
             Assert.False(Shown("gonggao"));
         }
     }
+    // O13: the fight-sign tip (type 103) opens the two-button window with its price; OK runs the
+    // callback it was given (buy one lot), the close button runs none and the window is reused.
+    [Fact]
+    public void MessageTipWindowRunsItsButtonCallback()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            w.Do("mainUI/left_fight_btn OnClick");
+            w.Until(() => Shown("MapMenu"), "stage menu");
+            w.Do("MapMenu ClickAddFightSign");
+            GameObject tip = GameObject.Find("MsgTip_TwoBtn(Clone)");
+            Assert.NotNull(tip);
+            Assert.Equal(Tid(10085).Replace("%1", "50"), Text("MsgTip_TwoBtn(Clone)/Body"));
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+            w.Until(() => Data().GetUserFlag().iBuyFightSignCount == 1, "lot bought");
+            Assert.Equal(150, w.Account("player01").FightSign);
+            Assert.Equal(450, w.Account("player01").Money);
+
+            w.Do("MapMenu ClickAddFightSign");
+            Assert.Same(tip, GameObject.Find("MsgTip_TwoBtn(Clone)"));
+            Assert.Equal(Tid(10085).Replace("%1", "100"), Text("MsgTip_TwoBtn(Clone)/Body"));
+            w.Do("MsgTip_TwoBtn(Clone) ClickClose");
+            w.Wait(0.3f);
+            Assert.Equal(1, Data().GetUserFlag().iBuyFightSignCount);
+            Assert.Equal(150, w.Account("player01").FightSign);
+        }
+    }
+
+    // M2: the server refuses a lot over the limit with a clew; its tip shows and nothing changes.
+    [Fact]
+    public void ServerClewShowsItsTip()
+    {
+        using (World w = new World())
+        {
+            EnterHomeWith(w, a => a.FightSign = 300);
+            w.Do("mainUI/left_fight_btn OnClick");
+            w.Do("MapMenu ClickAddFightSign");
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+            w.Until(() => TipShown(Tid(70001142)), "clew tip");
+            Assert.Equal(0, Data().GetUserFlag().iBuyFightSignCount);
+            Assert.Equal(300, w.Account("player01").FightSign);
+            Assert.Equal(500, w.Account("player01").Money);
+        }
+    }
+
+    // M3: an award's pushes (gold, elixir, feats, money, level and experience), a lot of fight
+    // signs and a build's queue reach UserData and the HUD's labels; the level-up shows its tip.
+    [Fact]
+    public void HudFollowsThePushes()
+    {
+        using (World w = new World())
+        {
+            lock (w.Server.Lock)
+            {
+                w.Server.ExchangeCodes["GIFT3007"] = 3007;
+            }
+            EnterHomeWith(w, a => a.Exp = 90);
+            UserData.UserBaseData b = Data().GetUserBaseData();
+            w.Do("mainUI/role/Prize_Login_btn OnClick");
+            w.Do("qiandao/GameObject/qiandao_Radio_parent/Radio1 OnClick");
+            w.Do("qiandao/Ma_reward_ui/Ma_Input OnInput GIFT3007");
+            w.Do("qiandao ExchangeClick");
+            gs::GameServer.Account acc = w.Account("player01");
+            w.Until(() => b.nLv == 2 && b.userRes.i64Feats == acc.Feats && b.nMoney == 510, "award pushed");
+            Assert.Equal(2, acc.Lv);
+            Assert.Equal(acc.Exp, b.nExp);
+            Assert.Equal(acc.Gold, b.userRes.i64Gold);
+            Assert.Equal(acc.Elixir, b.userRes.i64Elixir);
+            Assert.Equal("2", Text("mainUI/role/level"));
+            Assert.Equal(acc.Exp.ToString(), Text("mainUI/role/mExpWord"));
+            Assert.Equal("510", Text("mainUI/role/gold"));
+            Assert.Equal(acc.Feats, Client.GetOpMap().GetComponent<GameMapManager>().GetFeats());
+            Assert.Equal(Tid(10024).Replace("%1", "2"), Text("MsgTip_OneBtn(Clone)/Body"));
+            w.Do("MsgTip_OneBtn(Clone) ClickSure");
+
+            w.Do("mainUI/left_fight_btn OnClick");
+            w.Do("MapMenu ClickAddFightSign");
+            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+            w.Until(() => b.userRes.i64FightSign == 150, "fight signs pushed");
+            Assert.Equal("150/360", Text("MapMenu/mFightSign"));
+            Assert.Equal("460", Text("mainUI/role/gold"));
+
+            Client.GetIO().BuildCreate(20202, 10, 10);
+            w.Until(() => ((synData.SynUserQueue)b.aAllQueue[0]).iTm > 0, "queue pushed");
+        }
+    }
 }
