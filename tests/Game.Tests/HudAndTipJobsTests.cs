@@ -185,4 +185,51 @@ public class HudAndTipJobsTests
             w.Until(() => ((synData.SynUserQueue)b.aAllQueue[0]).iTm > 0, "queue pushed");
         }
     }
+
+    // K6: a won stage during the activity drops a material (the server's DropMaterial, run here as
+    // its stage end would): the drop push shows tip 10081 with the amount and the material's name,
+    // and the material push counts it.
+    [Fact]
+    public void ActivityDropShowsItsTip()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            lock (w.Server.Lock)
+            {
+                typeof(gs::GameServer.Server).GetMethod("DropMaterial", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                    .Invoke(w.Server, new object[] { w.Account("player01") });
+            }
+            w.Until(() => TipShown(Tid(10081).Replace("%1", "1").Replace("%2", Tid(8001))), "drop tip");
+            w.Until(() => Data().GetUserFlag().iMaterial1 == 1, "material pushed");
+            Assert.Equal(1, w.Account("player01").Materials[0]);
+        }
+    }
+
+    // J2: the HUD task line counts the player level task (100004, level 3) and moves on with the
+    // level push.
+    [Fact]
+    public void TaskProgressFollowsTheLevel()
+    {
+        using (World w = new World())
+        {
+            lock (w.Server.Lock)
+            {
+                w.Server.ExchangeCodes["GIFT3007"] = 3007;
+            }
+            EnterHomeWith(w, a =>
+            {
+                a.Tasks.RemoveAll(t => t.Id == 100001);
+                a.Tasks.Add(new gs::GameServer.TaskState { Id = 100004 });
+                a.Exp = 90;
+            });
+            w.Until(() => Text("mainUI/taskList/Info/Count") == "1/3", "task count shown");
+            w.Do("mainUI/role/Prize_Login_btn OnClick");
+            w.Do("qiandao/GameObject/qiandao_Radio_parent/Radio1 OnClick");
+            w.Do("qiandao/Ma_reward_ui/Ma_Input OnInput GIFT3007");
+            w.Do("qiandao ExchangeClick");
+            w.Until(() => Data().GetUserBaseData().nLv == 2, "level pushed");
+            Assert.Equal("2/3", Text("mainUI/taskList/Info/Count"));
+        }
+    }
 }
