@@ -17,7 +17,8 @@ namespace Host
         /// <summary>
         /// Queues a line for the next frame (any thread). The object is found by name or path
         /// ("LoadUI/Login/UserId"); the argument is converted to the type the method takes (int,
-        /// float, bool or string).
+        /// float, bool or string; an object parameter takes an int when the text is one, as an
+        /// NGUI radio group hands its index).
         /// </summary>
         public static void Deliver(string line)
         {
@@ -93,7 +94,7 @@ namespace Host
             int i;
             float f;
             bool b;
-            if (type == typeof(int) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
+            if ((type == typeof(int) || type == typeof(object)) && int.TryParse(text, NumberStyles.Integer, CultureInfo.InvariantCulture, out i))
             {
                 return i;
             }

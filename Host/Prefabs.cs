@@ -29,6 +29,19 @@ namespace Host
             { UI + "gonggao", Notices },
             { UI + "GongGaoTitleFrame", () => Node(null, "GongGaoTitleFrame").AddComponent<UITable>().gameObject },
             { UI + "GongGaoTitleList", NoticeTitle },
+            { UI + "FunctionBtn_parent", FunctionBtnParent },
+            { UI + "Queue", QueueRow },
+            { UI + "BulidSoldier", BulidSoldierPanel },
+            { UI + "SoldierList_parent", SoldierListRow },
+            { UI + "BulidSoldIer_BulidList", TrainingRow },
+            { UI + "SoldierLevelUp", SoldierLevelUpPanel },
+            { UI + "SoldierInfoOfBulid", SoldierInfoPanel },
+            { UI + "CallHeroUI", CallHeroPanel },
+            { UI + "ChagneHeroUI", ChangeHeroPanel },
+            { UI + "ChagneHeroUI_hero", () => HeroCard(null, "ChagneHeroUI_hero").gameObject },
+            { UI + "HeroUI", HeroPanel },
+            { UI + "IntensifyUI", IntensifyPanel },
+            { UI + "HeroInfoUI", HeroInfoPanel },
             { "prefabs/game/MapBlock", MapBlock },
             { "prefabs/game/ClientData", () => ClientData(Node(null, "ClientData")) },
         };
@@ -271,6 +284,244 @@ namespace Host
         {
             GameObject go = Node(null, "MsgTip_NoWindow_Sub");
             go.AddComponent<MsgTipNoWindowSub>().m_pLable = Label(go, "Label").gameObject;
+            return go;
+        }
+
+        // One action button of the selected building (FunctionBtnManager names it FunctionBtn<i>).
+        static GameObject FunctionBtnParent()
+        {
+            GameObject go = Node(null, "FunctionBtn_parent");
+            FunctionBtn btn = go.AddComponent<FunctionBtn>();
+            btn.mCostNum = Label(go, "CostNum");
+            btn.mFunName = Label(go, "FunName");
+            btn.mCostIcon = Part<UISprite>(go, "CostIcon");
+            btn.mIcon = Part<UISprite>(go, "Icon");
+            return go;
+        }
+
+        // A work queue row (Queue<i>): its labels, icons and the speed-up button.
+        static GameObject QueueRow()
+        {
+            GameObject go = Node(null, "Queue");
+            Queue q = go.AddComponent<Queue>();
+            q.mIcon = Part<UISprite>(go, "Icon");
+            q.mCostIcon = Part<UISprite>(go, "CostIcon");
+            q.mName = Label(go, "Name");
+            q.mTime = Label(go, "Time");
+            q.mCost = Label(go, "Cost");
+            q.mBtnWord = Label(go, "BtnWord");
+            q.mAdd = Part<UIImageButton>(go, "Add");
+            return go;
+        }
+
+        // The barracks screen: its labels, the queue grid, the soldier grid and the finish-now
+        // button (FastBtn, BulidSoldier_finish_btn).
+        static GameObject BulidSoldierPanel()
+        {
+            GameObject go = Node(null, "BulidSoldier");
+            BulidSoldier p = go.AddComponent<BulidSoldier>();
+            p.mPlace = Label(go, "Place");
+            p.mAllTime = Label(go, "AllTime");
+            p.mNnum = Label(go, "Num");
+            p.mBulidList_grid = Part<UIGrid>(go, "BulidList_grid");
+            p.mSoldierList_grid = Part<UIGrid>(go, "SoldierList_grid");
+            p.mFastBtn = Part<UIImageButton>(go, "FastBtn");
+            p.mFastBtn.gameObject.AddComponent<BulidSoldier_finish_btn>();
+            return go;
+        }
+
+        // A soldier kind to press (train) or open (upgrade), with its info button.
+        static GameObject SoldierListRow()
+        {
+            GameObject go = Node(null, "SoldierList_parent");
+            go.AddComponent<UIImageButton>();
+            SoldierList row = go.AddComponent<SoldierList>();
+            row.mCost = Label(go, "Cost");
+            row.mLv = Label(go, "Lv");
+            row.mCostIcon = Part<UISprite>(go, "CostIcon");
+            row.mIcon = Node(go, "Icon");
+            Part<GuideObject>(go, "SoldierList_InfoBtn");
+            return go;
+        }
+
+        // A kind in training: count, icon, progress and the cancel button (Cut).
+        static GameObject TrainingRow()
+        {
+            GameObject go = Node(null, "BulidSoldIer_BulidList");
+            BulidSoldIer_BulidList row = go.AddComponent<BulidSoldIer_BulidList>();
+            row.mNum = Label(go, "Num");
+            row.mIcon = Node(go, "Icon");
+            row.mCutDown = Part<BulidList_cut_btn>(go, "Cut").gameObject;
+            row.mSlider = Part<UISlider>(go, "Slider");
+            return go;
+        }
+
+        // The laboratory screen: the research queue grid and the soldier grid.
+        static GameObject SoldierLevelUpPanel()
+        {
+            GameObject go = Node(null, "SoldierLevelUp");
+            SoldierLevelUp p = go.AddComponent<SoldierLevelUp>();
+            p.mQueueParent = Node(go, "QueueParent");
+            p.mQueueGrid = Part<UIGrid>(p.mQueueParent, "Queue_grid");
+            p.mSoldierList_grid = Part<UIGrid>(go, "SoldierList_grid");
+            p.mHelpWord = Node(go, "HelpWord");
+            return go;
+        }
+
+        // A soldier kind's details, with the upgrade and back buttons.
+        static GameObject SoldierInfoPanel()
+        {
+            GameObject go = Node(null, "SoldierInfoOfBulid");
+            SoldierInfoOfBulid p = go.AddComponent<SoldierInfoOfBulid>();
+            p.mName = Label(go, "Name");
+            p.mCoolTime = Label(go, "CoolTime");
+            p.mHobby = Label(go, "Hobby");
+            p.mHurtType = Label(go, "HurtType");
+            p.mFightTYpe = Label(go, "FightType");
+            p.mPeople = Label(go, "People");
+            p.mTime = Label(go, "Time");
+            p.mSpeed = Label(go, "Speed");
+            p.mAttack = Label(go, "Attack");
+            p.mHp = Label(go, "Hp");
+            p.mCost = Label(go, "Cost");
+            p.mCostType = Part<UISprite>(go, "CostType");
+            p.mIcon = Node(go, "Icon");
+            p.mExplain = Label(go, "Explain");
+            Part<SoldierInfoOfBulid_btn>(go, "SoldierInfoOfBulid_btn");
+            Part<SoldierInfoOfBulid_back>(go, "SoldierInfoOfBulid_back");
+            return go;
+        }
+
+        // A hero card (recruit offer or swap entry).
+        static CallHero_hero HeroCard(GameObject parent, string name)
+        {
+            CallHero_hero card = Part<CallHero_hero>(parent, name);
+            GameObject go = card.gameObject;
+            card.mIcon = Node(go, "Icon");
+            card.mName = Label(go, "Name");
+            card.mJob = Label(go, "Job");
+            card.mFight = Label(go, "Fight");
+            card.mHp = Label(go, "Hp");
+            card.mCost = Label(go, "Cost");
+            card.mButton = Node(go, "Button");
+            card.mCall = Part<UIImageButton>(card.mButton, "Call");
+            card.mButtonBk = Part<UISprite>(card.mButton, "Bk");
+            card.mButtonText = Label(card.mButton, "Text");
+            card.mButtonEd = Node(go, "ButtonEd");
+            card.mIconBk = Part<UISprite>(go, "IconBk");
+            return card;
+        }
+
+        // The recruit screen: its labels and the three offers CallHero_hero1..3.
+        static GameObject CallHeroPanel()
+        {
+            GameObject go = Node(null, "CallHeroUI");
+            CallHeroUI p = go.AddComponent<CallHeroUI>();
+            p.mCoolTime = Label(go, "CoolTime");
+            p.mCallNum = Label(go, "CallNum");
+            p.mSincerity = Label(go, "Sincerity");
+            p.mCost = Label(go, "Cost");
+            p.mFeats = Label(go, "Feats");
+            p.mCallHero_hero1 = HeroCard(go, "CallHero_hero1");
+            p.mCallHero_hero2 = HeroCard(go, "CallHero_hero2");
+            p.mCallHero_hero3 = HeroCard(go, "CallHero_hero3");
+            return go;
+        }
+
+        // The swap screen: its labels and the scrolled grid of ChagneHeroUI_hero cards.
+        static GameObject ChangeHeroPanel()
+        {
+            GameObject go = Node(null, "ChagneHeroUI");
+            ChagneHeroUI p = go.AddComponent<ChagneHeroUI>();
+            p.mSincerity = Label(go, "Sincerity");
+            p.mHeroNum = Label(go, "HeroNum");
+            GameObject view = Node(go, "ChagneHeroUI_parent");
+            view.AddComponent<UIDraggablePanel>();
+            p.mGrid = Part<UIGrid>(view, "Grid");
+            return go;
+        }
+
+        // The hero screen: the icon grid and its four pages, each named after its script.
+        static GameObject HeroPanel()
+        {
+            GameObject go = Node(null, "HeroUI");
+            HeroUI p = go.AddComponent<HeroUI>();
+            p.mGrid = Part<UIGrid>(go, "Grid");
+
+            HeroUI_attributeUI attr = Part<HeroUI_attributeUI>(go, "HeroUI_attributeUI");
+            p.mAttribute = attr.gameObject;
+            attr.mName = Label(p.mAttribute, "Name");
+            attr.mJob = Label(p.mAttribute, "Job");
+            attr.mLevel = Label(p.mAttribute, "Level");
+            attr.mAtk = Label(p.mAttribute, "Atk");
+            attr.mHp = Label(p.mAttribute, "Hp");
+            attr.mWorkBtn = Node(p.mAttribute, "WorkBtn");
+            attr.mWorkEd = Node(p.mAttribute, "WorkEd");
+
+            HeroUI_equipmentUI equip = Part<HeroUI_equipmentUI>(go, "HeroUI_equipmentUI");
+            p.mEquipment = equip.gameObject;
+            equip.mCapLv = Label(p.mEquipment, "CapLv");
+            equip.mDressLv = Label(p.mEquipment, "DressLv");
+            equip.mWeaponLv = Label(p.mEquipment, "WeaponLv");
+            equip.mShoesLv = Label(p.mEquipment, "ShoesLv");
+            equip.mEquipAtk = Label(p.mEquipment, "EquipAtk");
+            equip.mEquipHp = Label(p.mEquipment, "EquipHp");
+
+            HeroUI_exerciseUI ex = Part<HeroUI_exerciseUI>(go, "HeroUI_exerciseUI");
+            p.mIntensify = ex.gameObject;
+            ex.mLevel = Label(p.mIntensify, "Level");
+            ex.mExp = Label(p.mIntensify, "Exp");
+            ex.mSiteNum = Label(p.mIntensify, "SiteNum");
+            ex.mPracticeTime = Label(p.mIntensify, "PracticeTime");
+            ex.mPracticeCost = Label(p.mIntensify, "PracticeCost");
+            ex.mDrugNum = Label(p.mIntensify, "DrugNum");
+            ex.mDrugAdd = Label(p.mIntensify, "DrugAdd");
+
+            HeroUI_skillUI skill = Part<HeroUI_skillUI>(go, "HeroUI_skillUI");
+            p.mSkill = skill.gameObject;
+            skill.mSkillName = new UILabel[4];
+            skill.mSkillLv = new UILabel[4];
+            skill.mSkillCost = new UILabel[4];
+            for (int i = 0; i < 4; ++i)
+            {
+                skill.mSkillName[i] = Label(p.mSkill, "Name" + (i + 1));
+                skill.mSkillLv[i] = Label(p.mSkill, "Lv" + (i + 1));
+                skill.mSkillCost[i] = Label(p.mSkill, "Cost" + (i + 1));
+            }
+            return go;
+        }
+
+        // The equipment strengthening screen and its strengthen panel.
+        static GameObject IntensifyPanel()
+        {
+            GameObject go = Node(null, "IntensifyUI");
+            IntensifyUI p = go.AddComponent<IntensifyUI>();
+            p.mEquipName = Label(go, "EquipName");
+            intensifyUIFunUI fun = Part<intensifyUIFunUI>(go, "intensifyUIFunUI");
+            p.mIntensifyFun = fun;
+            fun.mLevel = Label(fun.gameObject, "Level");
+            fun.mBeforeAtk = Label(fun.gameObject, "BeforeAtk");
+            fun.mBeforeHp = Label(fun.gameObject, "BeforeHp");
+            fun.mAfterAck = Label(fun.gameObject, "AfterAtk");
+            fun.mAfterHp = Label(fun.gameObject, "AfterHp");
+            fun.mCost = Label(fun.gameObject, "Cost");
+            return go;
+        }
+
+        // A hero definition's details.
+        static GameObject HeroInfoPanel()
+        {
+            GameObject go = Node(null, "HeroInfoUI");
+            HeroInfoUI p = go.AddComponent<HeroInfoUI>();
+            p.mName = Label(go, "Name");
+            p.mJob = Label(go, "Job");
+            p.mAtk = Label(go, "Atk");
+            p.mHp = Label(go, "Hp");
+            p.mSkillName = new UILabel[4];
+            for (int i = 0; i < 4; ++i)
+            {
+                p.mSkillName[i] = Label(go, "Skill" + (i + 1));
+            }
             return go;
         }
 

@@ -43,6 +43,7 @@ public class HeroManager : MonoBehaviour {
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.HERO_EXCHANGEHERO_ACK, GetHero_exchangehero_ack);//交换英雄
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.HERO_EMPLOYHERO_ACK, GetHero_employhero_ack);//招募英雄
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.HERO_HEROUPDATERESET_ACK, GetHero_resethero_ack);//重置英雄
+        Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.HERO_RESETHERO_ACK, GetHero_resethero_ack);
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.HERO_FIREHERO_ACK, GetHero_firehero_ack);//遣返英雄
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.HERO_SETHEROWORK_ACK, GeHero_setherowork_ack);//设置英雄岗位
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.HERO_INTENSIFYHEROEQUIP_ACK, GetHero_intensifyheroequip_ack);//强化英雄装备
@@ -217,6 +218,12 @@ public class HeroManager : MonoBehaviour {
     /// <param name="_data"></param>
     public void GetHero_resethero_ack(IODefine.BodyData _data)
     {
+        // The reply 80706 carries only its code; the push 80721 brings the time and the list.
+        if (_data.body is Protocol.Hero.Hero_resethero_ack)
+        {
+            Client.ShowMsgTip(((Protocol.Hero.Hero_resethero_ack)_data.body).nErrorCode);
+            return;
+        }
         Protocol.Hero.Hero_heroupdatereset_ack Data = (Protocol.Hero.Hero_heroupdatereset_ack)_data.body;
 
         // Debug output of the reset time and hero def IDs.

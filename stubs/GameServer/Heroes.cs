@@ -181,7 +181,7 @@ namespace GameServer
             }
         }
 
-        /// <summary>HERO_RESETHERO_ACK (which the client drops), then the 80721 push the client handles.</summary>
+        /// <summary>HERO_RESETHERO_ACK with its code, then on success the 80721 push with the new list.</summary>
         private void OnHeroReset(Session s, Protocol.Hero.Hero_resethero r)
         {
             Account a = s.Account;
@@ -192,10 +192,6 @@ namespace GameServer
                 Pay(a, Res.Feats, HeroResetPrice);
                 RefreshRecruits(a);
                 PushRecruits(a);
-            }
-            else
-            {
-                s.Clew(code, string.Empty);
             }
         }
 
