@@ -234,11 +234,15 @@ namespace UnityEngine
                 throw new InvalidOperationException("Engine.Reset called from inside a frame");
             }
             s_iSceneDepth = 0;
-            foreach (GameObject go in s_objects.ToArray())
+            // An OnDestroy may create objects (Client.GetClient makes a ClientData): they go too.
+            for (int i = 0; i < 10 && s_objects.Exists(go => !go.m_bDestroyed); ++i)
             {
-                if (!go.m_bDestroyed && go.m_transform.m_parent == null)
+                foreach (GameObject go in s_objects.ToArray())
                 {
-                    DestroyNow(go);
+                    if (!go.m_bDestroyed && go.m_transform.m_parent == null)
+                    {
+                        DestroyNow(go);
+                    }
                 }
             }
             s_objects.Clear();
