@@ -1,10 +1,14 @@
 extern alias gs;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using Account = gs::GameServer.Account;
 using Building = gs::GameServer.Building;
+using Equip = gs::GameServer.Equip;
+using Hero = gs::GameServer.Hero;
+using RecruitSlot = gs::GameServer.RecruitSlot;
 
 // D and E: the soldier and hero jobs, from the Host's scene against the server stand-in.
 public class SoldierHeroJobsTests
@@ -39,6 +43,29 @@ public class SoldierHeroJobsTests
     {
         a.Buildings[id] = new Building { Id = id, DefId = defId, Lv = 1, X = x, Y = y };
         a.NextBuildId = Math.Max(a.NextBuildId, id + 1);
+    }
+
+    // A hero of definition 1001 (skill 11, four equipment slots at level 1) at the given level.
+    static void AddHero(Account a, int lv)
+    {
+        Hero h = new Hero { Id = 1, DefId = 1001, Lv = lv, Quality = 201 };
+        h.Skills[11] = 1;
+        for (int slot = 1; slot <= 4; ++slot)
+        {
+            h.Equips[slot] = new Equip { Slot = slot };
+        }
+        a.Heroes[1] = h;
+        a.NextHeroId = 2;
+    }
+
+    // The recruit offers 1001, 1002, 1003 (prices 1000, 3000, 8000 feats).
+    static void Offers(Account a)
+    {
+        a.Recruits.Clear();
+        foreach (int def in new int[] { 1001, 1002, 1003 })
+        {
+            a.Recruits.Add(new RecruitSlot { DefId = def });
+        }
     }
 
     static UserData Data()
@@ -87,6 +114,560 @@ public class SoldierHeroJobsTests
             w.Server.Advance(20);
             w.Until(() => Trained(101) == 1, "first infantry trained (CREATEOVER)");
             Assert.Equal(1, w.Account("player01").Soldiers[101].Count);
+        }
+    }
+
+    static void Sure(World w, string what)
+    {
+        w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, what);
+        w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+    }
+
+    static bool TipShown()
+    {
+        return GameObject.Find("MsgTip_TwoBtn(Clone)") != null || GameObject.Find("MsgTip_OneBtn(Clone)") != null
+            || GameObject.Find("MsgTip_NoWindow(Clone)") != null;
+    }
+
+    static Account Acc(World w)
+    {
+        return w.Account("player01");
+    }
+
+    static void TrainTwo(World w)
+    {
+        Function(w, Barracks, 2);
+        w.Until(() => GameObject.Find("SoldierList10101") != null, "barracks screen lists infantry");
+        w.Do("SoldierList10101 OnPress true");
+        w.Do("SoldierList10101 OnPress true");
+        w.Until(() => Queued(101) == 2, "two infantry queued");
+    }
+
+    [Fact]
+    public void D1_NotEnoughElixirShowsTheTipAndTrainsNothing()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => a.Elixir = 10);
+            Function(w, Barracks, 2);
+            w.Until(() => GameObject.Find("SoldierList10101") != null, "barracks screen");
+            w.Do("SoldierList10101 OnPress true");
+            w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "elixir tip 10002");
+            w.Wait(0.3f);
+            Assert.Equal(0, Queued(101));
+            Assert.Empty(Acc(w).Training);
+            Assert.Equal(10, Acc(w).Elixir);
+        }
+    }
+
+    [Fact]
+    public void D2_CancelOneSoldierInTraining()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, null);
+            TrainTwo(w);
+            w.Do("BulidSoldIer_BulidList101/Cut MyOnMouseDown");
+            w.Do("BulidSoldIer_BulidList101/Cut MyOnMouseUp");
+            w.Until(() => Queued(101) == 1, "one infantry left in the queue");
+            Assert.Equal(1, Acc(w).Training[Barracks].Items[0].Count);
+            Assert.Equal(1000 - 25, Acc(w).Elixir);
+        }
+    }
+
+    [Fact]
+    public void D2_ReleaseWithoutAPressCancelsNothing()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, null);
+            TrainTwo(w);
+            w.Do("BulidSoldIer_BulidList101/Cut MyOnMouseUp");
+            w.Wait(0.3f);
+            Assert.Equal(2, Queued(101));
+            Assert.Equal(2, Acc(w).Training[Barracks].Items[0].Count);
+        }
+    }
+
+    [Fact]
+    public void D3_FinishTrainingNowForMoney()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, null);
+            TrainTwo(w);
+            w.Do("BulidSoldier/FastBtn OnClick");
+            Sure(w, "tip 10057");
+            w.Until(() => Trained(101) == 2, "both infantry trained at once");
+            w.Until(() => Queued(101) == 0, "queue cleared");
+            Assert.Empty(Acc(w).Training[Barracks].Items);
+            Assert.Equal(2, Acc(w).Soldiers[101].Count);
+            Assert.True(Acc(w).Money < 500);
+        }
+    }
+
+    [Fact]
+    public void D3_WithoutMoneyTheQueueStays()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => a.Money = 0);
+            TrainTwo(w);
+            w.Do("BulidSoldier/FastBtn OnClick");
+            Sure(w, "tip 10057");
+            w.Wait(0.5f);
+            Assert.Equal(2, Queued(101));
+            Assert.Equal(0, Trained(101));
+            Assert.Equal(2, Acc(w).Training[Barracks].Items[0].Count);
+        }
+    }
+
+    [Fact]
+    public void D4_UpgradeInfantryInTheLaboratory()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, null);
+            Function(w, Lab, 2);
+            w.Until(() => GameObject.Find("SoldierLevelUp/SoldierList_grid/SoldierList0") != null, "laboratory lists infantry");
+            w.Do("SoldierLevelUp/SoldierList_grid/SoldierList0 OnPress true");
+            w.Until(() => GameObject.Find("SoldierInfoOfBulid/SoldierInfoOfBulid_btn") != null, "infantry details with the upgrade button");
+            w.Do("SoldierInfoOfBulid/SoldierInfoOfBulid_btn OnClick");
+            w.Until(() => Soldiers().GetSoldierLvById(101) == 2, "infantry level 2");
+            Assert.Equal(2, Acc(w).Soldiers[101].Lv);
+            Assert.Equal(1000 - 500, Acc(w).Elixir);
+            w.Until(() => Acc(w).Queues.Exists(q => q.Type == 2 && q.EndTm > w.Server.Now()), "research queue runs");
+        }
+    }
+
+    [Fact]
+    public void D4_NotEnoughElixirSendsNoUpgrade()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => a.Elixir = 100);
+            Function(w, Lab, 2);
+            w.Until(() => GameObject.Find("SoldierLevelUp/SoldierList_grid/SoldierList0") != null, "laboratory lists infantry");
+            w.Do("SoldierLevelUp/SoldierList_grid/SoldierList0 OnPress true");
+            w.Until(() => GameObject.Find("SoldierInfoOfBulid/SoldierInfoOfBulid_btn") != null, "details");
+            w.Do("SoldierInfoOfBulid/SoldierInfoOfBulid_btn OnClick");
+            w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "elixir tip 10002");
+            w.Wait(0.3f);
+            Assert.Equal(1, Soldiers().GetSoldierLvById(101));
+            Assert.False(Acc(w).Soldiers.ContainsKey(101));
+            Assert.Equal(100, Acc(w).Elixir);
+        }
+    }
+
+    [Fact]
+    public void O6_SoldierInfoShowsTheCharactersrRow()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, null);
+            Function(w, Barracks, 2);
+            w.Until(() => GameObject.Find("SoldierList10101") != null, "barracks screen");
+            w.Do("SoldierList10101 ClickShowInfo");
+            w.Until(() => GameObject.Find("SoldierInfoOfBulid") != null, "details");
+            GameObject info = GameObject.Find("SoldierInfoOfBulid");
+            UnityXmlNote row = Client.GetDB().CHARACTERSR.Get(10101);
+            Assert.Equal(Client.GetTimeShowType(row.GetInt("TrainingTime"), true), info.transform.FindChild("Time").GetComponent<UILabel>().text);
+            Assert.Equal(Client.GetTimeShowType(row.GetInt("UpgradeTimeH"), true), info.transform.FindChild("CoolTime").GetComponent<UILabel>().text);
+            Assert.Equal(row.GetInt("Hitpoints").ToString(), info.transform.FindChild("Hp").GetComponent<UILabel>().text);
+            Assert.False(info.transform.FindChild("SoldierInfoOfBulid_btn").gameObject.activeSelf);
+        }
+    }
+
+    static HeroData Heroes()
+    {
+        return Data().GetHeroData();
+    }
+
+    static Dictionary<int, HeroData.HeroInfoData> HeroMap()
+    {
+        return Heroes().m_HeroAllData.dHeroInfoDataMap.dHeroInfoData;
+    }
+
+    static HeroData.HeroBaseSaveData Base()
+    {
+        return Heroes().m_HeroAllData.dHeroBaseInfoData.dHeroBaseSaveData;
+    }
+
+    static void OpenCallHero(World w)
+    {
+        Function(w, Altar, 3);
+        w.Until(() => GameObject.Find("CallHeroUI/CallHero_hero1") != null, "recruit screen");
+    }
+
+    [Fact]
+    public void E1_HireARecruit()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, Offers);
+            OpenCallHero(w);
+            w.Do("CallHeroUI/CallHero_hero1 ClickCall");
+            w.Until(() => HeroMap().Count == 1, "hero hired");
+            Assert.Equal(1001, HeroMap()[Acc(w).Heroes.Keys.First()].dSaveData.iDefID);
+            Assert.Equal(1, Base().dHeroUpdateQueueData.dHeroUpdateQueueDataMap[0].iEmploy);
+            Assert.Equal(3000 - 1000, Acc(w).Feats);
+            w.Until(() => Client.GetResource() == 2000, "feats pushed");
+        }
+    }
+
+    [Fact]
+    public void E1_NotEnoughFeatsShowsTheTipAndHiresNobody()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, Offers);
+            OpenCallHero(w);
+            w.Do("CallHeroUI/CallHero_hero3 ClickCall");
+            w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "feats tip 10073");
+            w.Wait(0.3f);
+            Assert.Empty(HeroMap());
+            Assert.Empty(Acc(w).Heroes);
+            Assert.Equal(3000, Acc(w).Feats);
+        }
+    }
+
+    [Fact]
+    public void E2_RefreshTheRecruitList()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => { a.Feats = 5000; Offers(a); a.Recruits[0].Employed = 1; });
+            OpenCallHero(w);
+            w.Do("CallHeroUI ClickReset");
+            w.Until(() => Acc(w).Feats == 3000, "refresh paid");
+            w.Until(() => Base().dHeroUpdateQueueData.dHeroUpdateQueueDataMap[0].iEmploy == 0, "new list arrived");
+            for (int i = 0; i < 3; ++i)
+            {
+                Assert.Equal(Acc(w).Recruits[i].DefId, Base().dHeroUpdateQueueData.dHeroUpdateQueueDataMap[i].iDefID);
+            }
+            Assert.True(Heroes().m_HeroAllData.iHeroResetTime > 3500);
+        }
+    }
+
+    [Fact]
+    public void E2_NotEnoughFeatsKeepsTheList()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => { a.Feats = 100; Offers(a); a.Recruits[0].Employed = 1; });
+            OpenCallHero(w);
+            w.Do("CallHeroUI ClickReset");
+            w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "feats tip 10073");
+            w.Wait(0.3f);
+            Assert.Equal(100, Acc(w).Feats);
+            Assert.Equal(1, Base().dHeroUpdateQueueData.dHeroUpdateQueueDataMap[0].iEmploy);
+        }
+    }
+
+    static void OpenChange(World w)
+    {
+        OpenCallHero(w);
+        w.Do("CallHeroUI ClickChange");
+        w.Until(() => GameObject.Find("ChagneHeroUI") != null, "swap screen");
+        w.Do("ChagneHeroUI SetHeroData 0");
+        w.Until(() => GameObject.Find("ChagneHeroUI_hero1001") != null, "rank-2 heroes listed");
+    }
+
+    [Fact]
+    public void E3_SwapSincerityForAHero()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, null);
+            OpenChange(w);
+            w.Do("ChagneHeroUI_hero1001 ClickChange");
+            w.Until(() => HeroMap().Count == 1, "hero added");
+            Assert.Equal(1001, Acc(w).Heroes.Values.First().DefId);
+            Assert.Equal(1000 - 500, Acc(w).Sincerity);
+            w.Until(() => Data().GetUserBaseData().userRes.i64SincerityValue == 500, "sincerity pushed");
+        }
+    }
+
+    [Fact]
+    public void E3_WithoutSincerityNoHero()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => a.Sincerity = 0);
+            OpenChange(w);
+            w.Do("ChagneHeroUI_hero1001 ClickChange");
+            w.Wait(0.5f);
+            Assert.Empty(HeroMap());
+            Assert.Empty(Acc(w).Heroes);
+        }
+    }
+
+    // The hero screen from the hero altar's button, showing hero 1.
+    static void OpenHeroUI(World w)
+    {
+        Function(w, Altar, 2);
+        w.Until(() => GameObject.Find("HeroUI/HeroUI_attributeUI") != null, "hero screen");
+    }
+
+    static string Text(string path)
+    {
+        return GameObject.Find(path).GetComponent<UILabel>().text;
+    }
+
+    [Fact]
+    public void E13_ViewAHeroAndARecruit()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => { AddHero(a, 3); Offers(a); });
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            UnityXmlNote hero = Client.GetDB().HERO.Get(1001);
+            Assert.Equal(Client.GetLanguageById(hero.GetInt("HeroID")), Text("HeroUI/HeroUI_attributeUI/Name"));
+            Assert.Equal("3", Text("HeroUI/HeroUI_attributeUI/Level"));
+            Assert.Equal("1", Text("HeroUI/HeroUI_equipmentUI/CapLv"));
+            Assert.Equal(Client.GetLanguageById(Client.GetDB().HEROSKILL.Get(1101).GetInt("SkillNameID")), Text("HeroUI/HeroUI_skillUI/Name1"));
+            w.Do("HeroUI ClickClose");
+            OpenCallHero(w);
+            w.Do("CallHeroUI/CallHero_hero2 ClickHeroInfo");
+            w.Until(() => GameObject.Find("HeroInfoUI") != null, "hero info");
+            UnityXmlNote h2 = Client.GetDB().HERO.Get(1002);
+            Assert.Equal(Client.GetLanguageById(h2.GetInt("HeroID")), Text("HeroInfoUI/Name"));
+            Assert.Equal(h2.GetInt("HP").ToString(), Text("HeroInfoUI/Hp"));
+        }
+    }
+
+    [Fact]
+    public void E4_FireAHero()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 1));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_attributeUI ClickFire");
+            Sure(w, "tip 10056");
+            w.Until(() => HeroMap().Count == 0, "hero gone");
+            Assert.Empty(Acc(w).Heroes);
+        }
+    }
+
+    [Fact]
+    public void E4_CancelTheTipKeepsTheHero()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 1));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_attributeUI ClickFire");
+            w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "tip 10056");
+            w.Do("MsgTip_TwoBtn(Clone) ClickClose");
+            w.Wait(0.3f);
+            Assert.Single(HeroMap());
+            Assert.Single(Acc(w).Heroes);
+        }
+    }
+
+    [Fact]
+    public void E5_SetAHeroToWork()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 1));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_attributeUI ClickSetWork");
+            w.Until(() => Base().dHeroWorkData.dHeroWorkDataMap.ContainsKey(1), "work post set");
+            Assert.True(Acc(w).HeroWork.ContainsKey(1));
+        }
+    }
+
+    [Fact]
+    public void E6_StrengthenTheCap()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 3));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_equipmentUI ClickCap");
+            w.Until(() => GameObject.Find("IntensifyUI/intensifyUIFunUI") != null, "strengthen screen");
+            long gold = Acc(w).Gold;
+            w.Do("IntensifyUI/intensifyUIFunUI ClickIntensify");
+            w.Until(() => HeroMap()[1].dHeroEquipmentDataMap.dHeroEquipmentData[1].iLv == 2, "cap level 2");
+            Assert.Equal(2, Acc(w).Heroes[1].Equips[1].Lv);
+            Assert.Equal(gold - Client.GetDB().HEROEQUIP.Get(101).GetInt("Expense"), Acc(w).Gold);
+            Assert.Equal("2", Text("HeroUI/HeroUI_equipmentUI/CapLv"));
+        }
+    }
+
+    [Fact]
+    public void E6_EquipmentMayNotPassTheHeroLevel()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 1));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_equipmentUI ClickCap");
+            w.Until(() => GameObject.Find("IntensifyUI/intensifyUIFunUI") != null, "strengthen screen");
+            w.Do("IntensifyUI/intensifyUIFunUI ClickIntensify");
+            w.Until(TipShown, "tip 10074");
+            w.Wait(0.3f);
+            Assert.Equal(1, Acc(w).Heroes[1].Equips[1].Lv);
+            Assert.Equal(1, HeroMap()[1].dHeroEquipmentDataMap.dHeroEquipmentData[1].iLv);
+        }
+    }
+
+    static int PracticeHero()
+    {
+        foreach (HeroData.HeroPracticeData p in Base().dHeroPracticeData.dHeroPracticeDataMap.Values)
+        {
+            if (p.iHeroID > 0)
+            {
+                return p.iHeroID;
+            }
+        }
+        return 0;
+    }
+
+    [Fact]
+    public void E7_E8_PracticeAndCancelIt()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 1));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_exerciseUI ClickPractice");
+            w.Until(() => PracticeHero() == 1, "hero in practice");
+            Assert.Equal(1, Acc(w).Practice[0].HeroId);
+            w.Do("HeroUI/HeroUI_exerciseUI ClickStopPractice");
+            Sure(w, "tip 10071");
+            w.Until(() => PracticeHero() == 0, "practice cancelled");
+            Assert.Equal(0, Acc(w).Practice[0].HeroId);
+        }
+    }
+
+    [Fact]
+    public void E7_NotEnoughGoldStartsNoPractice()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => { AddHero(a, 1); a.Gold = 0; });
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_exerciseUI ClickPractice");
+            w.Wait(0.5f);
+            Assert.Equal(0, PracticeHero());
+            Assert.Equal(0, Acc(w).Practice[0].HeroId);
+        }
+    }
+
+    [Fact]
+    public void E9_BuyAPracticeSlot()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 1));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            int slots = Base().dHeroPracticeData.dHeroPracticeDataMap.Count;
+            w.Do("HeroUI/HeroUI_exerciseUI ClickAddSite");
+            Sure(w, "tip 10072");
+            w.Until(() => Base().dHeroPracticeData.dHeroPracticeDataMap.Count == slots + 1, "slot added");
+            Assert.Equal(slots + 1, Acc(w).Practice.Count);
+        }
+    }
+
+    [Fact]
+    public void E9_E10_WithoutMoneyNoSlotAndNoDrug()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => { AddHero(a, 1); a.Money = 0; });
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            int slots = Base().dHeroPracticeData.dHeroPracticeDataMap.Count;
+            w.Do("HeroUI/HeroUI_exerciseUI ClickAddSite");
+            Sure(w, "tip 10072");
+            w.Do("HeroUI/HeroUI_exerciseUI ClickEnsureBuyDrug");
+            w.Wait(0.5f);
+            Assert.Equal(slots, Base().dHeroPracticeData.dHeroPracticeDataMap.Count);
+            Assert.Equal(slots, Acc(w).Practice.Count);
+            Assert.Empty(Base().dHeroDrugData.dHeroDrugDataMap);
+            Assert.Empty(Acc(w).Drugs);
+        }
+    }
+
+    [Fact]
+    public void E10_E11_BuyADrugAndUseIt()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 1));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_exerciseUI ClickBuyDrug");
+            w.Do("HeroUI/HeroUI_exerciseUI ClickEnsureBuyDrug");
+            w.Until(() => Base().dHeroDrugData.dHeroDrugDataMap.ContainsKey(1) && Base().dHeroDrugData.dHeroDrugDataMap[1].iCount == 1, "drug bought");
+            Assert.Equal(1, Acc(w).Drugs[1]);
+            w.Do("HeroUI/HeroUI_exerciseUI ClickUseDrug");
+            w.Until(() => Base().dHeroDrugData.dHeroDrugDataMap[1].iCount == 0, "drug used");
+            Assert.Equal(0, Acc(w).Drugs.ContainsKey(1) ? Acc(w).Drugs[1] : 0);
+            Hero h = Acc(w).Heroes[1];
+            Assert.True(h.Lv > 1 || h.Exp > 0);
+            Assert.Equal(h.Lv, HeroMap()[1].dSaveData.iLv);
+            Assert.Equal(h.Exp, HeroMap()[1].dSaveData.iExp);
+        }
+    }
+
+    [Fact]
+    public void E11_WithoutADrugNothingChanges()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 1));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_exerciseUI ClickUseDrug");
+            w.Wait(0.5f);
+            Assert.Equal(0, Acc(w).Heroes[1].Exp);
+            Assert.Equal(0, HeroMap()[1].dSaveData.iExp);
+            Assert.Equal(1, HeroMap()[1].dSaveData.iLv);
+        }
+    }
+
+    [Fact]
+    public void E12_LevelUpASkill()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => AddHero(a, 3));
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_skillUI ClickSkill1");
+            Sure(w, "tip 10050");
+            w.Until(() => HeroMap()[1].dHeroSkillDataMap.dHeroSkillData[11].iLv == 2, "skill level 2");
+            Assert.Equal(2, Acc(w).Heroes[1].Skills[11]);
+            Assert.Equal("2", Text("HeroUI/HeroUI_skillUI/Lv1"));
+        }
+    }
+
+    [Fact]
+    public void E12_NotEnoughGoldKeepsTheSkill()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => { AddHero(a, 3); a.Gold = 0; });
+            w.Until(() => HeroMap().Count == 1, "hero synced");
+            OpenHeroUI(w);
+            w.Do("HeroUI/HeroUI_skillUI ClickSkill1");
+            Sure(w, "tip 10050");
+            w.Wait(0.5f);
+            Assert.Equal(1, Acc(w).Heroes[1].Skills[11]);
+            Assert.Equal(1, HeroMap()[1].dHeroSkillDataMap.dHeroSkillData[11].iLv);
         }
     }
 }
