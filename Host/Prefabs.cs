@@ -27,10 +27,33 @@ namespace Host
             { UI + "MapMenu", MapMenu },
             { UI + "MapMenu_group", MapMenuGroup },
             { UI + "gonggao", Notices },
+            { UI + "Shop_ClassUI", ShopClassUI },
+            { UI + "Shop_Bulid_btn_parent", ShopBuildItem },
+            { UI + "Shop_Gold_btn", ShopGoldItem },
+            { UI + "Shop_yuanbao", ShopPay },
             { UI + "GongGaoTitleFrame", () => Node(null, "GongGaoTitleFrame").AddComponent<UITable>().gameObject },
             { UI + "GongGaoTitleList", NoticeTitle },
-            { UI + "FunctionBtn_parent", FunctionBtnParent },
-            { UI + "Queue", QueueRow },
+            { UI + "CreateBuild_Btn", CreateBuildButtons },
+            { UI + "FunctionBtn_parent", FunctionButton },
+            { UI + "LevelUpUI", LevelUpPanel },
+            { UI + "LevelUp_progress_parent", LevelUpProgress },
+            { UI + "LevelUp_open_icon", LevelUpOpenIcon },
+            { UI + "QueueParentUI", QueuePanel },
+            { UI + "Queue", () => QueueRow(Node(null, "Queue")).gameObject },
+            { UI + "TaskInform", TaskInform },
+            { UI + "TaskDaily", TaskDaily },
+            { UI + "TaskDaily_List", TaskDailyRow },
+            { UI + "qiandao", SignIn },
+            { UI + "jishijiangli", TimedAward },
+            { UI + "huanqujiangli", ActivityGain },
+            { UI + "Ranking", Ranking },
+            { UI + "Ranking_viewUI", () => Node(null, "Ranking_viewUI").AddComponent<UITable>().gameObject },
+            { UI + "Ranking_list", RankingRow },
+            { UI + "Attowsup", () => GuideArrow("Attowsup") },
+            { UI + "Attowsbottom", () => GuideArrow("Attowsbottom") },
+            { UI + "Attowsleft", () => GuideArrow("Attowsleft") },
+            { UI + "Attowsright", () => GuideArrow("Attowsright") },
+            { UI + "AttowsNoAttows", () => GuideArrow("AttowsNoAttows") },
             { UI + "BulidSoldier", BulidSoldierPanel },
             { UI + "SoldierList_parent", SoldierListRow },
             { UI + "BulidSoldIer_BulidList", TrainingRow },
@@ -141,6 +164,7 @@ namespace Host
             go.AddComponent<mainUI>();
             Part<UIGrid>(go, "mainfoot_fun_btn_parent");
             Label(go, "BuildNameAndLv");
+            Part<right_fight_btn>(go, "right_fight_btn");
 
             role r = Part<role>(go, "role");
             GameObject bar = r.gameObject;
@@ -151,6 +175,7 @@ namespace Host
             r.gold = Label(bar, "gold");
             r.prolist1 = Label(bar, "prolist1");
             r.prolist2 = Part<UIImageButton>(bar, "proList_btn");
+            r.prolist2.gameObject.AddComponent<prolist2>();
             Label(r.prolist2.gameObject, "time");
             r.exp = Part<UISlider>(bar, "exp");
             r.mExpWord = Label(bar, "mExpWord");
@@ -172,6 +197,13 @@ namespace Host
             tasks.mInfo = Label(tasks.mInfoParent, "Text");
             tasks.mCount = Label(tasks.mInfoParent, "Count");
             tasks.mName = Label(tasks.mInfoParent, "Name");
+            tasks.mJia.AddComponent<tasklist_jia_btn>().mParentName = tasks.gameObject;
+            tasks.mJian.AddComponent<tasklist_jian_btn>().mParentName = tasks.gameObject;
+
+            // The left-hand buttons: daily tasks, ranking, campaign menu.
+            Part<left_tipbtn>(go, "left_tipbtn");
+            Part<left_btn2>(go, "left_btn2");
+            Part<left_fight_btn>(go, "left_fight_btn");
             return go;
         }
 
@@ -209,6 +241,7 @@ namespace Host
                 GameObject m = map.gameObject;
                 map.mBtnbk = Part<UISprite>(m, "Bk");
                 map.mBtn = Part<UIImageButton>(m, "Btn");
+                map.mBtn.gameObject.AddComponent<BoxCollider>();
                 map.mStar1 = Node(m, "Star1");
                 map.mStar2 = Node(m, "Star2");
                 map.mStar3 = Node(m, "Star3");
@@ -243,6 +276,84 @@ namespace Host
             return go;
         }
 
+        // The shop: title, the category buttons Shop_Class_0..5 (shop_btn types 1..6) under
+        // Shop_Class_Drag, the item list Shop_Item_parent with its grid Shop_time_uigrid, the
+        // currency bars with their "num" labels, the return and close buttons.
+        static GameObject ShopClassUI()
+        {
+            GameObject go = Node(null, "Shop_ClassUI");
+            shop_main shop = go.AddComponent<shop_main>();
+            shop.m_title = Part<UISprite>(go, "Title");
+            shop.m_footbk = Node(go, "footbk");
+            shop.m_footbk2 = Node(go, "footbk2");
+            Part<shop_return_btn>(go, "Shop_return_btn");
+            Part<shop_close_btn>(go, "Shop_close_btn");
+            foreach (string bar in new string[] { "Shop_coin_parent", "Shop_jade_parent", "Shop_res_parent" })
+            {
+                Label(Node(go, bar), "num");
+            }
+            GameObject classes = Node(go, "Shop_Class_Drag");
+            for (int i = 0; i < 6; ++i)
+            {
+                Part<shop_btn>(classes, "Shop_Class_" + i).m_type = i + 1;
+            }
+            GameObject items = Node(go, "Shop_Item_parent");
+            items.AddComponent<shop_item_parent>();
+            items.AddComponent<UIDraggablePanel>();
+            Part<UIGrid>(items, "Shop_time_uigrid");
+            return go;
+        }
+
+        // A building entry of the shop: the button (shop_bulid_btn) with its labels, icon and
+        // condition marks, beside the info, can-buy and cannot-buy faces.
+        static GameObject ShopBuildItem()
+        {
+            GameObject go = Node(null, "Shop_Bulid_btn_parent");
+            shop_bulid_btn btn = Part<shop_bulid_btn>(go, "Shop_Bulid_btn");
+            GameObject b = btn.gameObject;
+            b.AddComponent<UIImageButton>();
+            btn.m_icon = Node(b, "Icon");
+            btn.mCondition = Label(b, "Condition").gameObject;
+            btn.mNumOver = Node(b, "NumOver");
+            Part<UISprite>(b, "BUlid_cost_icon");
+            Label(b, "Bulid_name");
+            Label(b, "Bulid_time");
+            Label(b, "Bulid_cost_num");
+            Label(b, "Bulid_bulid_num");
+            GameObject info = Part<UIImageButton>(go, "Shop_Bulid_info_btn").gameObject;
+            Label(info, "Label");
+            Part<UISprite>(info, "Background");
+            Node(go, "Bulid_info_can_buy_btn");
+            Node(go, "Bulid_info_cannot_btn");
+            return go;
+        }
+
+        // A resource pack or shield entry of the shop.
+        static GameObject ShopGoldItem()
+        {
+            GameObject go = Node(null, "Shop_Gold_btn");
+            Shop_Gold_btn btn = go.AddComponent<Shop_Gold_btn>();
+            btn.mName = Label(go, "Name");
+            btn.mNum = Label(go, "Num");
+            btn.mCost = Label(go, "Cost");
+            btn.mIcon = Node(go, "Icon");
+            return go;
+        }
+
+        // The top-up panel: the buttons Pay0..Pay4 (shop_Pay_button 0..4) send ButtonClick to it.
+        static GameObject ShopPay()
+        {
+            GameObject go = Node(null, "Shop_yuanbao");
+            go.AddComponent<Shop_Pay>();
+            for (int i = 0; i < 5; ++i)
+            {
+                shop_Pay_button btn = Part<shop_Pay_button>(go, "Pay" + i);
+                btn.mIndex = i;
+                btn.mParentManager = go;
+            }
+            return go;
+        }
+
         // A map tile marker (MapEnableShow).
         static GameObject MapBlock()
         {
@@ -260,6 +371,115 @@ namespace Host
             build.m_gGrass = Part<tk2dTiledSprite>(go, "Grass").gameObject;
             build.m_gAnimation = Node(go, "Animation");
             return go;
+        }
+
+        // The confirm and cancel buttons over a building being placed: the confirm button's image.
+        static GameObject CreateBuildButtons()
+        {
+            GameObject go = Node(null, "CreateBuild_Btn");
+            go.AddComponent<CreateBuildBtn>().m_gSureGo = Part<UIImageButton>(go, "Sure").gameObject;
+            return go;
+        }
+
+        // One action button of a selected building (FunctionBtnManager names it FunctionBtn<index>).
+        static GameObject FunctionButton()
+        {
+            GameObject go = Node(null, "FunctionBtn_parent");
+            FunctionBtn btn = Part<FunctionBtn>(go, "FunctionBtn");
+            btn.mCostNum = Label(btn.gameObject, "CostNum");
+            btn.mFunName = Label(btn.gameObject, "FunName");
+            btn.mCostIcon = Part<UISprite>(btn.gameObject, "CostIcon");
+            btn.mIcon = Part<UISprite>(btn.gameObject, "Icon");
+            return go;
+        }
+
+        // The upgrade panel: name, level, time, icon, cost, the bars' grid, the unlock lists and
+        // the ensure button.
+        static GameObject LevelUpPanel()
+        {
+            GameObject go = Node(null, "LevelUpUI");
+            LevelUpUI ui = go.AddComponent<LevelUpUI>();
+            ui.mName = Label(go, "Name");
+            ui.mLv = Label(go, "Lv");
+            ui.mTime = Label(go, "Time");
+            ui.mIcon = Node(go, "Icon");
+            ui.mInfo1 = Label(go, "Info1").gameObject;
+            ui.mInfo2 = Label(go, "Info2").gameObject;
+            ui.mButton = Node(go, "LevelUp_btn");
+            Label(ui.mButton, "LevelUp_btn_cost");
+            Part<UISprite>(ui.mButton, "LevelUp_btn_cost_icon");
+            ui.grid = Part<UIGrid>(go, "LevelUp_res_praent");
+            ui.mOpenParent = Part<UIGrid>(go, "OpenParent").gameObject;
+            ui.mOpenInfParent = Node(go, "OpenInfParent");
+            Part<LevelUpEnsure>(go, "LevelUp_btn_ensure");
+            return go;
+        }
+
+        // One bar of the upgrade panel (what the level adds).
+        static GameObject LevelUpProgress()
+        {
+            GameObject go = Node(null, "LevelUp_progress_parent");
+            LevelUp_progress_parent bar = go.AddComponent<LevelUp_progress_parent>();
+            bar.mProgressIcon = Part<UISprite>(go, "Icon");
+            bar.mNum = Label(go, "Num");
+            bar.MoneyName = Label(go, "Name");
+            bar.mPorgressBk = Part<UISlicedSprite>(go, "Bk");
+            bar.mProgress = Part<UISlider>(go, "Progress");
+            bar.mProgressAdd = Part<UISprite>(go, "Add");
+            return go;
+        }
+
+        // One building (or soldier) the next main-building level opens.
+        static GameObject LevelUpOpenIcon()
+        {
+            GameObject go = Node(null, "LevelUp_open_icon");
+            LevelUp_open_icon icon = go.AddComponent<LevelUp_open_icon>();
+            icon.mNum = Label(go, "Num");
+            icon.mIcon = Node(go, "Icon");
+            icon.mName = Label(go, "Name");
+            icon.mNewObj = Node(go, "New");
+            icon.mNumObj = Node(go, "NumObj");
+            return go;
+        }
+
+        // The work queue panel: the list's grid, the add row and the tabs (their Start fills the
+        // list).
+        static GameObject QueuePanel()
+        {
+            GameObject go = Node(null, "QueueParentUI");
+            QueueParentUI ui = go.AddComponent<QueueParentUI>();
+            ui.mQueueParent = Node(go, "QueueParent");
+            ui.grid = Part<UIGrid>(ui.mQueueParent, "Queue_list_parent");
+            ui.mQueueAdd = QueueRow(Node(go, "Queue_add")).gameObject;
+            QueueParent_Radio_parent tabs = Part<QueueParent_Radio_parent>(Node(go, "Radio"), "QueueParent_Radio_parent");
+            tabs.Radio0 = QueueTab(tabs.gameObject, "Radio0", 1);
+            tabs.Radio1 = QueueTab(tabs.gameObject, "Radio1", 2);
+            tabs.Radio2 = QueueTab(tabs.gameObject, "Radio2", 3);
+            return go;
+        }
+
+        static UIImageButton QueueTab(GameObject parent, string name, int index)
+        {
+            UIImageButton btn = Part<UIImageButton>(parent, name);
+            QueueParentUI_Radio tab = btn.gameObject.AddComponent<QueueParentUI_Radio>();
+            tab.iIndex = index;
+            tab.mObject = btn;
+            Part<UISprite>(btn.gameObject, "Background");
+            return btn;
+        }
+
+        // A queue row (and the panel's add row): icon, time, cost and its buttons.
+        static Queue QueueRow(GameObject go)
+        {
+            Queue q = go.AddComponent<Queue>();
+            q.mIcon = Part<UISprite>(go, "Icon");
+            q.mCostIcon = Part<UISprite>(go, "CostIcon");
+            q.mName = Label(go, "Name");
+            q.mTime = Label(go, "Time");
+            q.mCost = Label(go, "Cost");
+            q.mBtnWord = Label(go, "BtnWord");
+            q.mAdd = Part<UIImageButton>(go, "Add");
+            return q;
         }
 
         // A tip window: title and body labels (MsgTipWindow.InitShowData).
@@ -284,33 +504,6 @@ namespace Host
         {
             GameObject go = Node(null, "MsgTip_NoWindow_Sub");
             go.AddComponent<MsgTipNoWindowSub>().m_pLable = Label(go, "Label").gameObject;
-            return go;
-        }
-
-        // One action button of the selected building (FunctionBtnManager names it FunctionBtn<i>).
-        static GameObject FunctionBtnParent()
-        {
-            GameObject go = Node(null, "FunctionBtn_parent");
-            FunctionBtn btn = go.AddComponent<FunctionBtn>();
-            btn.mCostNum = Label(go, "CostNum");
-            btn.mFunName = Label(go, "FunName");
-            btn.mCostIcon = Part<UISprite>(go, "CostIcon");
-            btn.mIcon = Part<UISprite>(go, "Icon");
-            return go;
-        }
-
-        // A work queue row (Queue<i>): its labels, icons and the speed-up button.
-        static GameObject QueueRow()
-        {
-            GameObject go = Node(null, "Queue");
-            Queue q = go.AddComponent<Queue>();
-            q.mIcon = Part<UISprite>(go, "Icon");
-            q.mCostIcon = Part<UISprite>(go, "CostIcon");
-            q.mName = Label(go, "Name");
-            q.mTime = Label(go, "Time");
-            q.mCost = Label(go, "Cost");
-            q.mBtnWord = Label(go, "BtnWord");
-            q.mAdd = Part<UIImageButton>(go, "Add");
             return go;
         }
 
@@ -530,6 +723,198 @@ namespace Host
         {
             GameObject go = Node(null, "MsgTip_CreateName");
             go.AddComponent<CreateName>().lable = Input(go, "Input").label.gameObject;
+            return go;
+        }
+        // The task popup (TaskInform_Leave_btn / OnShowTipPress move the task queue on).
+        static GameObject TaskInform()
+        {
+            GameObject go = Node(null, "TaskInform");
+            TaskInform t = go.AddComponent<TaskInform>();
+            t.mTitle = Label(go, "Title");
+            t.mName = Label(go, "Name");
+            t.mTaskInfo = Label(go, "TaskInfo");
+            t.mMoney = Label(go, "Money");
+            t.mJade = Label(go, "Jade");
+            t.mPrestige = Label(go, "Prestige");
+            t.mExp = Label(go, "Exp");
+            Part<TaskInform_Leave_btn>(go, "Leave");
+            return go;
+        }
+
+        // The daily task panel: the grid its rows go under, and its close button.
+        static GameObject TaskDaily()
+        {
+            GameObject go = Node(null, "TaskDaily");
+            go.AddComponent<TaskDaily>();
+            Part<UIGrid>(go, "TaskDaily_List_parent");
+            Part<TaskDaily_close_btn>(go, "Close");
+            return go;
+        }
+
+        static GameObject TaskDailyRow()
+        {
+            GameObject go = Node(null, "TaskDaily_List");
+            TaskDaily_List row = go.AddComponent<TaskDaily_List>();
+            row.mName = Label(go, "Name");
+            row.mInfo = Label(go, "Info");
+            row.mMoney = Label(go, "Money");
+            row.mRes = Label(go, "Res");
+            row.mPrestige = Label(go, "Prestige");
+            row.mExp = Label(go, "Exp");
+            row.mCount = Label(go, "Count");
+            return go;
+        }
+
+        // The award panel: the sign-in days (tab 0), the exchange code (tab 1, its text box
+        // "Ma_Label") and the material-exchange activity (tab 2), switched by qiandao_Radio_parent.
+        static GameObject SignIn()
+        {
+            GameObject go = Node(null, "qiandao");
+            Prize_Login_ui ui = go.AddComponent<Prize_Login_ui>();
+            ui.mPrizeLoginList = Node(go, "LoginPrize_ui");
+            for (int i = 1; i <= 7; ++i)
+            {
+                Prize_Login_List day = Part<Prize_Login_List>(ui.mPrizeLoginList, "Day" + i);
+                day.miIndex = i;
+                GameObject d = day.gameObject;
+                day.mAwardParent1 = Node(d, "Award1");
+                day.mAwardParent2 = Node(d, "Award2");
+                day.mAwardParent3 = Node(d, "Award3");
+                day.mAwardParent4 = Node(d, "Award4");
+                day.mAwardText1 = Label(day.mAwardParent1, "Text");
+                day.mAwardText2 = Label(day.mAwardParent2, "Text");
+                day.mAwardText3 = Label(day.mAwardParent3, "Text");
+                day.mAwardText4 = Label(day.mAwardParent4, "Text");
+                day.mAwardIcon1 = Part<UISprite>(day.mAwardParent1, "Icon");
+                day.mAwardIcon2 = Part<UISprite>(day.mAwardParent2, "Icon");
+                day.mAwardIcon3 = Part<UISprite>(day.mAwardParent3, "Icon");
+                day.mAwardIcon4 = Part<UISprite>(day.mAwardParent4, "Icon");
+                day.mButton = Part<UIImageButton>(d, "Button");
+                day.mWord = Node(d, "Word");
+            }
+            ui.mExchange = Node(go, "Ma_reward_ui");
+            Part<UIInput>(ui.mExchange, "Ma_Input").label = Label(ui.mExchange, "Ma_Label");
+            ui.mExchangeReward = Node(go, "Prize_Activity");
+            Prize_Activity act = ui.mExchangeReward.AddComponent<Prize_Activity>();
+            act.m_ExchangeLabels = new GameObject[3];
+            for (int i = 0; i < 3; ++i)
+            {
+                act.m_ExchangeLabels[i] = Node(ui.mExchangeReward, "Label" + i);
+                Label(act.m_ExchangeLabels[i], "Label");
+            }
+            act.m_ExchangeBars = new GameObject[3];
+            for (int i = 0; i < 3; ++i)
+            {
+                GameObject b = Node(ui.mExchangeReward, "Bar" + i);
+                Prize_Activity_ExchangeBar bar = b.AddComponent<Prize_Activity_ExchangeBar>();
+                bar.m_Show01 = Shown(b, "Show01");
+                bar.m_Show02 = Shown(b, "Show02");
+                bar.m_Show03 = Shown(b, "Show03");
+                bar.m_Reward = Shown(b, "Reward");
+                bar.m_ClickButton = Part<UIImageButton>(b, "Button").gameObject;
+                bar.mName = new GameObject[] { Label(b, "Name1").gameObject, Label(b, "Name2").gameObject, Label(b, "Name3").gameObject };
+                act.m_ExchangeBars[i] = b;
+            }
+            RadioParent tabs = Part<RadioParent>(Node(go, "GameObject"), "qiandao_Radio_parent");
+            tabs.target = go;
+            tabs.functionName = "SetShowState";
+            tabs.Radio0 = Tab(tabs.gameObject, "Radio0", 0);
+            tabs.Radio1 = Tab(tabs.gameObject, "Radio1", 1);
+            tabs.Radio2 = Tab(tabs.gameObject, "Radio2", 2);
+            return go;
+        }
+
+        // An icon with its count (an exchange bar's material or reward).
+        static GameObject Shown(GameObject parent, string name)
+        {
+            GameObject go = Node(parent, name);
+            Part<UISprite>(go, "Icon");
+            Label(go, "Num");
+            return go;
+        }
+
+        // A tab of a RadioParent: Radio on the button, whose "Background" sprite it swaps.
+        static UIImageButton Tab(GameObject parent, string name, int index)
+        {
+            UIImageButton btn = Part<UIImageButton>(parent, name);
+            Radio r = btn.gameObject.AddComponent<Radio>();
+            r.iIndex = index;
+            r.mObject = btn;
+            Part<UISprite>(btn.gameObject, "Background");
+            return btn;
+        }
+
+        // The timed award: award slots (each a UIPanel with "num" and "icon") and the claim button.
+        static GameObject TimedAward()
+        {
+            GameObject go = Node(null, "jishijiangli");
+            Prize_time_ui ui = go.AddComponent<Prize_time_ui>();
+            ui.mAwardText1 = Label(go, "Text1");
+            ui.mAwardText2 = Label(go, "Text2");
+            ui.mAwardText3 = Label(go, "Text3");
+            ui.mAwardText4 = Label(go, "Text4");
+            ui.mAwardGameObj = new GameObject[4];
+            for (int i = 0; i < 4; ++i)
+            {
+                GameObject slot = Node(go, "Award" + i);
+                slot.AddComponent<UIPanel>();
+                Label(slot, "num");
+                Part<UISprite>(slot, "icon");
+                ui.mAwardGameObj[i] = slot;
+            }
+            ui.mButton = Part<UIImageButton>(go, "Button");
+            return go;
+        }
+
+        // The activity reward popup: four slots, each an attribute icon, an item icon and a count.
+        static GameObject ActivityGain()
+        {
+            GameObject go = Node(null, "huanqujiangli");
+            Prize_Gain gain = go.AddComponent<Prize_Gain>();
+            gain.m_Gains = new GameObject[4];
+            gain.m_ICoins = new GameObject[4];
+            gain.m_ICoins2 = new GameObject[4];
+            gain.m_Nums = new UILabel[4];
+            for (int i = 0; i < 4; ++i)
+            {
+                gain.m_Gains[i] = Node(go, "Gain" + i);
+                gain.m_ICoins[i] = Part<UISprite>(gain.m_Gains[i], "Icon").gameObject;
+                gain.m_ICoins2[i] = Part<UISprite>(gain.m_Gains[i], "Icon2").gameObject;
+                gain.m_Nums[i] = Label(gain.m_Gains[i], "Num");
+            }
+            return go;
+        }
+
+        // The ranking panel: the list's view corners and its drag surface.
+        static GameObject Ranking()
+        {
+            GameObject go = Node(null, "Ranking");
+            go.AddComponent<UIDragCamera>();
+            RankDataSet set = go.AddComponent<RankDataSet>();
+            set.m_pViewUILeftTop = Node(go, "LeftTop").transform;
+            set.m_pViewUIRightBottom = Node(go, "RightBottom").transform;
+            go.AddComponent<UIRank>().pRankDataSet = set;
+            Part<Rank_close_btn>(go, "Close");
+            return go;
+        }
+
+        // One ranking row (under Ranking_viewUI).
+        static GameObject RankingRow()
+        {
+            GameObject go = Node(null, "Ranking_list");
+            go.AddComponent<UIDragCamera>();
+            RankingList row = Part<RankingList>(go, "Row");
+            row.mName = Label(row.gameObject, "Name");
+            row.mCupNum = Label(row.gameObject, "CupNum");
+            row.mRanking = Label(row.gameObject, "Ranking");
+            return go;
+        }
+
+        // A tutorial arrow beside its target: the text under it.
+        static GameObject GuideArrow(string name)
+        {
+            GameObject go = Node(null, name);
+            go.AddComponent<GuideArrow>().mWord = Label(go, "Word");
             return go;
         }
     }

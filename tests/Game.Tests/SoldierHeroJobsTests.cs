@@ -82,7 +82,7 @@ public class SoldierHeroJobsTests
     static void Function(World w, int buildId, int i)
     {
         w.Do("OpMapArea OnSelectBuild " + buildId);
-        w.Do("FunctionBtn" + i + " OnClick");
+        w.Do("FunctionBtn" + i + "/FunctionBtn OnClick");
     }
 
     static int Queued(long kind)
