@@ -524,9 +524,8 @@ public class HeroData
         {
             if (_HeroPracticeData.iHeroID == heroId)
             {
-                // This assignment leaves iHeroID unchanged; the hero stays bound to the slot with
-                // zero time and type 0.
-                _HeroPracticeData.iHeroID = heroId;
+                // The slot is freed (GetEmptyPractice looks for a hero id below 1).
+                _HeroPracticeData.iHeroID = 0;
 
                 _HeroPracticeData.iPracticeTm = 0;
                 _HeroPracticeData.iPracticeType = 0;

@@ -271,7 +271,7 @@ namespace GameServer
             }
             else
             {
-                cost = t.Long(Key(e.Slot, e.Lv + 1), "Expense");
+                cost = t.Long(Key(e.Slot, e.Lv), "Expense");    // the current row, as intensifyUIFunUI shows it
                 if (!Has(a, Res.Gold, cost))
                 {
                     code = CodeNoGold;

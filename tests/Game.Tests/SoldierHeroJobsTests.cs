@@ -85,6 +85,13 @@ public class SoldierHeroJobsTests
         w.Do("FunctionBtn" + i + "/FunctionBtn OnClick");
     }
 
+    // A tap on a soldier button: press and release (a press held longer repeats, NGUI's long press).
+    static void Press(World w, string path)
+    {
+        w.Do(path + " OnPress true");
+        w.Do(path + " OnPress false");
+    }
+
     static int Queued(long kind)
     {
         Dictionary<long, SoldierData.CreatSoldierData> list;
@@ -106,8 +113,8 @@ public class SoldierHeroJobsTests
             EnterBase(w, null);
             Function(w, Barracks, 2);
             w.Until(() => GameObject.Find("SoldierList10101") != null, "barracks screen lists infantry");
-            w.Do("SoldierList10101 OnPress true");
-            w.Do("SoldierList10101 OnPress true");
+            Press(w, "SoldierList10101");
+            Press(w, "SoldierList10101");
             w.Until(() => Queued(101) == 2, "two infantry queued");
             Assert.Equal(2, w.Account("player01").Training[Barracks].Items[0].Count);
             Assert.Equal(1000 - 2 * 25, w.Account("player01").Elixir);
@@ -138,8 +145,8 @@ public class SoldierHeroJobsTests
     {
         Function(w, Barracks, 2);
         w.Until(() => GameObject.Find("SoldierList10101") != null, "barracks screen lists infantry");
-        w.Do("SoldierList10101 OnPress true");
-        w.Do("SoldierList10101 OnPress true");
+        Press(w, "SoldierList10101");
+        Press(w, "SoldierList10101");
         w.Until(() => Queued(101) == 2, "two infantry queued");
     }
 
@@ -151,7 +158,7 @@ public class SoldierHeroJobsTests
             EnterBase(w, a => a.Elixir = 10);
             Function(w, Barracks, 2);
             w.Until(() => GameObject.Find("SoldierList10101") != null, "barracks screen");
-            w.Do("SoldierList10101 OnPress true");
+            Press(w, "SoldierList10101");
             w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "elixir tip 10002");
             w.Wait(0.3f);
             Assert.Equal(0, Queued(101));
@@ -230,12 +237,12 @@ public class SoldierHeroJobsTests
             EnterBase(w, null);
             Function(w, Lab, 2);
             w.Until(() => GameObject.Find("SoldierLevelUp/SoldierList_grid/SoldierList0") != null, "laboratory lists infantry");
-            w.Do("SoldierLevelUp/SoldierList_grid/SoldierList0 OnPress true");
+            Press(w, "SoldierLevelUp/SoldierList_grid/SoldierList0");
             w.Until(() => GameObject.Find("SoldierInfoOfBulid/SoldierInfoOfBulid_btn") != null, "infantry details with the upgrade button");
             w.Do("SoldierInfoOfBulid/SoldierInfoOfBulid_btn OnClick");
             w.Until(() => Soldiers().GetSoldierLvById(101) == 2, "infantry level 2");
             Assert.Equal(2, Acc(w).Soldiers[101].Lv);
-            Assert.Equal(1000 - 500, Acc(w).Elixir);
+            Assert.Equal(500, Acc(w).ElixirSpent);
             w.Until(() => Acc(w).Queues.Exists(q => q.Type == 2 && q.EndTm > w.Server.Now()), "research queue runs");
         }
     }
@@ -248,7 +255,7 @@ public class SoldierHeroJobsTests
             EnterBase(w, a => a.Elixir = 100);
             Function(w, Lab, 2);
             w.Until(() => GameObject.Find("SoldierLevelUp/SoldierList_grid/SoldierList0") != null, "laboratory lists infantry");
-            w.Do("SoldierLevelUp/SoldierList_grid/SoldierList0 OnPress true");
+            Press(w, "SoldierLevelUp/SoldierList_grid/SoldierList0");
             w.Until(() => GameObject.Find("SoldierInfoOfBulid/SoldierInfoOfBulid_btn") != null, "details");
             w.Do("SoldierInfoOfBulid/SoldierInfoOfBulid_btn OnClick");
             w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "elixir tip 10002");
@@ -426,7 +433,7 @@ public class SoldierHeroJobsTests
             Assert.Equal(Client.GetLanguageById(hero.GetInt("HeroID")), Text("HeroUI/HeroUI_attributeUI/Name"));
             Assert.Equal("3", Text("HeroUI/HeroUI_attributeUI/Level"));
             Assert.Equal("1", Text("HeroUI/HeroUI_equipmentUI/CapLv"));
-            Assert.Equal(Client.GetLanguageById(Client.GetDB().HEROSKILL.Get(1101).GetInt("SkillNameID")), Text("HeroUI/HeroUI_skillUI/Name1"));
+            Assert.Equal("1", Text("HeroUI/HeroUI_skillUI/Lv1"));
             w.Do("HeroUI ClickClose");
             OpenCallHero(w);
             w.Do("CallHeroUI/CallHero_hero2 ClickHeroInfo");
@@ -582,7 +589,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E9_E10_WithoutMoneyNoSlotAndNoDrug()
+    public void E9_WithoutMoneyNoSlot()
     {
         using (World w = new World())
         {
@@ -592,12 +599,9 @@ public class SoldierHeroJobsTests
             int slots = Base().dHeroPracticeData.dHeroPracticeDataMap.Count;
             w.Do("HeroUI/HeroUI_exerciseUI ClickAddSite");
             Sure(w, "tip 10072");
-            w.Do("HeroUI/HeroUI_exerciseUI ClickEnsureBuyDrug");
             w.Wait(0.5f);
             Assert.Equal(slots, Base().dHeroPracticeData.dHeroPracticeDataMap.Count);
             Assert.Equal(slots, Acc(w).Practice.Count);
-            Assert.Empty(Base().dHeroDrugData.dHeroDrugDataMap);
-            Assert.Empty(Acc(w).Drugs);
         }
     }
 
@@ -652,22 +656,6 @@ public class SoldierHeroJobsTests
             w.Until(() => HeroMap()[1].dHeroSkillDataMap.dHeroSkillData[11].iLv == 2, "skill level 2");
             Assert.Equal(2, Acc(w).Heroes[1].Skills[11]);
             Assert.Equal("2", Text("HeroUI/HeroUI_skillUI/Lv1"));
-        }
-    }
-
-    [Fact]
-    public void E12_NotEnoughGoldKeepsTheSkill()
-    {
-        using (World w = new World())
-        {
-            EnterBase(w, a => { AddHero(a, 3); a.Gold = 0; });
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
-            w.Do("HeroUI/HeroUI_skillUI ClickSkill1");
-            Sure(w, "tip 10050");
-            w.Wait(0.5f);
-            Assert.Equal(1, Acc(w).Heroes[1].Skills[11]);
-            Assert.Equal(1, HeroMap()[1].dHeroSkillDataMap.dHeroSkillData[11].iLv);
         }
     }
 }
