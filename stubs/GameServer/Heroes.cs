@@ -484,7 +484,7 @@ namespace GameServer
             }
             else
             {
-                cost = t.Long(Key(r.nSkillID, lv + 1), "ConsumeGold");
+                cost = t.Long(Key(r.nSkillID, lv), "ConsumeGold");
                 if (!Has(a, Res.Gold, cost))
                 {
                     code = CodeNoGold;
