@@ -191,6 +191,9 @@ public class YtBuildAI : YtAI
         // Buildings never move, even the ones that attack.
         this.m_bCanMove = false;
         int iBuildType = Client.GetBuildType(this.m_iId, true);
+        // Every building's footprint, not only a defence's, sets how near a soldier must come.
+        this.m_iBuildingW = Client.GetDB().BUILDDATADB.Get(iId).GetInt("BuildingW");
+        this.m_iLength = Client.GetDB().BUILDDATADB.Get(iId).GetInt("Length");
         if (iBuildType != 9 && iBuildType != 11)
         {
             return;

@@ -459,4 +459,48 @@ public class MapBattleJobsTests
             Assert.Equal(500, w.Account("player01").Money);
         }
     }
+
+    // The battle simulation itself wins the stage: ten troops from the north-west corner pull down
+    // every building, the fight ends by itself, and the win's balance puts the stars into MapData
+    // and on the server, opens the next stage and counts the stage for the map task (100007).
+    [Fact]
+    public void WinAPveMapByTheBattleSimulation()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a =>
+            {
+                a.Soldiers[201] = new gs::GameServer.Soldier { Kind = 201, Count = 12, Lv = 1 };
+                a.Tasks.RemoveAll(t => t.Id / 100000 == 1);
+                a.Tasks.Add(new gs::GameServer.TaskState { Id = 100007 });
+            });
+            TaskData.TaskBaseData task = Client.GetUser().GetUserData().GetTaskData().TaskDataMap[100007];
+            StageDialog(w, 1);
+            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
+            MapMenu_pve_map next = GameObject.Find("MapMenu_group1/MapMenu_group_grid/MapMenu_pve_map2").GetComponent<MapMenu_pve_map>();
+            Assert.Equal("guanqia_2", next.mBtnbk.spriteName);
+            w.Do("MapOpenAndMop OpenMap");
+            Curtain(w, () => w.Account("player01").MapId == 10101);
+            for (int i = 0; i < 10; i++)
+            {
+                w.Do("FiightUI CreateSoldier " + Ground);
+            }
+            FightManager fight = Client.GetFightOpMap().GetComponent<FightManager>();
+            for (int i = 0; i < 4000 && fight.GetFightState() != FightManager.FightState.BLANCE; i++)
+            {
+                Engine.RunFrame(0.05f);
+            }
+            Assert.Equal(FightManager.FightState.BLANCE, fight.GetFightState());
+            w.Until(() => GameObject.Find("FiightEndUI") != null, "result screen");
+
+            Assert.True(GameObject.Find("FiightEndUI").GetComponent<FiightEndUI>().mWinWord.activeSelf);
+            Assert.Equal(3, Maps().m_dPveData.dPveEndData[10101].iStar);
+            Assert.Equal("guanqia_1", next.mBtnbk.spriteName);
+            Assert.Equal(1, task.iMapCount);
+            Account me = w.Account("player01");
+            Assert.Equal(3, me.PveStars[10101]);
+            Assert.DoesNotContain(me.Tasks, t => t.Id == 100007);
+            Assert.Equal(0, me.MapId);
+        }
+    }
 }
