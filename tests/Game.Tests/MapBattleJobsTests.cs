@@ -26,7 +26,7 @@ public class MapBattleJobsTests
 
     static void Troops(Account a)
     {
-        a.Soldiers[201] = new gs::GameServer.Soldier { Kind = 201, Count = 5, Lv = 1 };
+        a.Soldiers[101] = new gs::GameServer.Soldier { Kind = 101, Count = 5, Lv = 1 };
     }
 
     static MapData Maps()
@@ -151,8 +151,8 @@ public class MapBattleJobsTests
 
             DeployLeaveAndGoHome(w, "player01");
             Assert.Equal(45, w.Account("player01").FightSign);
-            Assert.Equal(4, w.Account("player01").Soldiers[201].Count);
-            Assert.Equal(4, Client.GetUser().GetUserData().GetSoldierData().UserSoldierDataList[201].iCount);
+            Assert.Equal(4, w.Account("player01").Soldiers[101].Count);
+            Assert.Equal(4, Client.GetUser().GetUserData().GetSoldierData().UserSoldierDataList[101].iCount);
             Assert.Equal(0, w.Account("player01").MapId);
         }
     }
@@ -199,7 +199,7 @@ public class MapBattleJobsTests
             CurtainCloses(w);
             w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME, "home");
             Assert.Equal(50, w.Account("player01").FightSign);
-            Assert.Equal(5, w.Account("player01").Soldiers[201].Count);
+            Assert.Equal(5, w.Account("player01").Soldiers[101].Count);
         }
     }
 
@@ -470,7 +470,7 @@ public class MapBattleJobsTests
         {
             Enter(w, "player01", a =>
             {
-                a.Soldiers[201] = new gs::GameServer.Soldier { Kind = 201, Count = 12, Lv = 1 };
+                a.Soldiers[101] = new gs::GameServer.Soldier { Kind = 101, Count = 12, Lv = 1 };
                 a.Tasks.RemoveAll(t => t.Id / 100000 == 1);
                 a.Tasks.Add(new gs::GameServer.TaskState { Id = 100007 });
             });
