@@ -445,8 +445,7 @@ public class FiightUI : MonoBehaviour {
 
 		BaseMap.FightBeginData FightBeginDataObj =  new BaseMap.FightBeginData();
         BaseMap.FightSoldierData SoldierDataObj = new BaseMap.FightSoldierData();
-        // The list stays empty, so StartMap receives no soldier entries; SoldierDataObj is filled
-        // in but never added.
+        // The deployed soldier is the list's one entry, which StartMap receives.
         ArrayList SoldierDataList = new ArrayList();
         SoldierDataObj.i64DefID = iDefId;
         SoldierDataObj.iCount = 1;

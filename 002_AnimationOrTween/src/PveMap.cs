@@ -62,7 +62,7 @@ public class PveMap : BaseMap
 
     public void CancelMopUpMap( int _mapid )
     {
-        // IsMop is true when no sweep is running, so a cancel is sent only when no sweep is
+        // IsMop is true when no sweep is running, so a cancel is sent only while a sweep is
         // active.
         if (IsMop( ))
             return;
