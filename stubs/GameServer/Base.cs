@@ -659,9 +659,10 @@ namespace GameServer
                 a.Queues.Add(new WorkQueue { Type = r.nType });
                 index = a.Queues.Count - 1;
             }
-            s.Send(new Protocol.User.adduserqueue_ack { nMsgID = P.USER_ADDUSERQUEUE_ACK, nErrorCode = code, nIndex = index, nType = r.nType });
+            // The client's handler takes any ack as a new queue at nIndex: a refusal is a clew only.
             if (code == 90001110)
             {
+                s.Send(new Protocol.User.adduserqueue_ack { nMsgID = P.USER_ADDUSERQUEUE_ACK, nErrorCode = code, nIndex = index, nType = r.nType });
                 Pay(a, Res.Money, cost);
             }
             else

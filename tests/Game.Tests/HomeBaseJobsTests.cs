@@ -306,7 +306,7 @@ public class HomeBaseJobsTests
             w.Do("QueueParentUI/Queue_add ClickAddQueue");
             w.Do("MsgTip_TwoBtn(Clone) ClickSure");
 
-            w.Wait(0.3f);
+            w.Until(() => TipShown(70001010), "tip: not enough money");
             Assert.Equal(n, Base().aAllQueue.Count);
             Assert.Equal(n, w.Account("player01").Queues.Count);
         }
