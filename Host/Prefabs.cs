@@ -43,6 +43,7 @@ namespace Host
             { UI + "CreateBuild_Btn", CreateBuildButtons },
             { UI + "FunctionBtn_parent", FunctionButton },
             { UI + "LevelUpUI", LevelUpPanel },
+            { UI + "BulidInfoUI", BulidInfoPanel },
             { UI + "LevelUp_progress_parent", LevelUpProgress },
             { UI + "LevelUp_open_icon", LevelUpOpenIcon },
             { UI + "QueueParentUI", QueuePanel },
@@ -731,6 +732,27 @@ namespace Host
             ui.mOpenParent = Part<UIGrid>(go, "OpenParent").gameObject;
             ui.mOpenInfParent = Node(go, "OpenInfParent");
             Part<LevelUpEnsure>(go, "LevelUp_btn_ensure");
+            return go;
+        }
+
+        // A building's info panel: name, title, description, icon, the bars' grid (found by name),
+        // the fight info and the stationed soldiers' grid.
+        static GameObject BulidInfoPanel()
+        {
+            GameObject go = Node(null, "BulidInfoUI");
+            BulidInfoUI ui = go.AddComponent<BulidInfoUI>();
+            ui.mName = Label(go, "Name");
+            ui.mTitle = Label(go, "Title");
+            ui.mInfo = Label(go, "Info");
+            ui.mIcon = Node(go, "Icon");
+            ui.grid = Part<UIGrid>(go, "BulidInfoUI_res_praent");
+            ui.mFightBulidInfo = Part<LevelUp_openBulid_info>(go, "FightInfo");
+            ui.mFightBulidInfo.mFightType = Label(ui.mFightBulidInfo.gameObject, "FightType");
+            ui.mFightBulidInfo.mHobby = Label(ui.mFightBulidInfo.gameObject, "Hobby");
+            ui.mFightBulidInfo.mHurt = Label(ui.mFightBulidInfo.gameObject, "Hurt");
+            ui.mFightBulidInfo.mScope = Label(ui.mFightBulidInfo.gameObject, "Scope");
+            ui.mFight = Node(go, "Fight");
+            ui.mHandSolider = Part<UIGrid>(go, "HandSolider");
             return go;
         }
 

@@ -330,4 +330,25 @@ public class HomeBaseJobsTests
             Assert.True(Builds().GetGainsNum(id) > 0);
         }
     }
+
+    // O5: the selected building's info button opens BulidInfoUI with its level and, for a gold
+    // store, a bar of the gold held against the store's capacity from the building table.
+    [Fact]
+    public void ViewABuildingsInfo()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            int id = Build(w, 3010201);
+            w.Do("OpMapArea OnSelectBuild " + id);
+            w.Do("FunctionBtn0/FunctionBtn OnClick");
+
+            BuildData.BuildBaseData b = Builds().BuildDataMap[id];
+            int max = Client.GetDB().BUILDDATADB.Get(b.i64DefID * 100 + b.iLv).GetInt("MaxStoredGold");
+            BulidInfoUI ui = GameObject.Find("BulidInfoUI").GetComponent<BulidInfoUI>();
+            Assert.Contains("(" + b.iLv, ui.mTitle.text);
+            Assert.Equal(Client.GetMoney() + "/" + max, GameObject.Find("LevelUp_progress_parent3/Num").GetComponent<UILabel>().text);
+            Assert.Equal(1500, max);
+        }
+    }
 }
