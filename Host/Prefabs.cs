@@ -22,6 +22,7 @@ namespace Host
             { UI + "MsgTip_TwoBtnNoClose", () => TipWindow<MsgTipWindow>("MsgTip_TwoBtnNoClose") },
             { UI + "MsgTip_NoWindow", NoWindowTip },
             { UI + "MsgTip_NoWindow_Sub", NoWindowSub },
+            { UI + "MsgTip_NumberTip", NumberTip },
             { UI + "MsgTip_CreateName", CreateNameTip },
             { UI + "FBloading", () => Node(null, "FBloading").AddComponent<FBloading>().gameObject },
             { UI + "MapMenu", MapMenu },
@@ -845,6 +846,14 @@ namespace Host
         {
             GameObject go = Node(null, "MsgTip_NoWindow_Sub");
             go.AddComponent<MsgTipNoWindowSub>().m_pLable = Label(go, "Label").gameObject;
+            return go;
+        }
+
+        // The count badge on a button (Client.ShowNumberTip): its label.
+        static GameObject NumberTip()
+        {
+            GameObject go = Node(null, "MsgTip_NumberTip");
+            go.AddComponent<MsgTipNumber>().m_pShowLaber = Label(go, "Label");
             return go;
         }
 

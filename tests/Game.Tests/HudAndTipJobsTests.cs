@@ -232,4 +232,21 @@ public class HudAndTipJobsTests
             Assert.Equal("2/3", Text("mainUI/taskList/Info/Count"));
         }
     }
+
+    // O14: a friend request arriving puts the request count's badge on the friend button.
+    [Fact]
+    public void AFriendRequestShowsTheCountBadge()
+    {
+        using (World w = new World())
+        using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            bob.Send(Protocol._MESSAGE_ID.FRIEND_APPLYFRIEND, new gs::Protocol.User.friend_applyfriend { nApplyUserID = w.Account("player01").UserId });
+
+            w.Until(() => GameObject.Find("right_btn2/MsgTip_NumberTip") != null, "badge shown");
+            Assert.Equal("1", Text("right_btn2/MsgTip_NumberTip/Label"));
+            Assert.Single(Data().GetFriendData().mFriendRequestMap.dFriendRequestMap);
+            Assert.Contains(bob.UserId, w.Account("player01").FriendRequests);
+        }
+    }
 }
