@@ -1,11 +1,10 @@
 // Stands in for NGUI 2.x's UIGrid: lays out its children in fixed cells of cellWidth x cellHeight,
-// along x (Horizontal) or down (Vertical), starting a new line after maxPerLine (0 = one line),
-// sorted by name if sorted, skipping inactive children if hideInactive. It lays out at Start and on
-// the first Update after repositionNow is set.
+// along x (Horizontal) or down (Vertical), starting a new line after maxPerLine (0 = one line).
+// When it lays out and which children: UILayout.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UIGrid : MonoBehaviour
+public class UIGrid : UILayout
 {
     public enum Arrangement
     {
@@ -17,48 +16,9 @@ public class UIGrid : MonoBehaviour
     public int maxPerLine = 0;
     public float cellWidth = 200f;
     public float cellHeight = 200f;
-    public bool repositionNow = false;
-    public bool sorted = false;
-    public bool hideInactive = true;
 
-    bool mStarted = false;
-
-    void Start()
+    protected override void Lay(List<Transform> list)
     {
-        mStarted = true;
-        Reposition();
-    }
-
-    void Update()
-    {
-        if (repositionNow)
-        {
-            repositionNow = false;
-            Reposition();
-        }
-    }
-
-    public void Reposition()
-    {
-        if (!mStarted)
-        {
-            repositionNow = true;
-            return;
-        }
-        Transform myTrans = transform;
-        List<Transform> list = new List<Transform>();
-        for (int i = 0; i < myTrans.childCount; ++i)
-        {
-            Transform t = myTrans.GetChild(i);
-            if (t != null && (!hideInactive || t.gameObject.activeSelf))
-            {
-                list.Add(t);
-            }
-        }
-        if (sorted)
-        {
-            list.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
-        }
         int x = 0;
         int y = 0;
         foreach (Transform t in list)

@@ -1,12 +1,11 @@
 // Stands in for NGUI 2.x's UITable: lays out its children in rows of `columns` cells (0 = one row),
 // each cell as wide as its column's widest child and as tall as its row's tallest one, going down
-// (or up), padding around each, sorted by name if sorted, skipping inactive children if
-// hideInactive. A child's size comes from the widgets under it (NGUIMath). It lays out at Start and
-// on the first Update after repositionNow is set.
+// (or up), padding around each. A child's size comes from the widgets under it (NGUIMath). When it
+// lays out and which children: UILayout.
 using System.Collections.Generic;
 using UnityEngine;
 
-public class UITable : MonoBehaviour
+public class UITable : UILayout
 {
     public enum Direction
     {
@@ -17,48 +16,9 @@ public class UITable : MonoBehaviour
     public int columns = 0;
     public Direction direction = Direction.Down;
     public Vector2 padding = Vector2.zero;
-    public bool sorted = false;
-    public bool hideInactive = true;
-    public bool repositionNow = false;
 
-    bool mStarted = false;
-
-    void Start()
+    protected override void Lay(List<Transform> children)
     {
-        mStarted = true;
-        Reposition();
-    }
-
-    void Update()
-    {
-        if (repositionNow)
-        {
-            repositionNow = false;
-            Reposition();
-        }
-    }
-
-    public void Reposition()
-    {
-        if (!mStarted)
-        {
-            repositionNow = true;
-            return;
-        }
-        Transform myTrans = transform;
-        List<Transform> children = new List<Transform>();
-        for (int i = 0; i < myTrans.childCount; ++i)
-        {
-            Transform t = myTrans.GetChild(i);
-            if (t != null && (!hideInactive || t.gameObject.activeSelf))
-            {
-                children.Add(t);
-            }
-        }
-        if (sorted)
-        {
-            children.Sort(delegate(Transform a, Transform b) { return string.CompareOrdinal(a.name, b.name); });
-        }
         if (children.Count > 0)
         {
             RepositionVariableSize(children);
