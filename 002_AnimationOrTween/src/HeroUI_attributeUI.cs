@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 侠客属性页: 名字, 职业, 等级, 攻击, 生命, 岗位; 上岗和遣返
 /// </summary>
-public class HeroUI_attributeUI : MonoBehaviour
+public class HeroUI_attributeUI : HeroUI_page
 {
     public UILabel mName;           //名字
     public UILabel mJob;            //职业
@@ -12,31 +12,6 @@ public class HeroUI_attributeUI : MonoBehaviour
     public UILabel mHp;             //生命(含装备)
     public GameObject mWorkBtn;     //上岗按钮
     public GameObject mWorkEd;      //已上岗
-
-    private HeroManager mHeroManager;
-    private int iHeroId = 0;
-
-    void Start()
-    {
-        mHeroManager = Client.GetOpMap().GetComponent<HeroManager>();
-    }
-
-    HeroData GetHeroData()
-    {
-        return Client.GetUser().GetUserData().GetHeroData();
-    }
-
-    //隐藏
-    public void SetHide()
-    {
-        transform.localPosition = new Vector3(10000f, 0, 0);
-    }
-
-    //显示
-    public void SetShow()
-    {
-        transform.localPosition = new Vector3(0f, 0, 0);
-    }
 
     public void SetHeroAttribute(int _heroId)
     {

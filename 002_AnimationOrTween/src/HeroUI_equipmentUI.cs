@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// 侠客装备页: 四件装备的等级和装备总加成; 点击装备打开强化界面
 /// </summary>
-public class HeroUI_equipmentUI : MonoBehaviour
+public class HeroUI_equipmentUI : HeroUI_page
 {
     public UILabel mCapLv;          //帽子等级
     public UILabel mDressLv;        //衣服等级
@@ -11,25 +11,6 @@ public class HeroUI_equipmentUI : MonoBehaviour
     public UILabel mShoesLv;        //鞋子等级
     public UILabel mEquipAtk;       //装备总攻击
     public UILabel mEquipHp;        //装备总生命
-
-    private int iHeroId = 0;
-
-    HeroData GetHeroData()
-    {
-        return Client.GetUser().GetUserData().GetHeroData();
-    }
-
-    //隐藏
-    public void SetHide()
-    {
-        transform.localPosition = new Vector3(10000f, 0, 0);
-    }
-
-    //显示
-    public void SetShow()
-    {
-        transform.localPosition = new Vector3(0f, 0, 0);
-    }
 
     /// <summary>
     /// 显示侠客装备 (强化回包后也由 HeroManager 调用)

@@ -4,7 +4,7 @@ using UnityEngine;
 /// 侠客修炼页: 等级经验, 修炼位和修炼时间, 丹药; 修炼, 取消修炼, 买修炼位, 吃丹药, 买丹药
 /// (HeroManager 也按名字 "HeroUI_exerciseUI" 查找本页)
 /// </summary>
-public class HeroUI_exerciseUI : MonoBehaviour
+public class HeroUI_exerciseUI : HeroUI_page
 {
     public UILabel mLevel;          //等级
     public UILabel mExp;            //经验 当前/升级所需
@@ -14,32 +14,8 @@ public class HeroUI_exerciseUI : MonoBehaviour
     public UILabel mDrugNum;        //所选丹药数量
     public UILabel mDrugAdd;        //所选丹药经验
 
-    private HeroManager mHeroManager;
-    private int iHeroId = 0;
     private int iPracticeType = (int)HeroData.HeroPracticeType.HeroPracticeType_Gold1;   //所选修炼类型
     private int iDrugId = 0;        //所选丹药ID
-
-    void Start()
-    {
-        mHeroManager = Client.GetOpMap().GetComponent<HeroManager>();
-    }
-
-    HeroData GetHeroData()
-    {
-        return Client.GetUser().GetUserData().GetHeroData();
-    }
-
-    //隐藏
-    public void SetHide()
-    {
-        transform.localPosition = new Vector3(10000f, 0, 0);
-    }
-
-    //显示
-    public void SetShow()
-    {
-        transform.localPosition = new Vector3(0f, 0, 0);
-    }
 
     //侠客建筑等级 (修炼表按建筑等级)
     UnityXmlNote GetDrillNote()

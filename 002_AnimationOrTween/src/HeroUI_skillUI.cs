@@ -3,38 +3,14 @@ using UnityEngine;
 /// <summary>
 /// 侠客技能页: 侠客表 Skill1..Skill4 四个技能的名字, 等级, 升级花费; 点击技能升级
 /// </summary>
-public class HeroUI_skillUI : MonoBehaviour
+public class HeroUI_skillUI : HeroUI_page
 {
     public UILabel[] mSkillName;    //技能名字 (4个)
     public UILabel[] mSkillLv;      //技能等级 (4个)
     public UILabel[] mSkillCost;    //升级花费 (4个)
 
-    private HeroManager mHeroManager;
-    private int iHeroId = 0;
     private int[] iSkillId = new int[4];     //技能ID, 0为空位
     private int[] iSkillCost = new int[4];   //升级花费
-
-    void Start()
-    {
-        mHeroManager = Client.GetOpMap().GetComponent<HeroManager>();
-    }
-
-    HeroData GetHeroData()
-    {
-        return Client.GetUser().GetUserData().GetHeroData();
-    }
-
-    //隐藏
-    public void SetHide()
-    {
-        transform.localPosition = new Vector3(10000f, 0, 0);
-    }
-
-    //显示
-    public void SetShow()
-    {
-        transform.localPosition = new Vector3(0f, 0, 0);
-    }
 
     /// <summary>
     /// 显示侠客技能 (技能升级回包后也由 HeroManager 调用)
