@@ -44,20 +44,14 @@ public class FriendMailJobsTests
     /// <summary>The Host's player logged in to a new account that already has these friends.</summary>
     private static void EnterWithFriends(World w, params WirePlayer[] friends)
     {
-        w.Register("player01", "secret1");
-        lock (w.Server.Lock)
+        w.EnterHome("player01", "secret1", "Hero", a =>
         {
             foreach (WirePlayer f in friends)
             {
-                w.Account("player01").Friends.Add(f.UserId);
+                a.Friends.Add(f.UserId);
                 w.Server.FindAccount(f.UserId).Friends.Add(Id(w, "player01"));
             }
-        }
-        w.Login("player01", "secret1");
-        w.Until(() => GameObject.Find("MsgTip_CreateName") != null && Client.GetUIMgr().GetPanelState("MsgTip_CreateName"), "name prompt");
-        w.Do("MsgTip_CreateName/Input OnInput Hero");
-        w.Do("MsgTip_CreateName SureClick");
-        w.Until(() => w.Account("player01").EnteredScreen && Friends().mFriendMap.dFriendMap.Count == friends.Length, "home base entered, friends synced");
+        }, () => Friends().mFriendMap.dFriendMap.Count == friends.Length);
     }
 
     /// <summary>Opens the friend panel on a tab (0 friends, 1 requests, 2 find) and clicks a player's row.</summary>

@@ -1,68 +1,16 @@
 extern alias gs;
 using UnityEngine;
 using Xunit;
+using static World;
 
 // The rest of issue 12: the notice board, server messages, the HUD pushes, message tips, the
 // activity drop and task progress, from the Host's scene against the server stand-in.
 public class HudAndTipJobsTests
 {
-    static UserData Data()
-    {
-        return Client.GetUser().GetUserData();
-    }
-
-    static bool Shown(string panel)
-    {
-        return GameObject.Find(panel) != null && Client.GetUIMgr().GetPanelState(panel);
-    }
-
-    static string Text(string path)
-    {
-        return GameObject.Find(path).GetComponent<UILabel>().text;
-    }
-
-    static string Tid(int id)
-    {
-        return Client.GetLanguageById(id);
-    }
-
-    // The windowless tips on screen, as MsgTipNoWindowSub shows them.
-    static bool TipShown(string text)
-    {
-        foreach (MsgTipNoWindowSub sub in Object.FindObjectsOfType(typeof(MsgTipNoWindowSub)))
-        {
-            if (sub.m_pLable.GetComponent<UILabel>().text.Contains(text))
-            {
-                return true;
-            }
-        }
-        return false;
-    }
-
     static NoticeContextFrame Content()
     {
         Object[] frames = Object.FindObjectsOfType(typeof(NoticeContextFrame));
         return frames.Length == 1 ? (NoticeContextFrame)frames[0] : null;
-    }
-
-    static void SetUp(World w, System.Action<gs::GameServer.Account> setUp)
-    {
-        lock (w.Server.Lock)
-        {
-            setUp(w.Account("player01"));
-        }
-    }
-
-    // Register, let the server's account be set up, then log in and name it.
-    static void EnterHomeWith(World w, System.Action<gs::GameServer.Account> setUp)
-    {
-        w.Register("player01", "secret1");
-        SetUp(w, setUp);
-        w.Login("player01", "secret1");
-        w.Until(() => Shown("MsgTip_CreateName"), "name prompt");
-        w.Do("MsgTip_CreateName/Input OnInput Hero");
-        w.Do("MsgTip_CreateName SureClick");
-        w.Until(() => w.Account("player01").EnteredScreen, "home base entered");
     }
 
     // M1: with a notice on the server the loading waits for the board: its title row, the
@@ -133,7 +81,7 @@ public class HudAndTipJobsTests
     {
         using (World w = new World())
         {
-            EnterHomeWith(w, a => a.FightSign = 300);
+            w.EnterHome("player01", "secret1", "Hero", a => a.FightSign = 300);
             w.Do("mainUI/left_fight_btn OnClick");
             w.Do("MapMenu ClickAddFightSign");
             w.Do("MsgTip_TwoBtn(Clone) ClickSure");
@@ -155,7 +103,7 @@ public class HudAndTipJobsTests
             {
                 w.Server.ExchangeCodes["GIFT3007"] = 3007;
             }
-            EnterHomeWith(w, a => a.Exp = 90);
+            w.EnterHome("player01", "secret1", "Hero", a => a.Exp = 90);
             UserData.UserBaseData b = Data().GetUserBaseData();
             w.Do("mainUI/role/Prize_Login_btn OnClick");
             w.Do("qiandao/GameObject/qiandao_Radio_parent/Radio1 OnClick");
@@ -217,7 +165,7 @@ public class HudAndTipJobsTests
             {
                 w.Server.ExchangeCodes["GIFT3007"] = 3007;
             }
-            EnterHomeWith(w, a =>
+            w.EnterHome("player01", "secret1", "Hero", a =>
             {
                 a.Tasks.RemoveAll(t => t.Id == 100001);
                 a.Tasks.Add(new gs::GameServer.TaskState { Id = 100004 });

@@ -2,6 +2,7 @@ extern alias gs;
 using System;
 using UnityEngine;
 using Xunit;
+using static AccountJobsTests;
 using Account = gs::GameServer.Account;
 
 // F: the map and battle jobs, from the Host's scene against the server stand-in.
@@ -12,16 +13,7 @@ public class MapBattleJobsTests
     // Registers, sets the account up on the server, then logs in, names it and enters home.
     static void Enter(World w, string id, Action<Account> setup)
     {
-        w.Register(id, "secret1");
-        lock (w.Server.Lock)
-        {
-            setup(w.Account(id));
-        }
-        w.Login(id, "secret1");
-        w.Until(() => GameObject.Find("MsgTip_CreateName") != null && Client.GetUIMgr().GetPanelState("MsgTip_CreateName"), "name prompt");
-        w.Do("MsgTip_CreateName/Input OnInput N" + id.Substring(id.Length - 2));
-        w.Do("MsgTip_CreateName SureClick");
-        w.Until(() => w.Account(id).EnteredScreen, "home base entered");
+        w.EnterHome(id, "secret1", "N" + id.Substring(id.Length - 2), setup);
     }
 
     static void Troops(Account a)
@@ -37,20 +29,6 @@ public class MapBattleJobsTests
     static long FightSign()
     {
         return Client.GetUser().GetUserData().GetUserBaseData().userRes.i64FightSign;
-    }
-
-    // Whether a tip with this id is up (a tip window or a windowless line).
-    static bool Tip(int id)
-    {
-        foreach (UnityEngine.Object o in UnityEngine.Object.FindObjectsOfType(typeof(MsgTip)))
-        {
-            MsgTip t = (MsgTip)o;
-            if (t.info.id == id && t.info.state)
-            {
-                return true;
-            }
-        }
-        return false;
     }
 
     static bool CurtainWaits()
@@ -174,7 +152,7 @@ public class MapBattleJobsTests
             StageDialog(w, 1);
             w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
             w.Do("MapOpenAndMop OpenMap");
-            w.Until(() => Tip(10075), "tip 10075");
+            w.Until(() => TipShown(10075), "tip 10075");
             Frames(3);
             Assert.False(CurtainWaits());
             Assert.Equal(0, w.Account("player01").MapId);
@@ -249,12 +227,12 @@ public class MapBattleJobsTests
             w.Do("mainUI/left_fight_btn OnClick");
             w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
             w.Do("MapMenu FindPvpMap");
-            w.Until(() => Tip(10067), "tip 10067");
+            w.Until(() => TipShown(10067), "tip 10067");
 
             Client.GetUser().GetUserData().GetUserBaseData().nLv = 10;
             Client.GetUser().GetUserData().GetUserBaseData().nShield = 3600;
             w.Do("MapMenu FindPvpMap");
-            w.Until(() => Tip(10027), "tip 10027");
+            w.Until(() => TipShown(10027), "tip 10027");
             Frames(3);
             Assert.False(CurtainWaits());
             Assert.Equal(0, w.Account("player01").MapId);
@@ -371,7 +349,7 @@ public class MapBattleJobsTests
         {
             Enter(w, "player01", a => a.PveStars[10101] = 3);
             BeginMop(w, 2);
-            w.Until(() => Tip(10062), "tip 10062");
+            w.Until(() => TipShown(10062), "tip 10062");
             Assert.Null(w.Account("player01").MopUp);
         }
     }
@@ -432,7 +410,7 @@ public class MapBattleJobsTests
             w.Do("mainUI/left_fight_btn OnClick");
             w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
             w.Do("MapMenu ClickAddFightSign");
-            w.Until(() => Tip(10085), "tip 10085");
+            w.Until(() => TipShown(10085), "tip 10085");
             w.Do("MsgTip_TwoBtn(Clone) ClickSure");
             w.Until(() => FightSign() == 150, "fight signs bought");
             Assert.Equal(1, Client.GetUser().GetUserData().GetUserFlag().iBuyFightSignCount);
@@ -451,7 +429,7 @@ public class MapBattleJobsTests
             w.Do("mainUI/left_fight_btn OnClick");
             w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
             w.Do("MapMenu ClickAddFightSign");
-            w.Until(() => Tip(10085), "tip 10085");
+            w.Until(() => TipShown(10085), "tip 10085");
             w.Do("MsgTip_TwoBtn(Clone) ClickSure");
             w.Wait(0.5f);
             Assert.Equal(0, Client.GetUser().GetUserData().GetUserFlag().iBuyFightSignCount);

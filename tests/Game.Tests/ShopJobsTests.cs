@@ -3,15 +3,11 @@ using System;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static World;
 
 // G: the shop and payment jobs, from the Host's scene against the server stand-in.
 public class ShopJobsTests
 {
-    static UserData Data
-    {
-        get { return Client.GetUser().GetUserData(); }
-    }
-
     static UILabel LabelOf(string path)
     {
         return GameObject.Find(path).GetComponent<UILabel>();
@@ -43,7 +39,7 @@ public class ShopJobsTests
     static void EnterHome(World w)
     {
         w.EnterHome("player01", "secret1", "Hero");
-        w.Until(() => Data.GetBulidData().BuildDataMap.Count == 1 && Data.GetUserBaseData().nMoney == w.Account("player01").Money, "sync handled");
+        w.Until(() => Data().GetBulidData().BuildDataMap.Count == 1 && Data().GetUserBaseData().nMoney == w.Account("player01").Money, "sync handled");
     }
 
     static void SetMoney(World w, long money)
@@ -132,14 +128,14 @@ public class ShopJobsTests
         using (World w = new World())
         {
             EnterHome(w);
-            long money = Data.GetUserBaseData().nMoney;
-            long gold = Data.GetUserBaseData().userRes.i64Gold;
+            long money = Data().GetUserBaseData().nMoney;
+            long gold = Data().GetUserBaseData().userRes.i64Gold;
             w.Do("right_fight_btn OnClick");
             w.Do("Shop_Class_0 OnClick");
             w.Do("Shop_Gold_btn0 OnClick");
             w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "tip 10029");
             w.Do("MsgTip_TwoBtn(Clone) ClickSure");
-            w.Until(() => Data.GetUserBaseData().userRes.i64Gold == gold + 5000 && Data.GetUserBaseData().nMoney == money - 10, "pack paid and received");
+            w.Until(() => Data().GetUserBaseData().userRes.i64Gold == gold + 5000 && Data().GetUserBaseData().nMoney == money - 10, "pack paid and received");
             Assert.Equal(money - 10, w.Account("player01").Money);
             Assert.Equal(gold + 5000, w.Account("player01").Gold);
             Assert.True(TipShown(90001150));
@@ -154,7 +150,7 @@ public class ShopJobsTests
         {
             EnterHome(w);
             SetMoney(w, 5);
-            long gold = Data.GetUserBaseData().userRes.i64Gold;
+            long gold = Data().GetUserBaseData().userRes.i64Gold;
             w.Do("right_fight_btn OnClick");
             w.Do("Shop_Class_0 OnClick");
             w.Do("Shop_Gold_btn1 OnClick");
@@ -162,7 +158,7 @@ public class ShopJobsTests
             w.Until(() => TipShown(VarDef.CLIENTPROCODE_USER_RES_NORMB), "not-enough tip");
             Assert.Equal(5, w.Account("player01").Money);
             Assert.Equal(gold, w.Account("player01").Gold);
-            Assert.Equal(gold, Data.GetUserBaseData().userRes.i64Gold);
+            Assert.Equal(gold, Data().GetUserBaseData().userRes.i64Gold);
         }
     }
 
@@ -172,7 +168,7 @@ public class ShopJobsTests
         using (World w = new World())
         {
             EnterHome(w);
-            long money = Data.GetUserBaseData().nMoney;
+            long money = Data().GetUserBaseData().nMoney;
             w.Do("proList_btn OnClick");
             w.Do("Shop_Gold_btn0 OnClick");
             w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "tip 10058");
@@ -181,7 +177,7 @@ public class ShopJobsTests
             UILabel time = LabelOf("proList_btn/time");
             Assert.Equal(Client.GetTimeShowType(86400, false), time.text);
             Assert.True(w.Account("player01").ShieldEndTm > 0);
-            w.Until(() => Data.GetUserBaseData().nMoney == money - 100, "shield paid");
+            w.Until(() => Data().GetUserBaseData().nMoney == money - 100, "shield paid");
             Assert.Equal(money - 100, w.Account("player01").Money);
 
             Engine.RunFrame(3600f);
@@ -212,7 +208,7 @@ public class ShopJobsTests
         using (World w = new World())
         {
             EnterHome(w);
-            long money = Data.GetUserBaseData().nMoney;
+            long money = Data().GetUserBaseData().nMoney;
             w.Do("mainUI OnClickRecharge");
             Assert.True(Client.GetUIMgr().GetPanelState("Shop_yuanbao"));
             string log = Log(() =>
@@ -227,7 +223,7 @@ public class ShopJobsTests
             Assert.False(p.Paid);
             Assert.Null(p.Receipt);
             Assert.Equal(money, w.Account("player01").Money);
-            Assert.Equal(money, Data.GetUserBaseData().nMoney);
+            Assert.Equal(money, Data().GetUserBaseData().nMoney);
         }
     }
 
@@ -251,7 +247,7 @@ public class ShopJobsTests
         using (World w = new World())
         {
             EnterHome(w);
-            long money = Data.GetUserBaseData().nMoney;
+            long money = Data().GetUserBaseData().nMoney;
             w.Do("mainUI OnClickRecharge");
             AppStore.Paid = true;
             try
@@ -259,7 +255,7 @@ public class ShopJobsTests
                 string log = Log(() =>
                 {
                     w.Do("Shop_yuanbao/Pay1 OnClick");
-                    w.Until(() => Data.GetUserBaseData().nMoney == money + 50, "money credited");
+                    w.Until(() => Data().GetUserBaseData().nMoney == money + 50, "money credited");
                 });
                 gs::GameServer.Purchase p = w.Account("player01").Purchases[0];
                 Assert.True(p.Paid);
@@ -280,7 +276,7 @@ public class ShopJobsTests
         using (World w = new World())
         {
             EnterHome(w);
-            long money = Data.GetUserBaseData().nMoney;
+            long money = Data().GetUserBaseData().nMoney;
             Client.GetIO().MMAndroidPayToServer("10", "100");
             w.Until(() => w.Account("player01").PlatformPayments.Count == 1, "report recorded");
             Assert.Equal(new[] { 10, 100 }, w.Account("player01").PlatformPayments[0]);
@@ -289,7 +285,7 @@ public class ShopJobsTests
             Assert.Throws<FormatException>(() => Client.GetIO().MMAndroidPayToServer("ten", "100"));
             w.Wait(0.3f);
             Assert.Single(w.Account("player01").PlatformPayments);
-            Assert.Equal(money, Data.GetUserBaseData().nMoney);
+            Assert.Equal(money, Data().GetUserBaseData().nMoney);
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static World;
 using Account = gs::GameServer.Account;
 using Building = gs::GameServer.Building;
 using Equip = gs::GameServer.Equip;
@@ -19,10 +20,8 @@ public class SoldierHeroJobsTests
     // on the server before the first login, then its home base.
     static void EnterBase(World w, Action<Account> setup)
     {
-        w.Register("player01", "secret1");
-        lock (w.Server.Lock)
+        w.EnterHome("player01", "secret1", "Hero", a =>
         {
-            Account a = w.Account("player01");
             Add(a, Barracks, 40101, 2, 2);
             Add(a, Camp, 80101, 2, 10);
             Add(a, Lab, 50101, 10, 2);
@@ -31,12 +30,7 @@ public class SoldierHeroJobsTests
             {
                 setup(a);
             }
-        }
-        w.Login("player01", "secret1");
-        w.Until(() => GameObject.Find("MsgTip_CreateName") != null && Client.GetUIMgr().GetPanelState("MsgTip_CreateName"), "name prompt");
-        w.Do("MsgTip_CreateName/Input OnInput Hero");
-        w.Do("MsgTip_CreateName SureClick");
-        w.Until(() => w.Account("player01").EnteredScreen && Data().GetBulidData().BuildDataMap.Count == 5, "home base entered");
+        }, () => Data().GetBulidData().BuildDataMap.Count == 5);
     }
 
     static void Add(Account a, int id, long defId, int x, int y)
@@ -66,11 +60,6 @@ public class SoldierHeroJobsTests
         {
             a.Recruits.Add(new RecruitSlot { DefId = def });
         }
-    }
-
-    static UserData Data()
-    {
-        return Client.GetUser().GetUserData();
     }
 
     static SoldierData Soldiers()
@@ -414,11 +403,6 @@ public class SoldierHeroJobsTests
     {
         Function(w, Altar, 2);
         w.Until(() => GameObject.Find("HeroUI/HeroUI_attributeUI") != null, "hero screen");
-    }
-
-    static string Text(string path)
-    {
-        return GameObject.Find(path).GetComponent<UILabel>().text;
     }
 
     [Fact]

@@ -1,45 +1,12 @@
-extern alias gs;
 using System.Collections;
 using UnityEngine;
 using Xunit;
+using static World;
 
 // J, K, L, M, N and the O jobs of issue 12: tasks, awards, the activity, ranking, notices, tips,
 // the HUD pushes and the tutorial, from the Host's scene against the server stand-in.
 public class TaskAwardJobsTests
 {
-    static UserData Data()
-    {
-        return Client.GetUser().GetUserData();
-    }
-
-    static bool Shown(string panel)
-    {
-        return GameObject.Find(panel) != null && Client.GetUIMgr().GetPanelState(panel);
-    }
-
-    static string Text(string path)
-    {
-        return GameObject.Find(path).GetComponent<UILabel>().text;
-    }
-
-    // The windowless tips on screen, as MsgTipNoWindowSub shows them.
-    static bool TipShown(string text)
-    {
-        foreach (MsgTipNoWindowSub sub in Object.FindObjectsOfType(typeof(MsgTipNoWindowSub)))
-        {
-            if (sub.m_pLable.GetComponent<UILabel>().text.Contains(text))
-            {
-                return true;
-            }
-        }
-        return false;
-    }
-
-    static string Tid(int id)
-    {
-        return Client.GetLanguageById(id);
-    }
-
     // J1: building the elixir mine finishes task 100001: TASK_MODIFY {3, 2, 1 100002}; the finished
     // and the new task each wait in TaskInform until it is closed.
     [Fact]
@@ -183,21 +150,6 @@ public class TaskAwardJobsTests
             Assert.Equal(gold + awardGold, Client.GetMoney());
         }
     }
-    // Register, let the server's account be set up, then log in and name it (World.EnterHome with
-    // a step between).
-    static void EnterHomeWith(World w, System.Action<gs::GameServer.Account> setUp)
-    {
-        w.Register("player01", "secret1");
-        lock (w.Server.Lock)
-        {
-            setUp(w.Account("player01"));
-        }
-        w.Login("player01", "secret1");
-        w.Until(() => GameObject.Find("MsgTip_CreateName") != null && Client.GetUIMgr().GetPanelState("MsgTip_CreateName"), "name prompt");
-        w.Do("MsgTip_CreateName/Input OnInput Hero");
-        w.Do("MsgTip_CreateName SureClick");
-        w.Until(() => w.Account("player01").EnteredScreen, "home base entered");
-    }
 
     // K4, K5: the activity tab shows the server's bars; bar 0 (5 of material 8001) is exchanged for
     // award 9001 (its gold and its material column in the reward popup), the material push empties
@@ -207,7 +159,7 @@ public class TaskAwardJobsTests
     {
         using (World w = new World())
         {
-            EnterHomeWith(w, a => a.Materials[0] = 5);
+            w.EnterHome("player01", "secret1", "Hero", a => a.Materials[0] = 5);
             Assert.Equal(5, Data().GetUserFlag().iMaterial1);
             int gold = Client.GetMoney();
             w.Do("mainUI/role/Prize_Login_btn OnClick");
@@ -264,7 +216,7 @@ public class TaskAwardJobsTests
     {
         using (World w = new World())
         {
-            EnterHomeWith(w, a => a.Guide = 26);
+            w.EnterHome("player01", "secret1", "Hero", a => a.Guide = 26);
             Assert.Equal(26, Data().GetUserFlag().iGuide);
             w.Do("mainUI/left_fight_btn OnClick");
             UICamera cam = Client.GetUICameraGo().GetComponent<UICamera>();

@@ -79,15 +79,56 @@ public sealed class World : IDisposable
         Engine.RunFrame();
     }
 
-    /// <summary>A new account from the start to its home base: register, log in, name, loading ends.</summary>
-    public void EnterHome(string id, string pwd, string nick)
+    /// <summary>A new account from the start to its home base: register, set the server's account up
+    /// (setUp, under its lock), log in, name, loading ends (and ready holds).</summary>
+    public void EnterHome(string id, string pwd, string nick, Action<gs::GameServer.Account> setUp = null, Func<bool> ready = null)
     {
         Register(id, pwd);
+        if (setUp != null)
+        {
+            lock (Server.Lock)
+            {
+                setUp(Account(id));
+            }
+        }
         Login(id, pwd);
-        Until(() => GameObject.Find("MsgTip_CreateName") != null && Client.GetUIMgr().GetPanelState("MsgTip_CreateName"), "name prompt");
+        Until(() => Shown("MsgTip_CreateName"), "name prompt");
         Do("MsgTip_CreateName/Input OnInput " + nick);
         Do("MsgTip_CreateName SureClick");
-        Until(() => Account(id).EnteredScreen, "home base entered");
+        Until(() => Account(id).EnteredScreen && (ready == null || ready()), "home base entered");
+    }
+
+    public static UserData Data()
+    {
+        return Client.GetUser().GetUserData();
+    }
+
+    public static bool Shown(string panel)
+    {
+        return GameObject.Find(panel) != null && Client.GetUIMgr().GetPanelState(panel);
+    }
+
+    public static string Text(string path)
+    {
+        return GameObject.Find(path).GetComponent<UILabel>().text;
+    }
+
+    public static string Tid(int id)
+    {
+        return Client.GetLanguageById(id);
+    }
+
+    // The windowless tips on screen, as MsgTipNoWindowSub shows them.
+    public static bool TipShown(string text)
+    {
+        foreach (MsgTipNoWindowSub sub in UnityEngine.Object.FindObjectsOfType(typeof(MsgTipNoWindowSub)))
+        {
+            if (sub.m_pLable.GetComponent<UILabel>().text.Contains(text))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     public void Dispose()
