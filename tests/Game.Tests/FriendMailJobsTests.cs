@@ -54,6 +54,25 @@ public class FriendMailJobsTests
         }, () => Friends().mFriendMap.dFriendMap.Count == friends.Length);
     }
 
+    /// <summary>The friend panel's find tab: a search for Bob, until bob's row is listed.</summary>
+    private static void SearchBob(World w, WirePlayer bob)
+    {
+        w.Do("right_btn2 OnClick");
+        w.Do("friend/Tabs/Radio2 OnClick");
+        w.Do("friend/Serch/Input OnInput Bob");
+        w.Do("friend FindFriendBtn");
+        w.Until(() => GameObject.Find("friend/Find/Grid/FriendList" + bob.UserId) != null, "search result row");
+    }
+
+    /// <summary>A new account in its home base gets bob's friend request and clicks its row.</summary>
+    private static void ClickRequestFrom(World w, WirePlayer bob)
+    {
+        w.EnterHome("player01", "secret1", "Hero");
+        bob.Send(P.FRIEND_APPLYFRIEND, new gs::Protocol.User.friend_applyfriend { nApplyUserID = Id(w, "player01") });
+        w.Until(() => Friends().GetApplyDataById(bob.UserId) != null, "request pushed");
+        ClickRow(w, 1, bob.UserId);
+    }
+
     /// <summary>Opens the friend panel on a tab (0 friends, 1 requests, 2 find) and clicks a player's row.</summary>
     private static void ClickRow(World w, int tab, long userId)
     {
@@ -119,11 +138,7 @@ public class FriendMailJobsTests
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
         {
             w.EnterHome("player01", "secret1", "Hero");
-            w.Do("right_btn2 OnClick");
-            w.Do("friend/Tabs/Radio2 OnClick");
-            w.Do("friend/Serch/Input OnInput Bob");
-            w.Do("friend FindFriendBtn");
-            w.Until(() => GameObject.Find("friend/Find/Grid/FriendList" + bob.UserId) != null, "search result row");
+            SearchBob(w, bob);
             Assert.Equal("Bob", GameObject.Find("friend/Find/Grid/FriendList" + bob.UserId + "/Name").GetComponent<UILabel>().text);
         }
     }
@@ -171,11 +186,7 @@ public class FriendMailJobsTests
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
         {
             EnterWithFriends(w, bob);
-            w.Do("right_btn2 OnClick");
-            w.Do("friend/Tabs/Radio2 OnClick");
-            w.Do("friend/Serch/Input OnInput Bob");
-            w.Do("friend FindFriendBtn");
-            w.Until(() => GameObject.Find("friend/Find/Grid/FriendList" + bob.UserId) != null, "search result row");
+            SearchBob(w, bob);
             w.Do("friend/Find/Grid/FriendList" + bob.UserId + " SetClick");
             w.Do("FriendFunBtn_parent AddFriend");
             w.Until(() => TipShown(90007004), "already a friend tip");
@@ -189,10 +200,7 @@ public class FriendMailJobsTests
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
         {
-            w.EnterHome("player01", "secret1", "Hero");
-            bob.Send(P.FRIEND_APPLYFRIEND, new gs::Protocol.User.friend_applyfriend { nApplyUserID = Id(w, "player01") });
-            w.Until(() => Friends().GetApplyDataById(bob.UserId) != null, "request pushed");
-            ClickRow(w, 1, bob.UserId);
+            ClickRequestFrom(w, bob);
             w.Do("FriendFunBtn_parent AgreetTo");
 
             w.Until(() => Friends().GetFriendDataById(bob.UserId) != null, "friend added");
@@ -211,10 +219,7 @@ public class FriendMailJobsTests
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
         {
-            w.EnterHome("player01", "secret1", "Hero");
-            bob.Send(P.FRIEND_APPLYFRIEND, new gs::Protocol.User.friend_applyfriend { nApplyUserID = Id(w, "player01") });
-            w.Until(() => Friends().GetApplyDataById(bob.UserId) != null, "request pushed");
-            ClickRow(w, 1, bob.UserId);
+            ClickRequestFrom(w, bob);
             w.Do("FriendFunBtn_parent Slightly");
 
             w.Until(() => Friends().GetApplyDataById(bob.UserId) == null, "request ignored");

@@ -60,6 +60,14 @@ public class MapBattleJobsTests
         w.Do("MapMenu_group1/MapMenu_group_grid/MapMenu_pve_map" + n + " ClickOpen");
     }
 
+    // Stage 1's dialog and its open button.
+    static void OpenStageOne(World w)
+    {
+        StageDialog(w, 1);
+        w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
+        w.Do("MapOpenAndMop OpenMap");
+    }
+
     // The curtain's close animation ends: the open request goes; then the battle screen is built.
     static void Curtain(World w, Func<bool> open)
     {
@@ -119,9 +127,7 @@ public class MapBattleJobsTests
         using (World w = new World())
         {
             Enter(w, "player01", Troops);
-            StageDialog(w, 1);
-            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
-            w.Do("MapOpenAndMop OpenMap");
+            OpenStageOne(w);
             Curtain(w, () => w.Account("player01").MapId == 10101);
             w.Until(() => FightSign() == 45, "fight signs paid");
             Assert.Equal(User.MapType.FB, Client.GetUser().GetCurMapType());
@@ -142,16 +148,12 @@ public class MapBattleJobsTests
         {
             // Fewer than 5 fight signs: the dialog closes (its tip 10053 comes after that check).
             Enter(w, "player01", a => a.FightSign = 4);
-            StageDialog(w, 1);
-            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
-            w.Do("MapOpenAndMop OpenMap");
+            OpenStageOne(w);
             w.Until(() => !Client.GetUIMgr().GetPanelState("MapOpenAndMop"), "dialog closed");
 
             // Enough signs, but no troops.
             Client.GetUser().GetUserData().GetUserBaseData().userRes.i64FightSign = 50;
-            StageDialog(w, 1);
-            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
-            w.Do("MapOpenAndMop OpenMap");
+            OpenStageOne(w);
             w.Until(() => TipShown(10075), "tip 10075");
             Frames(3);
             Assert.False(CurtainWaits());
@@ -165,9 +167,7 @@ public class MapBattleJobsTests
         using (World w = new World())
         {
             Enter(w, "player01", Troops);
-            StageDialog(w, 1);
-            w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
-            w.Do("MapOpenAndMop OpenMap");
+            OpenStageOne(w);
             Curtain(w, () => w.Account("player01").MapId == 10101);
             for (int i = 0; i < 32; i++)
             {
@@ -312,12 +312,14 @@ public class MapBattleJobsTests
         a.PveStars[10101] = 3;
     }
 
-    static void BeginMop(World w, int count)
+    // A new account set up on the server, then a sweep of stage 1 two times from its dialog.
+    static void BeginMop(World w, Action<Account> setup)
     {
+        Enter(w, "player01", setup);
         StageDialog(w, 1);
         w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
         w.Do("MapOpenAndMop/Input/Label OnInput x");
-        GameObject.Find("MapOpenAndMop").GetComponent<MapOpenAndMop>().mInput.label.text = count.ToString();
+        GameObject.Find("MapOpenAndMop").GetComponent<MapOpenAndMop>().mInput.label.text = "2";
         w.Do("MapOpenAndMop BeginMop");
     }
 
@@ -326,8 +328,7 @@ public class MapBattleJobsTests
     {
         using (World w = new World())
         {
-            Enter(w, "player01", Sweeper);
-            BeginMop(w, 2);
+            BeginMop(w, Sweeper);
             w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
             MapMopUI ui = GameObject.Find("MapMopUI").GetComponent<MapMopUI>();
             Assert.Equal("0/2", ui.mMopNum.text);
@@ -347,8 +348,7 @@ public class MapBattleJobsTests
     {
         using (World w = new World())
         {
-            Enter(w, "player01", a => a.PveStars[10101] = 3);
-            BeginMop(w, 2);
+            BeginMop(w, a => a.PveStars[10101] = 3);
             w.Until(() => TipShown(10062), "tip 10062");
             Assert.Null(w.Account("player01").MopUp);
         }
@@ -359,8 +359,7 @@ public class MapBattleJobsTests
     {
         using (World w = new World())
         {
-            Enter(w, "player01", Sweeper);
-            BeginMop(w, 2);
+            BeginMop(w, Sweeper);
             w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
             w.Until(() => FightSign() == 40, "fight signs paid");
             w.Do("MapMopUI ClickCancle");
@@ -375,8 +374,7 @@ public class MapBattleJobsTests
     {
         using (World w = new World())
         {
-            Enter(w, "player01", Sweeper);
-            BeginMop(w, 2);
+            BeginMop(w, Sweeper);
             w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
             MapMopUI ui = GameObject.Find("MapMopUI").GetComponent<MapMopUI>();
             w.Do("MapMopUI ClickFinish");
@@ -391,8 +389,7 @@ public class MapBattleJobsTests
     {
         using (World w = new World())
         {
-            Enter(w, "player01", a => { Sweeper(a); a.Money = 0; });
-            BeginMop(w, 2);
+            BeginMop(w, a => { Sweeper(a); a.Money = 0; });
             w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
             w.Do("MapMopUI ClickFinish");
             w.Wait(0.5f);
@@ -401,17 +398,23 @@ public class MapBattleJobsTests
         }
     }
 
+    // The campaign menu's buy button, its tip 10085 and its sure button.
+    static void ClickBuyFightSigns(World w)
+    {
+        w.Do("mainUI/left_fight_btn OnClick");
+        w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
+        w.Do("MapMenu ClickAddFightSign");
+        w.Until(() => TipShown(10085), "tip 10085");
+        w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+    }
+
     [Fact]
     public void BuyFightSigns()
     {
         using (World w = new World())
         {
             Enter(w, "player01", a => { });
-            w.Do("mainUI/left_fight_btn OnClick");
-            w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
-            w.Do("MapMenu ClickAddFightSign");
-            w.Until(() => TipShown(10085), "tip 10085");
-            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+            ClickBuyFightSigns(w);
             w.Until(() => FightSign() == 150, "fight signs bought");
             Assert.Equal(1, Client.GetUser().GetUserData().GetUserFlag().iBuyFightSignCount);
             Assert.Equal("150/360", GameObject.Find("MapMenu").GetComponent<MapMenu>().mFightSign.text);
@@ -426,11 +429,7 @@ public class MapBattleJobsTests
         using (World w = new World())
         {
             Enter(w, "player01", a => a.FightSign = 300);
-            w.Do("mainUI/left_fight_btn OnClick");
-            w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
-            w.Do("MapMenu ClickAddFightSign");
-            w.Until(() => TipShown(10085), "tip 10085");
-            w.Do("MsgTip_TwoBtn(Clone) ClickSure");
+            ClickBuyFightSigns(w);
             w.Wait(0.5f);
             Assert.Equal(0, Client.GetUser().GetUserData().GetUserFlag().iBuyFightSignCount);
             Assert.Equal(300, w.Account("player01").FightSign);
