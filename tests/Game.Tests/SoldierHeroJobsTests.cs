@@ -100,11 +100,7 @@ public class SoldierHeroJobsTests
         using (World w = new World())
         {
             EnterBase(w, null);
-            Function(w, Barracks, 2);
-            w.Until(() => GameObject.Find("SoldierList10101") != null, "barracks screen lists infantry");
-            Press(w, "SoldierList10101");
-            Press(w, "SoldierList10101");
-            w.Until(() => Queued(101) == 2, "two infantry queued");
+            TrainTwo(w);
             Assert.Equal(2, w.Account("player01").Training[Barracks].Items[0].Count);
             Assert.Equal(1000 - 2 * 25, w.Account("player01").Elixir);
             w.Server.Advance(20);
@@ -398,9 +394,11 @@ public class SoldierHeroJobsTests
         }
     }
 
-    // The hero screen from the hero altar's button, showing hero 1.
-    static void OpenHeroUI(World w)
+    // The base set up with its hero, then the hero screen from the hero altar's button, showing hero 1.
+    static void OpenHeroUI(World w, Action<Account> setup)
     {
+        EnterBase(w, setup);
+        w.Until(() => HeroMap().Count == 1, "hero synced");
         Function(w, Altar, 2);
         w.Until(() => GameObject.Find("HeroUI/HeroUI_attributeUI") != null, "hero screen");
     }
@@ -410,9 +408,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => { AddHero(a, 3); Offers(a); });
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => { AddHero(a, 3); Offers(a); });
             UnityXmlNote hero = Client.GetDB().HERO.Get(1001);
             Assert.Equal(Client.GetLanguageById(hero.GetInt("HeroID")), Text("HeroUI/HeroUI_attributeUI/Name"));
             Assert.Equal("3", Text("HeroUI/HeroUI_attributeUI/Level"));
@@ -433,9 +429,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 1));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 1));
             w.Do("HeroUI/HeroUI_attributeUI ClickFire");
             Sure(w, "tip 10056");
             w.Until(() => HeroMap().Count == 0, "hero gone");
@@ -448,9 +442,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 1));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 1));
             w.Do("HeroUI/HeroUI_attributeUI ClickFire");
             w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, "tip 10056");
             w.Do("MsgTip_TwoBtn(Clone) ClickClose");
@@ -465,9 +457,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 1));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 1));
             w.Do("HeroUI/HeroUI_attributeUI ClickSetWork");
             w.Until(() => Base().dHeroWorkData.dHeroWorkDataMap.ContainsKey(1), "work post set");
             Assert.True(Acc(w).HeroWork.ContainsKey(1));
@@ -479,9 +469,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 3));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 3));
             w.Do("HeroUI/HeroUI_equipmentUI ClickCap");
             w.Until(() => GameObject.Find("IntensifyUI/intensifyUIFunUI") != null, "strengthen screen");
             long gold = Acc(w).Gold;
@@ -498,9 +486,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 1));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 1));
             w.Do("HeroUI/HeroUI_equipmentUI ClickCap");
             w.Until(() => GameObject.Find("IntensifyUI/intensifyUIFunUI") != null, "strengthen screen");
             w.Do("IntensifyUI/intensifyUIFunUI ClickIntensify");
@@ -528,9 +514,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 1));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 1));
             w.Do("HeroUI/HeroUI_exerciseUI ClickPractice");
             w.Until(() => PracticeHero() == 1, "hero in practice");
             Assert.Equal(1, Acc(w).Practice[0].HeroId);
@@ -546,9 +530,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => { AddHero(a, 1); a.Gold = 0; });
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => { AddHero(a, 1); a.Gold = 0; });
             w.Do("HeroUI/HeroUI_exerciseUI ClickPractice");
             w.Wait(0.5f);
             Assert.Equal(0, PracticeHero());
@@ -561,9 +543,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 1));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 1));
             int slots = Base().dHeroPracticeData.dHeroPracticeDataMap.Count;
             w.Do("HeroUI/HeroUI_exerciseUI ClickAddSite");
             Sure(w, "tip 10072");
@@ -577,9 +557,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => { AddHero(a, 1); a.Money = 0; });
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => { AddHero(a, 1); a.Money = 0; });
             int slots = Base().dHeroPracticeData.dHeroPracticeDataMap.Count;
             w.Do("HeroUI/HeroUI_exerciseUI ClickAddSite");
             Sure(w, "tip 10072");
@@ -594,9 +572,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 1));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 1));
             w.Do("HeroUI/HeroUI_exerciseUI ClickBuyDrug");
             w.Do("HeroUI/HeroUI_exerciseUI ClickEnsureBuyDrug");
             w.Until(() => Base().dHeroDrugData.dHeroDrugDataMap.ContainsKey(1) && Base().dHeroDrugData.dHeroDrugDataMap[1].iCount == 1, "drug bought");
@@ -616,9 +592,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 1));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 1));
             w.Do("HeroUI/HeroUI_exerciseUI ClickUseDrug");
             w.Wait(0.5f);
             Assert.Equal(0, Acc(w).Heroes[1].Exp);
@@ -632,9 +606,7 @@ public class SoldierHeroJobsTests
     {
         using (World w = new World())
         {
-            EnterBase(w, a => AddHero(a, 3));
-            w.Until(() => HeroMap().Count == 1, "hero synced");
-            OpenHeroUI(w);
+            OpenHeroUI(w, a => AddHero(a, 3));
             w.Do("HeroUI/HeroUI_skillUI ClickSkill1");
             Sure(w, "tip 10050");
             w.Until(() => HeroMap()[1].dHeroSkillDataMap.dHeroSkillData[11].iLv == 2, "skill level 2");
