@@ -450,10 +450,10 @@ public class YtFight : MonoBehaviour
         }
         if (GetFightData().GetLife() <= 0)
         {
-            Dead();
             // On death the remaining stores are handed over in full regardless of the damage
-            // amount.
+            // amount, before Dead can end the fight and report the loot.
             SubResource(iLife, true);
+            Dead();
         }
         else
         {

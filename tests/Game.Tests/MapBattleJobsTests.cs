@@ -21,6 +21,11 @@ public class MapBattleJobsTests
         a.Soldiers[101] = new gs::GameServer.Soldier { Kind = 101, Count = 5, Lv = 1 };
     }
 
+    static void Army(Account a)
+    {
+        a.Soldiers[101] = new gs::GameServer.Soldier { Kind = 101, Count = 12, Lv = 1 };
+    }
+
     static MapData Maps()
     {
         return Client.GetUser().GetUserData().GetMapData();
@@ -75,6 +80,21 @@ public class MapBattleJobsTests
         w.Until(open, "battle map open");
         w.Until(() => GameObject.Find("FiightUI") != null, "battle screen");
         Frames(3);
+    }
+
+    // Ten troops deployed from the north-west corner, then the battle simulation runs until the fight settles.
+    static void FightToTheEnd(World w)
+    {
+        for (int i = 0; i < 10; i++)
+        {
+            w.Do("FiightUI CreateSoldier " + Ground);
+        }
+        FightManager fight = Client.GetFightOpMap().GetComponent<FightManager>();
+        for (int i = 0; i < 4000 && fight.GetFightState() != FightManager.FightState.BLANCE; i++)
+        {
+            Engine.RunFrame(0.05f);
+        }
+        Assert.Equal(FightManager.FightState.BLANCE, fight.GetFightState());
     }
 
     // The first deploy starts the fight; leaving after it ends it; the result screen's home button.
@@ -192,6 +212,15 @@ public class MapBattleJobsTests
         return foe;
     }
 
+    // The campaign menu's raid button and the curtain: the opponent's base is built.
+    static void OpenPvp(World w)
+    {
+        w.Do("mainUI/left_fight_btn OnClick");
+        w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
+        w.Do("MapMenu FindPvpMap");
+        Curtain(w, () => w.Account("player01").MapId == 30001);
+    }
+
     [Fact]
     public void PvpRaidBuildsTheOpponentsBaseAndMovesCups()
     {
@@ -199,10 +228,7 @@ public class MapBattleJobsTests
         {
             Account foe = Foe(w);
             Enter(w, "player01", a => { Troops(a); a.Lv = 10; a.Cups = 100; });
-            w.Do("mainUI/left_fight_btn OnClick");
-            w.Until(() => GameObject.Find("MapMenu") != null, "campaign menu");
-            w.Do("MapMenu FindPvpMap");
-            Curtain(w, () => w.Account("player01").MapId == 30001);
+            OpenPvp(w);
             w.Until(() => Maps().m_PvpOtherInfoData.sName == "Foe", "opponent in MapData");
             Assert.Equal(foe.Buildings.Count, Maps().m_PvpOtherBuildMap.dPvpOtherBuildMap.Count);
             Assert.Equal(User.MapType.FB, Client.GetUser().GetCurMapType());
@@ -214,6 +240,23 @@ public class MapBattleJobsTests
             Assert.Equal(10, foe.Cups);
             Assert.Single(foe.BattleLogs);
             Assert.Equal(me.UserId, foe.BattleLogs[0].EnemyId);
+        }
+    }
+
+    // The battle simulation destroys the opponent's last building (its main building, holding
+    // the loot): its stores are taken before the fight ends, so MAP_END reports them.
+    [Fact]
+    public void PvpRaidThatDestroysTheLastBuildingTakesItsLoot()
+    {
+        using (World w = new World())
+        {
+            Account foe = Foe(w);
+            Enter(w, "player01", a => { Army(a); a.Lv = 10; });
+            OpenPvp(w);
+            FightToTheEnd(w);
+            w.Until(() => w.Account("player01").MapId == 0, "raid ended on the server");
+            Assert.Equal(400, foe.Gold);
+            Assert.Equal(900, w.Account("player01").Gold);
         }
     }
 
@@ -447,7 +490,7 @@ public class MapBattleJobsTests
         {
             Enter(w, "player01", a =>
             {
-                a.Soldiers[101] = new gs::GameServer.Soldier { Kind = 101, Count = 12, Lv = 1 };
+                Army(a);
                 a.Tasks.RemoveAll(t => t.Id / 100000 == 1);
                 a.Tasks.Add(new gs::GameServer.TaskState { Id = 100007 });
             });
@@ -458,16 +501,7 @@ public class MapBattleJobsTests
             Assert.Equal("guanqia_2", next.mBtnbk.spriteName);
             w.Do("MapOpenAndMop OpenMap");
             Curtain(w, () => w.Account("player01").MapId == 10101);
-            for (int i = 0; i < 10; i++)
-            {
-                w.Do("FiightUI CreateSoldier " + Ground);
-            }
-            FightManager fight = Client.GetFightOpMap().GetComponent<FightManager>();
-            for (int i = 0; i < 4000 && fight.GetFightState() != FightManager.FightState.BLANCE; i++)
-            {
-                Engine.RunFrame(0.05f);
-            }
-            Assert.Equal(FightManager.FightState.BLANCE, fight.GetFightState());
+            FightToTheEnd(w);
             w.Until(() => GameObject.Find("FiightEndUI") != null, "result screen");
 
             Assert.True(GameObject.Find("FiightEndUI").GetComponent<FiightEndUI>().mWinWord.activeSelf);
