@@ -445,7 +445,8 @@ public class FiightUI : MonoBehaviour {
 
 		BaseMap.FightBeginData FightBeginDataObj =  new BaseMap.FightBeginData();
         BaseMap.FightSoldierData SoldierDataObj = new BaseMap.FightSoldierData();
-        // The deployed soldier is the list's one entry, which StartMap receives.
+        // The deployed soldier is the list's one entry, which StartMap receives (the first deploy)
+        // or CreatSoldier appends (each later one).
         ArrayList SoldierDataList = new ArrayList();
         SoldierDataObj.i64DefID = iDefId;
         SoldierDataObj.iCount = 1;
@@ -467,6 +468,10 @@ public class FiightUI : MonoBehaviour {
                 mCutTime.text = string.Empty;
             }
 
+        }
+        else
+        {
+            Client.GetOpMap().GetComponent<GameMapManager>().CreatSoldier(FightBeginDataObj);
         }
         
 		BackCreateSoldier (iDefId, 1, pos);

@@ -260,6 +260,22 @@ public class MapBattleJobsTests
         }
     }
 
+    // A second deploy goes to the server once as MAP_APPENDFIGHTDATA; MAP_END counts both soldiers once.
+    [Fact]
+    public void ALaterDeployIsAppendedToTheFight()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", Troops);
+            OpenStageOne(w);
+            Curtain(w, () => w.Account("player01").MapId == 10101);
+            w.Do("FiightUI CreateSoldier " + Ground);
+            string log = ShopJobsTests.Log(() => DeployLeaveAndGoHome(w, "player01"));
+            Assert.Equal(2, log.Split(" -> 80608 ").Length);
+            Assert.Equal(3, w.Account("player01").Soldiers[101].Count);
+        }
+    }
+
     [Fact]
     public void PvpRaidNeedsLevelTenAndNoShield()
     {
