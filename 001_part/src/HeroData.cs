@@ -670,8 +670,9 @@ public class HeroData
             exp = 0;
             _HeroInfoSaveData.iLv = lv;
             _HeroInfoSaveData.iExp = exp;
-            // Level and exp change here, but final attributes are not recomputed and no listener
-            // is raised.
+            // Level and exp change here and the final attributes are recomputed as the sync does;
+            // no listener is raised.
+            SetHeroAllAttribute(_HeroInfoData);
             AddHeroExp(_num, _id);
         }
         else

@@ -601,6 +601,27 @@ public class SoldierHeroJobsTests
         }
     }
 
+    // Drug 2 (500 experience) takes the level-1 hero to level 3: the screen shows it, and the
+    // cap (level 1) may now be strengthened.
+    [Fact]
+    public void E11_ADrugLevelUpAllowsStrengthening()
+    {
+        using (World w = new World())
+        {
+            OpenHeroUI(w, a => { AddHero(a, 1); a.Drugs[2] = 1; });
+            w.Do("HeroUI/HeroUI_exerciseUI SetDrugShow 1");
+            w.Do("HeroUI/HeroUI_exerciseUI ClickUseDrug");
+            w.Until(() => HeroMap()[1].dSaveData.iLv == 3, "level 3");
+            Assert.Equal(3, Acc(w).Heroes[1].Lv);
+            Assert.Equal("3", Text("HeroUI/HeroUI_exerciseUI/Level"));
+            w.Do("HeroUI/HeroUI_equipmentUI ClickCap");
+            w.Until(() => GameObject.Find("IntensifyUI/intensifyUIFunUI") != null, "strengthen screen");
+            w.Do("IntensifyUI/intensifyUIFunUI ClickIntensify");
+            w.Until(() => HeroMap()[1].dHeroEquipmentDataMap.dHeroEquipmentData[1].iLv == 2, "cap level 2");
+            Assert.Equal(2, Acc(w).Heroes[1].Equips[1].Lv);
+        }
+    }
+
     [Fact]
     public void E12_LevelUpASkill()
     {
