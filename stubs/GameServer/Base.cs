@@ -205,7 +205,8 @@ namespace GameServer
                 long next = Key(b.DefId, b.Lv + 1);
                 res = TableRes(BD.Int(next, "BuildResource"));
                 cost = BD.Long(next, "BuildCost");
-                if (b.Lv >= MaxBuildLv || (BD.Loaded && !BD.Has(next)))
+                // The client reads the row after the level it shows (up to MaxBuildLv): a level without it is refused.
+                if (b.Lv >= MaxBuildLv || (BD.Loaded && (!BD.Has(next) || !BD.Has(Key(b.DefId, Math.Min(b.Lv + 2, MaxBuildLv))))))
                 {
                     code = 90002211;
                 }

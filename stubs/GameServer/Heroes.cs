@@ -265,7 +265,8 @@ namespace GameServer
             {
                 code = 90006001;
             }
-            else if (e.Lv >= HeroMaxLv || (t.Loaded && !t.Has(Key(e.Slot, e.Lv + 1))))
+            // The client reads the row after the level it shows (below HeroMaxLv): a level without it is refused.
+            else if (e.Lv >= HeroMaxLv || (t.Loaded && (!t.Has(Key(e.Slot, e.Lv + 1)) || (e.Lv + 1 < HeroMaxLv && !t.Has(Key(e.Slot, e.Lv + 2))))))
             {
                 code = 90006162;
             }

@@ -149,7 +149,7 @@ public class HomeBaseJobsTests
         {
             Enter(w);
             w.Do("OpMapArea OnSelectBuild 1");
-            w.Do("FunctionBtn1/FunctionBtn OnClick");
+            Assert.DoesNotContain("Exception", ShopJobsTests.Log(() => w.Do("FunctionBtn1/FunctionBtn OnClick")));
             w.Do("LevelUpUI/LevelUp_btn_ensure OnClick");
 
             w.Until(() => Builds().BuildDataMap[1].iLv == 2, "level 2");
@@ -173,6 +173,27 @@ public class HomeBaseJobsTests
             w.Until(() => TipShown(70001009), "tip: not enough gold");
             Assert.Equal(1, Builds().BuildDataMap[1].iLv);
             Assert.Equal(1, w.Account("player01").Buildings[1].Lv);
+        }
+    }
+
+    // B3 at the top: the main building at the highest level a player can reach shows its buttons
+    // (the upgrade's cost from the next row), and the server refuses the upgrade beyond (70002211).
+    [Fact]
+    public void TheTopLevelShowsItsButtonsAndIsNotUpgraded()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero", a => { a.Buildings[1].Lv = 3; a.Gold = 4000; },
+                () => Manager().BulidObjList.ContainsKey(1));
+            Assert.DoesNotContain("Exception", ShopJobsTests.Log(() => w.Do("OpMapArea OnSelectBuild 1")));
+            FunctionBtn up = GameObject.Find("FunctionBtn1/FunctionBtn").GetComponent<FunctionBtn>();
+            Assert.Equal(World.Tid(701), up.mFunName.text);
+            Assert.Equal("8000", up.mCostNum.text);
+            w.Do("FunctionBtn1/FunctionBtn OnClick");
+            w.Do("LevelUpUI/LevelUp_btn_ensure OnClick");
+
+            w.Until(() => TipShown(70002211), "tip: top level");
+            Assert.Equal(3, w.Account("player01").Buildings[1].Lv);
         }
     }
 

@@ -51,7 +51,7 @@ public class ShopJobsTests
     }
 
     /// <summary>Standard output of the client during act (its log lines).</summary>
-    static string Log(Action act)
+    internal static string Log(Action act)
     {
         TextWriter old = Console.Out;
         StringWriter sw = new StringWriter();

@@ -497,6 +497,23 @@ public class SoldierHeroJobsTests
         }
     }
 
+    // E6 at the top: a cap at the highest level a player can reach shows the next row's values, and
+    // the server refuses strengthening it beyond (70006162).
+    [Fact]
+    public void E6_TheTopLevelIsShownAndNotPassed()
+    {
+        using (World w = new World())
+        {
+            OpenHeroUI(w, a => { AddHero(a, 5); a.Heroes[1].Equips[1].Lv = 3; });
+            w.Do("HeroUI/HeroUI_equipmentUI ClickCap");
+            w.Until(() => GameObject.Find("IntensifyUI/intensifyUIFunUI") != null, "strengthen screen");
+            Assert.Equal("200", GameObject.Find("IntensifyUI/intensifyUIFunUI").GetComponent<intensifyUIFunUI>().mAfterHp.text);
+            w.Do("IntensifyUI/intensifyUIFunUI ClickIntensify");
+            w.Until(() => World.TipShown(Tid(70006162)), "tip: top level");
+            Assert.Equal(3, Acc(w).Heroes[1].Equips[1].Lv);
+        }
+    }
+
     static int PracticeHero()
     {
         foreach (HeroData.HeroPracticeData p in Base().dHeroPracticeData.dHeroPracticeDataMap.Values)
