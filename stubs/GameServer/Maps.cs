@@ -12,7 +12,7 @@ namespace GameServer
     {
         public const int PveFightSignCost = 5;      // MapOpenAndMop requires 5 fight signs to open a stage
         public const int PvpGoldCost = 200;         // VarDef.FIGHT_PVPCOST_MONEY
-        public const int MopUpSecondsPerRun = 60;
+        public const int MopUpSecondsPerRun = 300;  // MapOpenAndMop.SetCountAndJade shows 300 s a run
         public const int MopUpMinLv = 5;            // MapOpenAndMop.BeginMop
         public const int FightSignPerPurchase = 100;
         public const int MaxFightSign = 360;        // VarDef.MAX_FIGHT_SIGN

@@ -332,11 +332,14 @@ public class MapBattleJobsTests
             w.Until(() => GameObject.Find("MapMopUI") != null, "sweep panel");
             MapMopUI ui = GameObject.Find("MapMopUI").GetComponent<MapMopUI>();
             Assert.Equal("0/2", ui.mMopNum.text);
+            Assert.Equal("10101", ui.mName.text);
             Assert.True(ui.mCancel.activeSelf);
-            Assert.Equal(2, w.Account("player01").MopUp.Count);
+            gs::GameServer.MopUp mop = w.Account("player01").MopUp;
+            Assert.Equal(2, mop.Count);
+            Assert.Equal(2 * 300, mop.EndTm - mop.StartTm);
             w.Until(() => FightSign() == 40, "fight signs paid");
 
-            w.Server.Advance(120);
+            w.Server.Advance(600);
             w.Until(() => !ui.mCancel.activeSelf, "sweep over");
             Assert.Null(w.Account("player01").MopUp);
             Assert.True(ui.mShowReward.activeSelf);
@@ -380,7 +383,7 @@ public class MapBattleJobsTests
             w.Do("MapMopUI ClickFinish");
             w.Until(() => !ui.mCancel.activeSelf, "sweep over");
             Assert.Null(w.Account("player01").MopUp);
-            Assert.Equal(497, w.Account("player01").Money);
+            Assert.Equal(500 - (10 + 1), w.Account("player01").Money);
         }
     }
 
