@@ -90,7 +90,7 @@ namespace GameServer
     {
         public int Type;            // 1 player, 2 system
         public long SenderId;
-        public int Time;
+        public int Time;            // unix seconds; the client is sent the seconds since
         public string SenderNick;
         public string Text;
     }
@@ -98,7 +98,7 @@ namespace GameServer
     public class BattleLog
     {
         public long EnemyId;
-        public int AttackTm;
+        public int AttackTm;        // unix seconds; the client is sent the seconds since
         public int Cups;
         public int AttackCups;
         public string Nick;

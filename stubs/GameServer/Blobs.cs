@@ -371,7 +371,7 @@ namespace GameServer
         #endregion
 
         #region mail, battle log, friends, ranking
-        /// <summary>i32 new flag, then {i32 type, i64 sender, i32 time, str nick, str text} records.</summary>
+        /// <summary>i32 new flag, then {i32 type, i64 sender, i32 seconds since sent, str nick, str text} records.</summary>
         internal byte[] MailBlob(Account a)
         {
             Writer w = new Writer();
@@ -380,7 +380,7 @@ namespace GameServer
             foreach (Mail m in a.Mails)
             {
                 last = w.Length;
-                w.Int(m.Type).Long(m.SenderId).Int(m.Time).Str(m.SenderNick).Str(m.Text);
+                w.Int(m.Type).Long(m.SenderId).Int((int)(Now() - m.Time)).Str(m.SenderNick).Str(m.Text);
             }
             if (a.Mails.Count > 0)
             {
@@ -398,7 +398,7 @@ namespace GameServer
             foreach (BattleLog b in a.BattleLogs)
             {
                 last = w.Length;
-                w.Long(b.EnemyId).Int(b.AttackTm).Int(b.Cups).Int(b.AttackCups).Str(b.Nick).Int(b.Stars).Int(b.DeadPercent)
+                w.Long(b.EnemyId).Int((int)(Now() - b.AttackTm)).Int(b.Cups).Int(b.AttackCups).Str(b.Nick).Int(b.Stars).Int(b.DeadPercent)
                     .Int(b.Gold).Int(b.Elixir);
                 Writer s = new Writer();
                 foreach (Soldier so in b.Soldiers)

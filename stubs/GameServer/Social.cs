@@ -43,7 +43,7 @@ namespace GameServer
             }
             if (to.Session != null)
             {
-                to.Session.Send(new Protocol.User.receivemail { nMsgID = P.MAIL_RECEIVEMAIL, nType = m.Type, nSendUserID = m.SenderId, nTm = m.Time,
+                to.Session.Send(new Protocol.User.receivemail { nMsgID = P.MAIL_RECEIVEMAIL, nType = m.Type, nSendUserID = m.SenderId, nTm = (int)(Now() - m.Time),
                     szSendNkName = m.SenderNick, szText = m.Text });
             }
             else

@@ -311,16 +311,18 @@ public class FriendMailJobsTests
             Assert.Equal(90001210, bob.Wait<gs::Protocol.User.sendmail_ack>(P.USER_SENDMAIL_ACK).nErrorCode);
             lock (w.Server.Lock)
             {
-                w.Account("player01").BattleLogs.Add(new gs::GameServer.BattleLog { EnemyId = bob.UserId, Nick = "Bob", AttackTm = 1000, Stars = 2, DeadPercent = 50, Gold = 30, Elixir = 40 });
+                w.Account("player01").BattleLogs.Add(new gs::GameServer.BattleLog { EnemyId = bob.UserId, Nick = "Bob", AttackTm = (int)w.Server.Now() - 3600, Stars = 2, DeadPercent = 50, Gold = 30, Elixir = 40 });
             }
             EnterWithFriends(w);
             w.Until(() => Mails().mAllEmailData.dEmailInfoMap.dEmailInfo.Count == 1 && Mails().mPKDateMap.dPKOneDate.Count == 1, "mail and battle log synced");
             EmailData.EmailInfo m = new List<EmailData.EmailInfo>(Mails().mAllEmailData.dEmailInfoMap.dEmailInfo.Values)[0];
             Assert.Equal("hello there", m.sMailText);
             Assert.Equal(bob.UserId, m.i64SenderId);
+            Assert.InRange(m.i64SenderTime, 0, 60);
             EmailData.PKOneDate log = new List<EmailData.PKOneDate>(Mails().mPKDateMap.dPKOneDate.Values)[0];
             Assert.Equal("Bob", log.dPKInfoDate.szNickName);
             Assert.Equal(30, log.dPKInfoDate.iGold);
+            Assert.InRange(log.dPKInfoDate.iAttTm, 3600, 3660);
 
             // The mail panel opens on the battle log.
             w.Do("left_btn1 OnClick");
@@ -331,6 +333,7 @@ public class FriendMailJobsTests
             w.Do("mail/GameObject/Mail_yeqian/Radio1 OnClick");
             bob.Send(P.USER_SENDMAIL, new gs::Protocol.User.sendmail { nReceiveUserID = Id(w, "player01"), nText = "second one" });
             w.Until(() => Mails().mAllEmailData.dEmailInfoMap.dEmailInfo.Count == 2, "new mail pushed");
+            Assert.All(Mails().mAllEmailData.dEmailInfoMap.dEmailInfo.Values, e => Assert.InRange(e.i64SenderTime, 0, 60));
             w.Until(() => GameObject.Find("mail/Mail_Mail/Grid").transform.childCount == 2, "mail rows");
             Assert.Equal(2, w.Account("player01").Mails.Count);
         }
