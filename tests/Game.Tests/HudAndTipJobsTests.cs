@@ -20,10 +20,7 @@ public class HudAndTipJobsTests
     {
         using (World w = new World())
         {
-            lock (w.Server.Lock)
-            {
-                w.Server.Notices.Add(new string[] { "Update", "New stages tonight" });
-            }
+            Assert.True(gs::GameServer.Program.Options(w.Server, new[] { "--notice", "Update|New stages tonight" }, 0));
             w.Register("player01", "secret1");
             w.Login("player01", "secret1");
             w.Until(() => Shown("MsgTip_CreateName"), "name prompt");

@@ -1,3 +1,4 @@
+extern alias gs;
 using System.Collections;
 using UnityEngine;
 using Xunit;
@@ -126,10 +127,7 @@ public class TaskAwardJobsTests
     {
         using (World w = new World())
         {
-            lock (w.Server.Lock)
-            {
-                w.Server.ExchangeCodes["GIFT2024"] = 3001;
-            }
+            Assert.True(gs::GameServer.Program.Options(w.Server, new[] { "--code", "GIFT2024=3001" }, 0));
             w.EnterHome("player01", "secret1", "Hero");
             int gold = Client.GetMoney();
             w.Do("mainUI/role/Prize_Login_btn OnClick");
