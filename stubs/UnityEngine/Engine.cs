@@ -80,6 +80,7 @@ namespace UnityEngine
         internal static readonly List<MonoBehaviour> s_behaviours = new List<MonoBehaviour>();
         internal static readonly List<Coroutine> s_coroutines = new List<Coroutine>();
         internal static readonly List<InvokeEntry> s_invokes = new List<InvokeEntry>();
+        internal static readonly List<Animation> s_animations = new List<Animation>();
         internal static readonly List<KeyValuePair<Object, float>> s_destroyQueue = new List<KeyValuePair<Object, float>>();
         internal static readonly List<LevelLoad> s_levelLoads = new List<LevelLoad>();
         internal static readonly Dictionary<string, Object> s_resources = new Dictionary<string, Object>();
@@ -165,7 +166,8 @@ namespace UnityEngine
 
         /// <summary>
         /// Order: clock, pending level change, Start of new behaviours, Update, coroutines,
-        /// Invokes, LateUpdate, then the Destroys that are due.
+        /// Invokes, animations (a clip played in an earlier frame ends), LateUpdate, then the
+        /// Destroys that are due.
         /// </summary>
         static void Frame(float fDelta, double dNow)
         {
@@ -206,6 +208,13 @@ namespace UnityEngine
                 }
                 RunCoroutines();
                 RunInvokes();
+                foreach (Animation a in s_animations.ToArray())
+                {
+                    if (a.m_iPlayFrame < s_iFrameCount && s_animations.Contains(a))
+                    {
+                        a.End();
+                    }
+                }
                 foreach (MonoBehaviour mb in s_behaviours.ToArray())
                 {
                     if (mb.m_bOnEnabled && mb.m_bStarted && !mb.m_bDestroyed)
@@ -252,6 +261,7 @@ namespace UnityEngine
             s_behaviours.Clear();
             s_coroutines.Clear();
             s_invokes.Clear();
+            s_animations.Clear();
             s_destroyQueue.Clear();
             s_levelLoads.Clear();
             s_resources.Clear();
@@ -428,7 +438,10 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Awake/OnEnable for every behaviour of a live object's tree that needs them.</summary>
+        /// <summary>
+        /// Awake/OnEnable for every behaviour of a live object's tree that needs them; an
+        /// Animation that has just become live plays its default clip (playAutomatically).
+        /// </summary>
         internal static void Activate(GameObject go)
         {
             if (s_iSceneDepth > 0 || !go.IsLive)
@@ -442,6 +455,15 @@ namespace UnityEngine
                 {
                     AwakeAndEnable(mb);
                 }
+                Animation anim = c as Animation;
+                if (anim != null && !anim.m_bLive && go.IsLive)
+                {
+                    anim.m_bLive = true;
+                    if (anim.enabled && anim.playAutomatically && anim.clip != null)
+                    {
+                        anim.Play(anim.clip);
+                    }
+                }
             }
             foreach (Transform child in go.m_transform.m_children.ToArray())
             {
@@ -449,11 +471,17 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>OnDisable for every enabled behaviour of the tree; its coroutines stop.</summary>
+        /// <summary>OnDisable for every enabled behaviour of the tree; its coroutines and animations stop.</summary>
         static void Deactivate(GameObject go)
         {
             foreach (Component c in go.m_components.ToArray())
             {
+                Animation anim = c as Animation;
+                if (anim != null)
+                {
+                    anim.m_bLive = false;
+                    anim.Stop();
+                }
                 MonoBehaviour mb = c as MonoBehaviour;
                 if (mb == null)
                 {
