@@ -24,7 +24,7 @@ namespace Host
             { UI + "MsgTip_NoWindow_Sub", NoWindowSub },
             { UI + "MsgTip_NumberTip", NumberTip },
             { UI + "MsgTip_CreateName", CreateNameTip },
-            { UI + "FBloading", () => Node(null, "FBloading").AddComponent<FBloading>().gameObject },
+            { UI + "FBloading", Curtain },
             { UI + "MapMenu", MapMenu },
             { UI + "MapMenu_group", MapMenuGroup },
             { UI + "MapOpenAndMop", MapOpenAndMop },
@@ -678,12 +678,36 @@ namespace Host
             return go;
         }
 
-        // A floating number (a collection, or the hit points a fighter loses).
+        // A floating number (a collection, or the hit points a fighter loses): its clip plays by
+        // itself and ends in OnAniPlayEnd, which removes it.
         static GameObject GainText()
         {
             GameObject go = Node(null, "ResourceGainText");
             go.AddComponent<ResourceGainText>().m_pLable = Label(go, "Label");
+            go.AddComponent<Animation>().clip = Clip("OnAniPlayEnd");
             return go;
+        }
+
+        // The map's curtain: FBloading plays its close and open clips, whose end events call
+        // CloseAniPlayEnd and OpenAinPlayEnd.
+        static GameObject Curtain()
+        {
+            GameObject go = Node(null, "FBloading");
+            go.AddComponent<FBloading>();
+            Animation anim = go.AddComponent<Animation>();
+            anim.AddClip(Clip("CloseAniPlayEnd"), "FBLoadingClose");
+            anim.AddClip(Clip("OpenAinPlayEnd"), "FBLoadingOpen");
+            return go;
+        }
+
+        // A blank animation clip with one event at its end.
+        static AnimationClip Clip(string function)
+        {
+            AnimationClip clip = new AnimationClip();
+            AnimationEvent end = new AnimationEvent();
+            end.functionName = function;
+            clip.AddEvent(end);
+            return clip;
         }
 
         // The life bar over a building or a soldier (the battle's hit points and effect anchor).

@@ -284,15 +284,13 @@ public class FriendMailJobsTests
             {
                 ClickRow(w, 0, bob.UserId);
                 w.Do("FriendFunBtn_parent Access");
-                w.Until(() => Client.GetUIMgr().GetPanelState("VisitPlayerUI"), "visited base shown");
-                w.Do("FBloading OpenAinPlayEnd");
+                w.Until(() => Client.GetUIMgr().GetPanelState("VisitPlayerUI") && !Client.GetUIMgr().GetPanelState("FBloading"), "visited base shown, curtain open");
                 Assert.Equal("Bob", GameObject.Find("VisitPlayerUI/Name").GetComponent<UILabel>().text);
                 Assert.Equal(User.MapType.PLAYER, Client.GetUser().GetCurMapType());
                 Assert.Equal(w.Account("bob001").Buildings.Count, Client.GetPlayerGame().GetComponentsInChildren<YtFightBuild>().Length);
 
                 w.Do("VisitPlayerUI Leave");
-                w.Do("FBloading CloseAniPlayEnd");
-                w.Do("FBloading OpenAinPlayEnd");
+                w.Until(() => !Client.GetUIMgr().GetPanelState("FBloading"), "curtain closed and open again");
                 Assert.Equal(User.MapType.HOME, Client.GetUser().GetCurMapType());
                 Assert.True(Client.GetUIMgr().GetPanelState("mainUI"));
                 Assert.False(Client.GetUIMgr().GetPanelState("VisitPlayerUI"));

@@ -216,6 +216,9 @@ public class HomeBaseJobsTests
             long gold = w.Account("player01").Gold;
             w.Do("OpMapArea BuildGains " + mine);
 
+            // The collected amount floats up until its clip's end event removes it.
+            w.Until(() => GameObject.Find("ResourceGainText(Clone)") != null, "amount shown");
+            w.Until(() => GameObject.Find("ResourceGainText(Clone)") == null, "amount gone");
             w.Until(() => w.Account("player01").Gold > gold, "gold collected");
             w.Until(() => Client.GetMoney() == w.Account("player01").Gold, "gold pushed");
             Assert.Equal(1000, w.Account("player01").Gold);     // 400 made, as much as the store takes

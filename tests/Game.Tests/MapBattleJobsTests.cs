@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using Xunit;
 using static AccountJobsTests;
+using static World;
 using Account = gs::GameServer.Account;
 
 // F: the map and battle jobs, from the Host's scene against the server stand-in.
@@ -37,13 +38,6 @@ public class MapBattleJobsTests
         return go != null && go.GetComponent<FBloading>().AniPalyEnd != null;
     }
 
-    // The curtain's close animation ends (its animation event), once something waits for it.
-    static void CurtainCloses(World w)
-    {
-        w.Until(CurtainWaits, "curtain closing");
-        w.Do("FBloading CloseAniPlayEnd");
-    }
-
     static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
@@ -68,10 +62,10 @@ public class MapBattleJobsTests
         w.Do("MapOpenAndMop OpenMap");
     }
 
-    // The curtain's close animation ends: the open request goes; then the battle screen is built.
+    // The curtain's close clip ends by itself (its event): the open request goes; then the battle
+    // screen is built.
     static void Curtain(World w, Func<bool> open)
     {
-        CurtainCloses(w);
         w.Until(open, "battle map open");
         w.Until(() => GameObject.Find("FiightUI") != null, "battle screen");
         Frames(3);
@@ -85,9 +79,13 @@ public class MapBattleJobsTests
         w.Do("FiightUI SetLeaveMap");
         w.Until(() => GameObject.Find("FiightEndUI") != null, "result screen");
         w.Do("FiightEndUI ClickBackHome");
-        CurtainCloses(w);
-        w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME && GameObject.Find("mainUI") != null, "home");
-        w.Do("FBloading OpenAinPlayEnd");
+        Home(w);
+    }
+
+    // Home again, and the curtain's open clip has hidden it.
+    static void Home(World w)
+    {
+        w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME && Shown("mainUI") && !Shown("FBloading"), "home");
     }
 
     [Fact]
@@ -174,8 +172,7 @@ public class MapBattleJobsTests
                 Engine.RunFrame(1f);
             }
             w.Until(() => w.Account("player01").MapId == 0, "left on the server");
-            CurtainCloses(w);
-            w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME, "home");
+            Home(w);
             Assert.Equal(50, w.Account("player01").FightSign);
             Assert.Equal(5, w.Account("player01").Soldiers[101].Count);
         }
@@ -253,6 +250,11 @@ public class MapBattleJobsTests
             w.Until(() => Maps().m_PvpOtherInfoData.sName == "Foe", "attacker in MapData");
             Assert.Equal(foe.UserId, w.Account("player01").FoeId);
             Assert.Equal(800, w.Account("player01").Gold);
+
+            // Leaving before the first deploy takes the player home.
+            w.Do("FiightUI SetLeaveMap");
+            Home(w);
+            Assert.Equal(0, w.Account("player01").MapId);
         }
     }
 
@@ -296,7 +298,6 @@ public class MapBattleJobsTests
 
             // No attempt left: the server refuses and nothing opens.
             Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(20001, 0);
-            CurtainCloses(w);
             w.Wait(0.5f);
             Assert.Equal(0, w.Account("player01").MapId);
 
