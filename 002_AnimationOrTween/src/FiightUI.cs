@@ -499,7 +499,8 @@ public class FiightUI : MonoBehaviour {
 
 	//计时器
     public void SetEndTime(float _time){
-		if (bIsStart) {
+		// Once the map is left (bIsEnd) the countdown only runs out.
+		if (bIsStart || bIsEnd) {
             return;
 		}
         mCutTime.text = Client.GetTimeShowType((int)_time, true);
