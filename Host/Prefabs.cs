@@ -757,6 +757,7 @@ namespace Host
             ui.mOpenParent = Part<UIGrid>(go, "OpenParent").gameObject;
             ui.mOpenInfParent = Node(go, "OpenInfParent");
             Part<LevelUpEnsure>(go, "LevelUp_btn_ensure");
+            Part<LevelUpClose>(go, "Close");
             return go;
         }
 
@@ -821,6 +822,7 @@ namespace Host
             tabs.Radio0 = QueueTab(tabs.gameObject, "Radio0", 1);
             tabs.Radio1 = QueueTab(tabs.gameObject, "Radio1", 2);
             tabs.Radio2 = QueueTab(tabs.gameObject, "Radio2", 3);
+            Part<QueueParentUI_close_btn>(go, "Close");
             return go;
         }
 

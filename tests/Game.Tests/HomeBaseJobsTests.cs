@@ -173,6 +173,14 @@ public class HomeBaseJobsTests
             w.Until(() => TipShown(70001009), "tip: not enough gold");
             Assert.Equal(1, Builds().BuildDataMap[1].iLv);
             Assert.Equal(1, w.Account("player01").Buildings[1].Lv);
+
+            // The panel's close button; opened again, its bars do not stack.
+            Transform bars = GameObject.Find("LevelUpUI/LevelUp_res_praent").transform;
+            int n = bars.childCount;
+            w.Do("LevelUpUI/Close OnClick");
+            Assert.False(World.Shown("LevelUpUI"));
+            w.Do("FunctionBtn1/FunctionBtn OnClick");
+            Assert.Equal(n, bars.childCount);
         }
     }
 
@@ -294,6 +302,8 @@ public class HomeBaseJobsTests
             Assert.Equal(1, ((synData.SynUserQueue)Base().aAllQueue[n]).iType);
             Assert.Equal(n + 1, w.Account("player01").Queues.Count);
             Assert.Equal(300, w.Account("player01").Money);
+            w.Do("QueueParentUI/Close OnClick");
+            Assert.False(World.Shown("QueueParentUI"));
         }
     }
 
