@@ -674,7 +674,12 @@ namespace Host
             build.m_gBuild = Node(go, "Build");
             build.m_gGrass = Part<tk2dTiledSprite>(go, "Grass").gameObject;
             build.m_gAnimation = Node(go, "Animation");
-            TopInfo(go);
+            // A building's bar also has the production icons: "can collect" and "full"/"waiting".
+            BuildTopInfo top = TopInfo(go);
+            top.m_pCanGain = Part<BuildCanGain>(top.gameObject, "BuildCanGain");
+            top.m_pCanGain.m_pBk = Part<tk2dSprite>(top.m_pCanGain.gameObject, "Bk");
+            top.m_pFullOrWait = Part<BuildFullOrWait>(top.gameObject, "BuildFullOrWait");
+            top.m_pFullOrWait.m_pLable = Label(top.m_pFullOrWait.gameObject, "Label");
             return go;
         }
 
@@ -711,11 +716,12 @@ namespace Host
         }
 
         // The life bar over a building or a soldier (the battle's hit points and effect anchor).
-        static void TopInfo(GameObject parent)
+        static BuildTopInfo TopInfo(GameObject parent)
         {
             BuildTopInfo top = Part<BuildTopInfo>(parent, "TopInfo");
             top.m_gBuildLife = Part<BuildLife>(top.gameObject, "Life");
             top.m_gBuildLife.m_pLife = Part<tk2dSlicedSprite>(top.m_gBuildLife.gameObject, "Bar");
+            return top;
         }
 
         // The confirm and cancel buttons over a building being placed: the confirm button's image.

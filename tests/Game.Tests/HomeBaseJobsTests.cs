@@ -341,6 +341,7 @@ public class HomeBaseJobsTests
             Engine.RunFrame(121f);
             Engine.RunFrame();
             Assert.True(Builds().GetGainsNum(id) > 0);
+            Assert.True(Manager().BulidObjList[id].GetComponentInChildren<BuildTopInfo>().m_pCanGain.gameObject.activeSelf);
         }
     }
 
