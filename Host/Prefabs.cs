@@ -84,6 +84,7 @@ namespace Host
             { UI + "IntensifyUI", IntensifyPanel },
             { UI + "HeroInfoUI", HeroInfoPanel },
             { "prefabs/game/MapBlock", MapBlock },
+            { "prefabs/Effect/Anieffect", AniEffect },
             { "prefabs/game/ClientData", () => ClientData(Node(null, "ClientData")) },
         };
 
@@ -289,6 +290,14 @@ namespace Host
             dlg.mJade = Label(go, "Jade");
             dlg.mInput = Input(go, "Input");
             dlg.mMop = Part<UIImageButton>(go, "Mop");
+            return go;
+        }
+
+        // A scene effect (upgrade, hits, cranes and clouds): the tk2d sprite that Play starts.
+        static GameObject AniEffect()
+        {
+            GameObject go = Node(null, "Anieffect");
+            go.AddComponent<AinEffect>().m_AnimatedSprite = go.AddComponent<tk2dAnimatedSprite>();
             return go;
         }
 

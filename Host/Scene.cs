@@ -107,7 +107,9 @@ namespace Host
 
         static void BuildMain()
         {
-            new GameObject("game");
+            GameObject game = new GameObject("game");
+            // The home map's decoration: the cranes and clouds that drift over it.
+            Child(game, "SceneEffect").AddComponent<SceneEffectMove>();
             GameObject gameMap = new GameObject("gameMap");
             GameObject opMap = new GameObject("OpMapArea");
             opMap.AddComponent<BulidManager>();

@@ -156,6 +156,7 @@ public class HomeBaseJobsTests
             Assert.Equal(2, w.Account("player01").Buildings[1].Lv);
             w.Until(() => Client.GetMoney() == w.Account("player01").Gold, "gold paid");
             Assert.Equal(2000, Builds().GetBulidMoneyMax());
+            Assert.NotNull(Manager().BulidObjList[1].GetComponentInChildren<AinEffect>());    // the level-up effect
         }
     }
 
@@ -363,6 +364,21 @@ public class HomeBaseJobsTests
             Assert.Contains("(" + b.iLv, ui.mTitle.text);
             Assert.Equal(Client.GetMoney() + "/" + max, GameObject.Find("LevelUp_progress_parent3/Num").GetComponent<UILabel>().text);
             Assert.Equal(1500, max);
+        }
+    }
+
+    // O18: the home map's cranes and clouds (SceneEffectMove, each an Anieffect), and the frames of
+    // a gold mine (its row's AnimationFrames) turning over.
+    [Fact]
+    public void SceneEffectsAndABuildingsFramesRun()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            Assert.Equal(8, GameObject.Find("game/SceneEffect").GetComponentsInChildren<AinEffect>().Length);
+            int id = Build(w, 2010201);
+            Engine.RunFrame(0.2f);
+            Assert.StartsWith("jinkuang_ani", Manager().BulidObjList[id].GetComponent<BaseBuild>().m_gAnimation.renderer.material.mainTexture.name);
         }
     }
 }
