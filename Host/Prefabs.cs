@@ -29,6 +29,7 @@ namespace Host
             { UI + "MapMenu_group", MapMenuGroup },
             { UI + "MapOpenAndMop", MapOpenAndMop },
             { UI + "MapMopUI", MapMopUI },
+            { UI + "MapMopReward", MapMopReward },
             { UI + "FiightUI", FiightUI },
             { UI + "FightUI_Soldier_icon", SoldierIcon },
             { UI + "FiightEndUI", FiightEndUI },
@@ -298,6 +299,19 @@ namespace Host
         {
             GameObject go = Node(null, "Anieffect");
             go.AddComponent<AinEffect>().m_AnimatedSprite = go.AddComponent<tk2dAnimatedSprite>();
+            return go;
+        }
+
+        // A finished sweep's reward: its labels.
+        static GameObject MapMopReward()
+        {
+            GameObject go = Node(null, "MapMopReward");
+            MapMopReward reward = go.AddComponent<MapMopReward>();
+            reward.mInfo = Label(go, "Info");
+            reward.mMoney = Label(go, "Money");
+            reward.mJade = Label(go, "Jade");
+            reward.mPrestige = Label(go, "Prestige");
+            reward.mExp = Label(go, "Exp");
             return go;
         }
 

@@ -382,6 +382,12 @@ public class MapBattleJobsTests
             w.Until(() => !ui.mCancel.activeSelf, "sweep over");
             Assert.Null(w.Account("player01").MopUp);
             Assert.Equal(497, w.Account("player01").Money);
+
+            // The reward panel and its close button.
+            w.Do("MapMopUI ShowReward");
+            Assert.True(Shown("MapMopReward"));
+            w.Do("MapMopReward ClickClose");
+            Assert.False(Shown("MapMopReward"));
         }
     }
 
