@@ -30,6 +30,9 @@ namespace Host
             { UI + "MapOpenAndMop", MapOpenAndMop },
             { UI + "MapMopUI", MapMopUI },
             { UI + "MapMopReward", MapMopReward },
+            { UI + "MapDailyMenu", MapDailyMenu },
+            { UI + "MapDailyList", MapDailyRow },
+            { UI + "MapDailyAddCount", MapDailyAddCount },
             { UI + "FiightUI", FiightUI },
             { UI + "FightUI_Soldier_icon", SoldierIcon },
             { UI + "FiightEndUI", FiightEndUI },
@@ -312,6 +315,39 @@ namespace Host
             reward.mJade = Label(go, "Jade");
             reward.mPrestige = Label(go, "Prestige");
             reward.mExp = Label(go, "Exp");
+            return go;
+        }
+
+        // The activity maps: the grid MapDailyList_parent that takes one MapDailyList per map,
+        // and the close button.
+        static GameObject MapDailyMenu()
+        {
+            GameObject go = Node(null, "MapDailyMenu");
+            go.AddComponent<MapDailyMenu>().mGrid = Part<UIGrid>(go, "MapDailyList_parent");
+            Part<MapDailyMenu_close_btn>(go, "Close");
+            return go;
+        }
+
+        // One activity map: name, reward, attempts left, explanation.
+        static GameObject MapDailyRow()
+        {
+            GameObject go = Node(null, "MapDailyList");
+            MapDailyList row = go.AddComponent<MapDailyList>();
+            row.mName = Label(go, "Name");
+            row.mReward = Label(go, "Reward");
+            row.mCount = Label(go, "Count");
+            row.mExplain = Label(go, "Explain");
+            return go;
+        }
+
+        // Buying attempts of an activity map: the count box, its limit and the price.
+        static GameObject MapDailyAddCount()
+        {
+            GameObject go = Node(null, "MapDailyAddCount");
+            MapDailyAddCount add = go.AddComponent<MapDailyAddCount>();
+            add.mCost = Label(go, "Cost");
+            add.mInput = Input(go, "Input");
+            add.mBuyMax = Label(go, "BuyMax");
             return go;
         }
 

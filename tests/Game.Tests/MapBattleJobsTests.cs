@@ -288,21 +288,23 @@ public class MapBattleJobsTests
         using (World w = new World())
         {
             Enter(w, "player01", a => { Troops(a); a.Ectivity[20001][0] = 1; });
-            w.Until(() => Maps().m_dPveEctivityData.dPveEctivitySingleData.ContainsKey(20001), "attempts synced");
-            Assert.Equal(1, Maps().m_dPveEctivityData.dPveEctivitySingleData[20001].iCount);
-            // MapDailyList.JionInActivity's call.
-            Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(20001, 0);
+            // The activity panel, its rows filled from the synced attempts; a row opens its map.
+            w.Do("ui ShowPanel MapDailyMenu");
+            w.Do("MapDailyMenu SetAllMap");
+            Assert.Equal("1", Text("MapDailyMenu/MapDailyList_parent/MapDailyList20001/Count"));
+            w.Do("MapDailyList20001 JionInActivity");
             Curtain(w, () => w.Account("player01").MapId == 20001);
+            Assert.False(Shown("MapDailyMenu"));
             Assert.Equal(0, w.Account("player01").Ectivity[20001][0]);
             DeployLeaveAndGoHome(w, "player01");
 
             // No attempt left: the server refuses and nothing opens.
-            Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(20001, 0);
+            w.Do("MapDailyList20001 JionInActivity");
             w.Wait(0.5f);
             Assert.Equal(0, w.Account("player01").MapId);
 
             w.Server.Advance(86400);
-            w.Until(() => Maps().m_dPveEctivityData.dPveEctivitySingleData[20001].iCount == 3, "attempts reset");
+            w.Until(() => Text("MapDailyList20001/Count") == "3", "attempts reset on the row");
             Assert.Equal(3, w.Account("player01").Ectivity[20001][0]);
         }
     }
