@@ -24,11 +24,15 @@ namespace Host
             { UI + "MsgTip_NoWindow_Sub", NoWindowSub },
             { UI + "MsgTip_NumberTip", NumberTip },
             { UI + "MsgTip_CreateName", CreateNameTip },
-            { UI + "FBloading", () => Node(null, "FBloading").AddComponent<FBloading>().gameObject },
+            { UI + "FBloading", Curtain },
             { UI + "MapMenu", MapMenu },
             { UI + "MapMenu_group", MapMenuGroup },
             { UI + "MapOpenAndMop", MapOpenAndMop },
             { UI + "MapMopUI", MapMopUI },
+            { UI + "MapMopReward", MapMopReward },
+            { UI + "MapDailyMenu", MapDailyMenu },
+            { UI + "MapDailyList", MapDailyRow },
+            { UI + "MapDailyAddCount", MapDailyAddCount },
             { UI + "FiightUI", FiightUI },
             { UI + "FightUI_Soldier_icon", SoldierIcon },
             { UI + "FiightEndUI", FiightEndUI },
@@ -84,6 +88,7 @@ namespace Host
             { UI + "IntensifyUI", IntensifyPanel },
             { UI + "HeroInfoUI", HeroInfoPanel },
             { "prefabs/game/MapBlock", MapBlock },
+            { "prefabs/Effect/Anieffect", AniEffect },
             { "prefabs/game/ClientData", () => ClientData(Node(null, "ClientData")) },
         };
 
@@ -289,6 +294,60 @@ namespace Host
             dlg.mJade = Label(go, "Jade");
             dlg.mInput = Input(go, "Input");
             dlg.mMop = Part<UIImageButton>(go, "Mop");
+            return go;
+        }
+
+        // A scene effect (upgrade, hits, cranes and clouds): the tk2d sprite that Play starts.
+        static GameObject AniEffect()
+        {
+            GameObject go = Node(null, "Anieffect");
+            go.AddComponent<AinEffect>().m_AnimatedSprite = go.AddComponent<tk2dAnimatedSprite>();
+            return go;
+        }
+
+        // A finished sweep's reward: its labels.
+        static GameObject MapMopReward()
+        {
+            GameObject go = Node(null, "MapMopReward");
+            MapMopReward reward = go.AddComponent<MapMopReward>();
+            reward.mInfo = Label(go, "Info");
+            reward.mMoney = Label(go, "Money");
+            reward.mJade = Label(go, "Jade");
+            reward.mPrestige = Label(go, "Prestige");
+            reward.mExp = Label(go, "Exp");
+            return go;
+        }
+
+        // The activity maps: the grid MapDailyList_parent that takes one MapDailyList per map,
+        // and the close button.
+        static GameObject MapDailyMenu()
+        {
+            GameObject go = Node(null, "MapDailyMenu");
+            go.AddComponent<MapDailyMenu>().mGrid = Part<UIGrid>(go, "MapDailyList_parent");
+            Part<MapDailyMenu_close_btn>(go, "Close");
+            return go;
+        }
+
+        // One activity map: name, reward, attempts left, explanation.
+        static GameObject MapDailyRow()
+        {
+            GameObject go = Node(null, "MapDailyList");
+            MapDailyList row = go.AddComponent<MapDailyList>();
+            row.mName = Label(go, "Name");
+            row.mReward = Label(go, "Reward");
+            row.mCount = Label(go, "Count");
+            row.mExplain = Label(go, "Explain");
+            return go;
+        }
+
+        // Buying attempts of an activity map: the count box, its limit and the price.
+        static GameObject MapDailyAddCount()
+        {
+            GameObject go = Node(null, "MapDailyAddCount");
+            MapDailyAddCount add = go.AddComponent<MapDailyAddCount>();
+            add.mCost = Label(go, "Cost");
+            add.mInput = Input(go, "Input");
+            add.mBuyMax = Label(go, "BuyMax");
             return go;
         }
 
@@ -674,24 +733,54 @@ namespace Host
             build.m_gBuild = Node(go, "Build");
             build.m_gGrass = Part<tk2dTiledSprite>(go, "Grass").gameObject;
             build.m_gAnimation = Node(go, "Animation");
-            TopInfo(go);
+            // A building's bar also has the production icons: "can collect" and "full"/"waiting".
+            BuildTopInfo top = TopInfo(go);
+            top.m_pCanGain = Part<BuildCanGain>(top.gameObject, "BuildCanGain");
+            top.m_pCanGain.m_pBk = Part<tk2dSprite>(top.m_pCanGain.gameObject, "Bk");
+            top.m_pFullOrWait = Part<BuildFullOrWait>(top.gameObject, "BuildFullOrWait");
+            top.m_pFullOrWait.m_pLable = Label(top.m_pFullOrWait.gameObject, "Label");
             return go;
         }
 
-        // A floating number (a collection, or the hit points a fighter loses).
+        // A floating number (a collection, or the hit points a fighter loses): its clip plays by
+        // itself and ends in OnAniPlayEnd, which removes it.
         static GameObject GainText()
         {
             GameObject go = Node(null, "ResourceGainText");
             go.AddComponent<ResourceGainText>().m_pLable = Label(go, "Label");
+            go.AddComponent<Animation>().clip = Clip("OnAniPlayEnd");
             return go;
         }
 
+        // The map's curtain: FBloading plays its close and open clips, whose end events call
+        // CloseAniPlayEnd and OpenAinPlayEnd.
+        static GameObject Curtain()
+        {
+            GameObject go = Node(null, "FBloading");
+            go.AddComponent<FBloading>();
+            Animation anim = go.AddComponent<Animation>();
+            anim.AddClip(Clip("CloseAniPlayEnd"), "FBLoadingClose");
+            anim.AddClip(Clip("OpenAinPlayEnd"), "FBLoadingOpen");
+            return go;
+        }
+
+        // A blank animation clip with one event at its end.
+        static AnimationClip Clip(string function)
+        {
+            AnimationClip clip = new AnimationClip();
+            AnimationEvent end = new AnimationEvent();
+            end.functionName = function;
+            clip.AddEvent(end);
+            return clip;
+        }
+
         // The life bar over a building or a soldier (the battle's hit points and effect anchor).
-        static void TopInfo(GameObject parent)
+        static BuildTopInfo TopInfo(GameObject parent)
         {
             BuildTopInfo top = Part<BuildTopInfo>(parent, "TopInfo");
             top.m_gBuildLife = Part<BuildLife>(top.gameObject, "Life");
             top.m_gBuildLife.m_pLife = Part<tk2dSlicedSprite>(top.m_gBuildLife.gameObject, "Bar");
+            return top;
         }
 
         // The confirm and cancel buttons over a building being placed: the confirm button's image.
@@ -733,6 +822,7 @@ namespace Host
             ui.mOpenParent = Part<UIGrid>(go, "OpenParent").gameObject;
             ui.mOpenInfParent = Node(go, "OpenInfParent");
             Part<LevelUpEnsure>(go, "LevelUp_btn_ensure");
+            Part<LevelUpClose>(go, "Close");
             return go;
         }
 
@@ -797,6 +887,7 @@ namespace Host
             tabs.Radio0 = QueueTab(tabs.gameObject, "Radio0", 1);
             tabs.Radio1 = QueueTab(tabs.gameObject, "Radio1", 2);
             tabs.Radio2 = QueueTab(tabs.gameObject, "Radio2", 3);
+            Part<QueueParentUI_close_btn>(go, "Close");
             return go;
         }
 

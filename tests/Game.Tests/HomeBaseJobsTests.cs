@@ -156,6 +156,7 @@ public class HomeBaseJobsTests
             Assert.Equal(2, w.Account("player01").Buildings[1].Lv);
             w.Until(() => Client.GetMoney() == w.Account("player01").Gold, "gold paid");
             Assert.Equal(2000, Builds().GetBulidMoneyMax());
+            Assert.NotNull(Manager().BulidObjList[1].GetComponentInChildren<AinEffect>());    // the level-up effect
         }
     }
 
@@ -173,6 +174,14 @@ public class HomeBaseJobsTests
             w.Until(() => TipShown(70001009), "tip: not enough gold");
             Assert.Equal(1, Builds().BuildDataMap[1].iLv);
             Assert.Equal(1, w.Account("player01").Buildings[1].Lv);
+
+            // The panel's close button; opened again, its bars do not stack.
+            Transform bars = GameObject.Find("LevelUpUI/LevelUp_res_praent").transform;
+            int n = bars.childCount;
+            w.Do("LevelUpUI/Close OnClick");
+            Assert.False(World.Shown("LevelUpUI"));
+            w.Do("FunctionBtn1/FunctionBtn OnClick");
+            Assert.Equal(n, bars.childCount);
         }
     }
 
@@ -237,6 +246,9 @@ public class HomeBaseJobsTests
             long gold = w.Account("player01").Gold;
             w.Do("OpMapArea BuildGains " + mine);
 
+            // The collected amount floats up until its clip's end event removes it.
+            w.Until(() => GameObject.Find("ResourceGainText(Clone)") != null, "amount shown");
+            w.Until(() => GameObject.Find("ResourceGainText(Clone)") == null, "amount gone");
             w.Until(() => w.Account("player01").Gold > gold, "gold collected");
             w.Until(() => Client.GetMoney() == w.Account("player01").Gold, "gold pushed");
             Assert.Equal(1000, w.Account("player01").Gold);     // 400 made, as much as the store takes
@@ -312,6 +324,8 @@ public class HomeBaseJobsTests
             Assert.Equal(1, ((synData.SynUserQueue)Base().aAllQueue[n]).iType);
             Assert.Equal(n + 1, w.Account("player01").Queues.Count);
             Assert.Equal(300, w.Account("player01").Money);
+            w.Do("QueueParentUI/Close OnClick");
+            Assert.False(World.Shown("QueueParentUI"));
         }
     }
 
@@ -349,6 +363,7 @@ public class HomeBaseJobsTests
             Engine.RunFrame(121f);
             Engine.RunFrame();
             Assert.True(Builds().GetGainsNum(id) > 0);
+            Assert.True(Manager().BulidObjList[id].GetComponentInChildren<BuildTopInfo>().m_pCanGain.gameObject.activeSelf);
         }
     }
 
@@ -370,6 +385,21 @@ public class HomeBaseJobsTests
             Assert.Contains("(" + b.iLv, ui.mTitle.text);
             Assert.Equal(Client.GetMoney() + "/" + max, GameObject.Find("LevelUp_progress_parent3/Num").GetComponent<UILabel>().text);
             Assert.Equal(1500, max);
+        }
+    }
+
+    // O18: the home map's cranes and clouds (SceneEffectMove, each an Anieffect), and the frames of
+    // a gold mine (its row's AnimationFrames) turning over.
+    [Fact]
+    public void SceneEffectsAndABuildingsFramesRun()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            Assert.Equal(8, GameObject.Find("game/SceneEffect").GetComponentsInChildren<AinEffect>().Length);
+            int id = Build(w, 2010201);
+            Engine.RunFrame(0.2f);
+            Assert.StartsWith("jinkuang_ani", Manager().BulidObjList[id].GetComponent<BaseBuild>().m_gAnimation.renderer.material.mainTexture.name);
         }
     }
 }

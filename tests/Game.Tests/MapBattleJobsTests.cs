@@ -3,6 +3,7 @@ using System;
 using UnityEngine;
 using Xunit;
 using static AccountJobsTests;
+using static World;
 using Account = gs::GameServer.Account;
 
 // F: the map and battle jobs, from the Host's scene against the server stand-in.
@@ -42,13 +43,6 @@ public class MapBattleJobsTests
         return go != null && go.GetComponent<FBloading>().AniPalyEnd != null;
     }
 
-    // The curtain's close animation ends (its animation event), once something waits for it.
-    static void CurtainCloses(World w)
-    {
-        w.Until(CurtainWaits, "curtain closing");
-        w.Do("FBloading CloseAniPlayEnd");
-    }
-
     static void Frames(int n)
     {
         for (int i = 0; i < n; i++)
@@ -73,10 +67,10 @@ public class MapBattleJobsTests
         w.Do("MapOpenAndMop OpenMap");
     }
 
-    // The curtain's close animation ends: the open request goes; then the battle screen is built.
+    // The curtain's close clip ends by itself (its event): the open request goes; then the battle
+    // screen is built.
     static void Curtain(World w, Func<bool> open)
     {
-        CurtainCloses(w);
         w.Until(open, "battle map open");
         w.Until(() => GameObject.Find("FiightUI") != null, "battle screen");
         Frames(3);
@@ -105,9 +99,13 @@ public class MapBattleJobsTests
         w.Do("FiightUI SetLeaveMap");
         w.Until(() => GameObject.Find("FiightEndUI") != null, "result screen");
         w.Do("FiightEndUI ClickBackHome");
-        CurtainCloses(w);
-        w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME && GameObject.Find("mainUI") != null, "home");
-        w.Do("FBloading OpenAinPlayEnd");
+        Home(w);
+    }
+
+    // Home again, and the curtain's open clip has hidden it.
+    static void Home(World w)
+    {
+        w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME && Shown("mainUI") && !Shown("FBloading"), "home");
     }
 
     [Fact]
@@ -194,8 +192,7 @@ public class MapBattleJobsTests
                 Engine.RunFrame(1f);
             }
             w.Until(() => w.Account("player01").MapId == 0, "left on the server");
-            CurtainCloses(w);
-            w.Until(() => Client.GetUser().GetCurMapType() == User.MapType.HOME, "home");
+            Home(w);
             Assert.Equal(50, w.Account("player01").FightSign);
             Assert.Equal(5, w.Account("player01").Soldiers[101].Count);
         }
@@ -312,6 +309,11 @@ public class MapBattleJobsTests
             w.Until(() => Maps().m_PvpOtherInfoData.sName == "Foe", "attacker in MapData");
             Assert.Equal(foe.UserId, w.Account("player01").FoeId);
             Assert.Equal(800, w.Account("player01").Gold);
+
+            // Leaving before the first deploy takes the player home.
+            w.Do("FiightUI SetLeaveMap");
+            Home(w);
+            Assert.Equal(0, w.Account("player01").MapId);
         }
     }
 
@@ -345,22 +347,23 @@ public class MapBattleJobsTests
         using (World w = new World())
         {
             Enter(w, "player01", a => { Troops(a); a.Ectivity[20001][0] = 1; });
-            w.Until(() => Maps().m_dPveEctivityData.dPveEctivitySingleData.ContainsKey(20001), "attempts synced");
-            Assert.Equal(1, Maps().m_dPveEctivityData.dPveEctivitySingleData[20001].iCount);
-            // MapDailyList.JionInActivity's call.
-            Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(20001, 0);
+            // The activity panel, its rows filled from the synced attempts; a row opens its map.
+            w.Do("ui ShowPanel MapDailyMenu");
+            w.Do("MapDailyMenu SetAllMap");
+            Assert.Equal("1", Text("MapDailyMenu/MapDailyList_parent/MapDailyList20001/Count"));
+            w.Do("MapDailyList20001 JionInActivity");
             Curtain(w, () => w.Account("player01").MapId == 20001);
+            Assert.False(Shown("MapDailyMenu"));
             Assert.Equal(0, w.Account("player01").Ectivity[20001][0]);
             DeployLeaveAndGoHome(w, "player01");
 
             // No attempt left: the server refuses and nothing opens.
-            Client.GetOpMap().GetComponent<GameMapManager>().OpenMap(20001, 0);
-            CurtainCloses(w);
+            w.Do("MapDailyList20001 JionInActivity");
             w.Wait(0.5f);
             Assert.Equal(0, w.Account("player01").MapId);
 
             w.Server.Advance(86400);
-            w.Until(() => Maps().m_dPveEctivityData.dPveEctivitySingleData[20001].iCount == 3, "attempts reset");
+            w.Until(() => Text("MapDailyList20001/Count") == "3", "attempts reset on the row");
             Assert.Equal(3, w.Account("player01").Ectivity[20001][0]);
         }
     }
@@ -443,6 +446,12 @@ public class MapBattleJobsTests
             w.Until(() => !ui.mCancel.activeSelf, "sweep over");
             Assert.Null(w.Account("player01").MopUp);
             Assert.Equal(500 - (10 + 1), w.Account("player01").Money);
+
+            // The reward panel and its close button.
+            w.Do("MapMopUI ShowReward");
+            Assert.True(Shown("MapMopReward"));
+            w.Do("MapMopReward ClickClose");
+            Assert.False(Shown("MapMopReward"));
         }
     }
 
