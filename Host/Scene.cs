@@ -30,10 +30,11 @@ namespace Host
             Engine.EndScene();
         }
 
-        /// <summary>Runs frames (real clock) until cond holds; false if maxFrames ran out first.</summary>
-        public static bool RunUntil(Func<bool> cond, int maxFrames)
+        /// <summary>Runs frames (real clock) until cond holds; false if fSeconds of real time ran out first.</summary>
+        public static bool RunUntil(Func<bool> cond, float fSeconds)
         {
-            for (int i = 0; i < maxFrames; ++i)
+            DateTime end = DateTime.Now.AddSeconds(fSeconds);
+            while (DateTime.Now < end)
             {
                 if (cond())
                 {

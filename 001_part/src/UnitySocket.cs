@@ -139,11 +139,11 @@ public class UnitySocket
                     return;
                 }
 
-                // Blocking connect on the socket thread; OnConnected fires before the state
-                // becomes Connected.
+                // Blocking connect on the socket thread; the state becomes Connected before
+                // OnConnected fires, so the sends that OnConnected releases find it connected.
                 mSocket.Connect(GetIPEndPoint());
-                m_UnityIo.OnConnected();
                 m_UnityIoState = IODefine.SocketState.SocketState_Connected;
+                m_UnityIo.OnConnected();
                 
             }
             catch (Exception e)

@@ -29,10 +29,11 @@ public sealed class World : IDisposable
         Engine.RunFrame();
     }
 
-    /// <summary>Runs frames until cond holds; fails the test if it never does.</summary>
+    /// <summary>Runs frames until cond holds; fails the test if it does not within 60 s of real time
+    /// (a limit a loaded machine meets).</summary>
     public void Until(Func<bool> cond, string what)
     {
-        if (!Host.Scene.RunUntil(cond, 3000))
+        if (!Host.Scene.RunUntil(cond, 60f))
         {
             throw new Xunit.Sdk.XunitException("never happened: " + what);
         }
@@ -41,8 +42,7 @@ public sealed class World : IDisposable
     /// <summary>Runs frames for about the given seconds of real time (replies that must not come).</summary>
     public void Wait(float fSeconds)
     {
-        DateTime end = DateTime.Now.AddSeconds(fSeconds);
-        Host.Scene.RunUntil(() => DateTime.Now > end, 100000);
+        Host.Scene.RunUntil(() => false, fSeconds);
     }
 
     public gs::GameServer.Account Account(string name)
