@@ -2,7 +2,10 @@
 // during a frame: each line "object method [arg]" reaches the object's components as an NGUI button
 // message (UICamera.Notify) or an animation event would (a call with several int arguments, as
 // the engine's drag makes one, goes straight to the method); a line naming a key (Escape, Android's back
-// key) presses and releases it in that frame. One line per frame.
+// key) presses and releases it in that frame. NGUI's pointer events move the engine's pointer as
+// the player's hand would: "object OnPress true" presses the left button over the object (NGUI's
+// hovered object from then on), "object OnPress false" releases it, "object OnDrag x,y" moves the
+// pointer by (x, y) pixels. One line per frame.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -18,8 +21,9 @@ namespace Host
         /// <summary>
         /// Queues a line for the next frame (any thread). The object is found by name or path
         /// ("LoadUI/Login/UserId"); the argument is converted to the type the method takes (int,
-        /// float, bool, string, or a point "x,y,z" as a ground tap's raycast hit gives it; an object
-        /// parameter takes an int when the text is one, as an NGUI radio group hands its index).
+        /// float, bool, string, a drag's delta "x,y", or a point "x,y,z" as a ground tap's raycast hit
+        /// gives it; an object parameter takes an int when the text is one, as an NGUI radio group hands
+        /// its index).
         /// </summary>
         public static void Deliver(string line)
         {
@@ -51,6 +55,8 @@ namespace Host
             void LateUpdate()
             {
                 UnityEngine.Input.keyUp = KeyCode.None;
+                UnityEngine.Input.mouseDown = false;
+                UnityEngine.Input.mouseUp = false;
             }
         }
 
@@ -77,7 +83,19 @@ namespace Host
             {
                 return;
             }
-            UICamera.Notify(go, parts[1], parts.Length > 2 ? Arg(go, parts[1], parts[2]) : null);
+            object arg = parts.Length > 2 ? Arg(go, parts[1], parts[2]) : null;
+            if (parts[1] == "OnPress" && arg is bool)
+            {
+                UICamera.hoveredObject = go;
+                UnityEngine.Input.mouseDown = (bool)arg;
+                UnityEngine.Input.mouseUp = !(bool)arg;
+            }
+            else if (parts[1] == "OnDrag" && arg is Vector2)
+            {
+                Vector2 delta = (Vector2)arg;
+                UnityEngine.Input.mousePosition += new Vector3(delta.x, delta.y, 0f);
+            }
+            UICamera.Notify(go, parts[1], arg);
         }
 
         // A call the engine makes with several arguments (a drag that ends on a map cell calls
@@ -98,9 +116,10 @@ namespace Host
             return false;
         }
 
+        // NGUI's OnPress and OnDrag carry a bool and a delta even to receivers that take none.
         static object Arg(GameObject go, string method, string text)
         {
-            Type type = typeof(string);
+            Type type = method == "OnPress" ? typeof(bool) : (method == "OnDrag" ? typeof(Vector2) : typeof(string));
             foreach (MonoBehaviour mb in go.GetComponentsInChildren<MonoBehaviour>())
             {
                 for (Type t = mb.GetType(); mb.gameObject == go && t != typeof(MonoBehaviour); t = t.BaseType)
@@ -135,6 +154,10 @@ namespace Host
                 return b;
             }
             string[] xyz = text.Split(',');
+            if (type == typeof(Vector2) && xyz.Length == 2)
+            {
+                return new Vector2(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture));
+            }
             if (type == typeof(Vector3) && xyz.Length == 3)
             {
                 return new Vector3(float.Parse(xyz[0], CultureInfo.InvariantCulture), float.Parse(xyz[1], CultureInfo.InvariantCulture), float.Parse(xyz[2], CultureInfo.InvariantCulture));

@@ -109,7 +109,11 @@ namespace Host
         static void BuildMain()
         {
             new GameObject("game");
+            // Each map's ground takes the presses and drags on it (EventToMoveCamera puts it on
+            // layer 10 for the deploy raycast); the fight and visit maps' buildings get FbDragBuild
+            // from BaseBuild.
             GameObject gameMap = new GameObject("gameMap");
+            gameMap.AddComponent<EventToMoveCamera>();
             GameObject opMap = new GameObject("OpMapArea");
             opMap.AddComponent<BulidManager>();
             opMap.AddComponent<MapManager>().mOpMapArea = opMap;
@@ -122,17 +126,27 @@ namespace Host
             opMap.AddComponent<HeroManager>();
             opMap.AddComponent<SoldierManager>();
 
+            // Above the ground (x, z), looking straight down, turned 45 degrees about the vertical so
+            // that the square map shows as a diamond: MoveCamera.CameraPosReSet clamps the view to it.
             GameObject mainCamera = Camera(null, "MainCamera");
+            mainCamera.transform.position = new Vector3(0f, 1000f, 0f);
+            mainCamera.transform.rotation = new Quaternion(0.6532815f, 0.2705981f, -0.2705981f, 0.6532815f);
             MoveCamera move = mainCamera.AddComponent<MoveCamera>();
             move.cam = mainCamera.GetComponent<Camera>();
             move.gameMap = gameMap.transform;
+            // The zoom slider: its changes go to the main camera (MoveCamera.OnSliderChange); it
+            // starts at the camera's start zoom (70% of maxSize).
+            UISlider slider = new GameObject("Slider").AddComponent<UISlider>();
+            slider.sliderValue = (move.maxSize * 0.7f - move.minSize) / (move.maxSize - move.minSize);
+            slider.fullSize = new Vector2(200f, 20f);
+            slider.eventReceiver = mainCamera;
 
-            new GameObject("FightGame");
+            Child(new GameObject("FightGame"), "FightMap").AddComponent<EventToMoveCamera>();
             GameObject fightMap = new GameObject("FightOpMapArea");
             fightMap.AddComponent<FightManager>();
             fightMap.AddComponent<MapManager>().mOpMapArea = fightMap;
 
-            new GameObject("PlayerGame");
+            Child(new GameObject("PlayerGame"), "PlayerMap").AddComponent<EventToMoveCamera>();
             GameObject playerMap = new GameObject("PlayerOpMapArea");
             playerMap.AddComponent<PlayerBuildManager>();
             playerMap.AddComponent<MapManager>().mOpMapArea = playerMap;

@@ -1,25 +1,28 @@
-// Stand-in for Unity's UnityEngine.Input, Touch, TouchPhase and KeyCode. There is no pointer,
-// touch screen or keyboard: nothing is pressed unless the host hands a key in (keyUp), and the
-// mouse stays at the screen origin.
+// Stand-in for Unity's UnityEngine.Input, Touch, TouchPhase and KeyCode. There is no touch screen,
+// keyboard or mouse: the host moves the mouse pointer (mousePosition) and hands in its left button's
+// press or release (mouseDown, mouseUp) and a key (keyUp) for one frame; the pointer starts at the
+// screen origin and nothing is pressed unless the host says so.
 using System;
 
 namespace UnityEngine
 {
     public static class Input
     {
-        public static Vector3 mousePosition
-        {
-            get { return Vector3.zero; }
-        }
+        /// <summary>The pointer on the screen, in pixels; the host moves it.</summary>
+        public static Vector3 mousePosition = Vector3.zero;
+
+        /// <summary>The left button went down (mouseDown) or up (mouseUp) in this frame; the host sets it for one frame.</summary>
+        public static bool mouseDown = false;
+        public static bool mouseUp = false;
 
         public static bool GetMouseButtonDown(int button)
         {
-            return false;
+            return button == 0 && mouseDown;
         }
 
         public static bool GetMouseButtonUp(int button)
         {
-            return false;
+            return button == 0 && mouseUp;
         }
 
         public static int touchCount

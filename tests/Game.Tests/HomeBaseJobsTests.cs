@@ -351,4 +351,43 @@ public class HomeBaseJobsTests
             Assert.Equal(1500, max);
         }
     }
+
+    // O1: a drag on the ground moves the main camera against it (100 pixels at the start zoom are
+    // 100 * 2 * 945 / 640 world units); past the map's edge MoveCamera.CameraPosReSet holds it.
+    [Fact]
+    public void PanTheMap()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            Transform cam = Client.GetMainCamera().transform;
+            Vector3 start = cam.position;
+            w.Do("gameMap OnPress true");
+            w.Do("gameMap OnDrag 100,0");
+            Assert.Equal(295.3f, (cam.position - start).magnitude, 1);
+            Assert.True(cam.position.x < start.x);
+
+            w.Do("gameMap OnDrag 1000,0");
+            Vector3 edge = cam.position;
+            w.Do("gameMap OnDrag 100,0");
+            w.Do("gameMap OnPress false");
+            Assert.Equal(0f, (cam.position - edge).magnitude, 1);
+        }
+    }
+
+    // O2: the zoom slider's drag sets the main camera's orthographic size between MoveCamera's
+    // minSize and maxSize.
+    [Fact]
+    public void ZoomWithTheSlider()
+    {
+        using (World w = new World())
+        {
+            Enter(w);
+            MoveCamera move = Client.GetMainCamera().GetComponent<MoveCamera>();
+            w.Do("Slider OnDrag 200,0");
+            Assert.Equal(move.maxSize, Client.GetMainCamera().orthographicSize);
+            w.Do("Slider OnDrag -190,0");
+            Assert.Equal(move.minSize + 0.05f * (move.maxSize - move.minSize), Client.GetMainCamera().orthographicSize, 2);
+        }
+    }
 }

@@ -208,6 +208,23 @@ public class TaskAwardJobsTests
         }
     }
 
+    // O20: a drag on the ranking moves the view camera that shows its rows against the drag.
+    [Fact]
+    public void ScrollTheRanking()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero");
+            w.Do("mainUI/left_btn2 OnClick");
+            w.Until(() => Object.FindObjectsOfType(typeof(RankingList)).Length == 1, "row shown");
+            w.Wait(0.3f);   // the list puts the view at its top in the frames after its rows
+            Transform view = Client.GetViewUICamera().transform;
+            Vector3 start = view.localPosition;
+            w.Do("Ranking OnDrag 0,-50");
+            Assert.Equal(start + new Vector3(0f, 50f, 0f), view.localPosition);
+        }
+    }
+
     // N1, O12: the saved step 26 is shown on the first stage's button once the campaign menu
     // makes it: the step goes to the server and input is locked to it (another button is
     // ignored); its click moves on to step 28 and unlocks.
