@@ -389,7 +389,7 @@ namespace GameServer
             return w.ToArray();
         }
 
-        /// <summary>i32 isPkData, then battle reports with their soldier blocks (byte length + 16-byte records).</summary>
+        /// <summary>i32 isPkData, then battle reports with their soldier blocks (byte length + 16-byte records); a time since of at least 1 s, as the client leaves a row below that blank.</summary>
         internal byte[] BattleLogBlob(Account a)
         {
             Writer w = new Writer();
@@ -398,7 +398,7 @@ namespace GameServer
             foreach (BattleLog b in a.BattleLogs)
             {
                 last = w.Length;
-                w.Long(b.EnemyId).Int((int)(Now() - b.AttackTm)).Int(b.Cups).Int(b.AttackCups).Str(b.Nick).Int(b.Stars).Int(b.DeadPercent)
+                w.Long(b.EnemyId).Int((int)Math.Max(1, Now() - b.AttackTm)).Int(b.Cups).Int(b.AttackCups).Str(b.Nick).Int(b.Stars).Int(b.DeadPercent)
                     .Int(b.Gold).Int(b.Elixir);
                 Writer s = new Writer();
                 foreach (Soldier so in b.Soldiers)

@@ -337,6 +337,31 @@ public class FriendMailJobsTests
         }
     }
 
+    // A raid while the defender is logged in: its battle log is pushed at the fight's end, and the
+    // row shows the attacker; its Revenge opens the attacker's base.
+    [Fact]
+    public void I1_F5_BattleLogPushedDuringTheSessionShowsTheAttacker()
+    {
+        using (World w = new World())
+        using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
+        {
+            EnterWithFriends(w);
+            gs::GameServer.Writer open = new gs::GameServer.Writer();
+            open.Int(30002).Long(Id(w, "player01"));
+            bob.Send(P.MAP_OPEN, new gs::Protocol.GameMap.OpenMap { _FoeData = Wire.Buf(open.ToArray()) });
+            Assert.Equal(90005001, bob.Wait<gs::Protocol.GameMap.OpenMap_ack>(P.MAP_OPEN_ACK).nErrorCode);
+            bob.Send(P.MAP_START, new gs::Protocol.GameMap.StartMap { _Fightbegindata = Wire.Buf(new byte[0]) });
+            bob.Send(P.MAP_END, new gs::Protocol.GameMap.EndMap { _FightData = Wire.Buf(new byte[0]) });
+            w.Until(() => Mails().mPKDateMap.dPKOneDate.Count == 1, "battle log pushed");
+
+            w.Do("left_btn1 OnClick");
+            w.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(Pkrizhi_list_parent)).Length == 1, "battle log row");
+            Assert.Equal("Bob", GameObject.Find("Pkrizhi_viewUI(Clone)/0000000001").GetComponent<Pkrizhi_list_parent>().mName.text);
+            w.Do("Pkrizhi_viewUI(Clone)/0000000001 Revenge");
+            w.Until(() => w.Account("player01").FoeId == bob.UserId, "revenge opened Bob's base");
+        }
+    }
+
     [Fact]
     public void I2_SendAMailToAFriend()
     {

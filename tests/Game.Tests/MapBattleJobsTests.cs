@@ -380,8 +380,7 @@ public class MapBattleJobsTests
         Enter(w, "player01", setup);
         StageDialog(w, 1);
         w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
-        w.Do("MapOpenAndMop/Input/Label OnInput x");
-        GameObject.Find("MapOpenAndMop").GetComponent<MapOpenAndMop>().mInput.label.text = "2";
+        w.Do("MapOpenAndMop OnSubmit 2");
         w.Do("MapOpenAndMop BeginMop");
     }
 
