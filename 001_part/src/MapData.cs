@@ -436,6 +436,15 @@ public class MapData
         _PveEctivitySingleData.iBuyCount = _buycount;
     }
 
+    /**
+   * SetPveEctivityCount's mapdata
+   */
+    public void SetPveEctivityCount(int _mapid, int _count, int _buycount)
+    {
+        AddPveEctivitySignleData(_mapid, _count, _buycount);
+        mapDataListener.CallAllFun(m_dPveEctivityData.dPveEctivitySingleData[_mapid], (int)ListenerType.addCount);
+    }
+
     public void EndPveMopUpData(int _mapid, int _count, int reward)
     {
         m_PveEndMopData.iDefID = _mapid;

@@ -495,6 +495,18 @@ public class PackBuild
        return msg;
    }
 
+   /// <summary>
+   /// 购买副本活动次数请求Pack
+   /// </summary>
+   public Protocol.GameMap.AddEctivityCount GetGameMapAddEctivityCount(int mapId, int count)
+   {
+       Protocol.GameMap.AddEctivityCount msg;
+       msg.nMsgID = Protocol._MESSAGE_ID.MAP_ADDECTIVITYCOUNT;
+       msg.nMapID = mapId;
+       msg.nCount = count;
+       return msg;
+   }
+
     #region 武将相关
 
 	/// <summary>

@@ -131,6 +131,8 @@ public class Protocol
         public static int MAP_MOPUPMAPOVER = CLIENTPRO_GAME_BEGIN + 515;//扫荡地图完成              
         public static int MAP_LEAVE_ACK = CLIENTPRO_GAME_BEGIN + 516;//离开地图回复           
         public static int MAP_PVEECTIVITY_RESET = CLIENTPRO_GAME_BEGIN + 517;//重置副本活动   
+        public static int MAP_ADDECTIVITYCOUNT = CLIENTPRO_GAME_BEGIN + 518;//购买副本活动次数
+        public static int MAP_ADDECTIVITYCOUNT_ACK = CLIENTPRO_GAME_BEGIN + 519;//购买副本活动次数回复
         //武将
         public static int HERO_EXCHANGEHERO = CLIENTPRO_GAME_BEGIN + 601;//兑换武将冷却时间                 
         public static int HERO_EXCHANGEHERO_ACK = CLIENTPRO_GAME_BEGIN + 602;//兑换武将冷却时间回复           
@@ -1106,6 +1108,21 @@ public class Protocol
         {
             public int nMsgID;
             public int nType;
+        }
+
+        public struct AddEctivityCount//购买副本活动次数
+        {
+            public int nMsgID;
+            public int nMapID;
+            public int nCount;//购买次数
+        }
+        public struct AddEctivityCount_ack
+        {
+            public int nMsgID;
+            public int nErrorCode;
+            public int nMapID;
+            public int nCount;//剩余次数
+            public int nBuyCount;//已购买次数
         }
     }
     /// <summary>

@@ -66,6 +66,7 @@ public class ProtocolManager
         _Encode[Protocol._MESSAGE_ID.MAP_LEAVE] = GameMap_LeaveMap_Encode;
         _Encode[Protocol._MESSAGE_ID.MAP_MOPUPMAP] = GameMap_MopUpMap_Encode;
         _Encode[Protocol._MESSAGE_ID.MAP_CANCELMOPUPMAP] = GameMap_MopUpMapCancel_Encode;
+        _Encode[Protocol._MESSAGE_ID.MAP_ADDECTIVITYCOUNT] = GameMap_AddEctivityCount_Encode;
         _Encode[Protocol._MESSAGE_ID.HERO_EXCHANGEHERO] = Hero_exchangehero_Encode;
         _Encode[Protocol._MESSAGE_ID.HERO_EMPLOYHERO] = Hero_employhero_Encode;
         _Encode[Protocol._MESSAGE_ID.HERO_RESETHERO] = Hero_resethero_Encode;
@@ -152,6 +153,7 @@ public class ProtocolManager
         _Decode[Protocol._MESSAGE_ID.MAP_LEAVE_ACK] = GameMap_MapLeave_Ack_Encode;
         _Decode[Protocol._MESSAGE_ID.MAP_CLOSE] = GameMap_MapClose_Ack_Encode;
         _Decode[Protocol._MESSAGE_ID.MAP_PVEECTIVITY_RESET] = GameMap_PveEctivityRest_Ack_Encode;
+        _Decode[Protocol._MESSAGE_ID.MAP_ADDECTIVITYCOUNT_ACK] = GameMap_AddEctivityCount_Ack_Encode;
         _Decode[Protocol._MESSAGE_ID.HERO_EXCHANGEHERO_ACK] = Hero_exchangehero_ack_Decode;
         _Decode[Protocol._MESSAGE_ID.HERO_EMPLOYHERO_ACK] = Hero_employhero_ack_Decode;
         _Decode[Protocol._MESSAGE_ID.HERO_RESETHERO_ACK] = Hero_resethero_ack_Decode;
@@ -659,6 +661,16 @@ public class ProtocolManager
         Protocol.GameMap.MopUpMapCencel p = (Protocol.GameMap.MopUpMapCencel)o;
         b.append(p.nMsgID);
         b.append(p.nMapID);
+        return b.getBytes();
+    }
+
+    private byte[] GameMap_AddEctivityCount_Encode(object o)
+    {
+        MemClass b = new MemClass();
+        Protocol.GameMap.AddEctivityCount p = (Protocol.GameMap.AddEctivityCount)o;
+        b.append(p.nMsgID);
+        b.append(p.nMapID);
+        b.append(p.nCount);
         return b.getBytes();
     }
 
@@ -1406,6 +1418,18 @@ public class ProtocolManager
         Protocol.GameMap.MapPveEctivityRest_ack p;
         p.nMsgID = msgId;
         p.nType = m.getInt();
+        return p;
+    }
+
+    private object GameMap_AddEctivityCount_Ack_Encode(int msgId, byte[] b)
+    {
+        MemClass m = new MemClass(b);
+        Protocol.GameMap.AddEctivityCount_ack p;
+        p.nMsgID = msgId;
+        p.nErrorCode = m.getInt();
+        p.nMapID = m.getInt();
+        p.nCount = m.getInt();
+        p.nBuyCount = m.getInt();
         return p;
     }
 

@@ -39,6 +39,7 @@ public class BaseMap
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.MAP_LEAVE_ACK, Client.GetOpMap().GetComponent<GameMapManager>().GameMapLeaveAck);
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.MAP_MOPUPMAPOVER, Client.GetOpMap().GetComponent<GameMapManager>().GameMapMopUpOverAck);
         Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.MAP_PVEECTIVITY_RESET, Client.GetOpMap().GetComponent<GameMapManager>().GetReEctivityCount);
+        Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.MAP_ADDECTIVITYCOUNT_ACK, Client.GetOpMap().GetComponent<GameMapManager>().GameMapAddEctivityCountAck);
     }
 
     /// <summary>

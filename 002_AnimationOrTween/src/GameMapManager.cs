@@ -506,6 +506,12 @@ public class GameMapManager : MonoBehaviour
         PveEctivityMap m_PveEctivityMap = (PveEctivityMap)m_bm;
         m_PveEctivityMap.AddActivtityCount( _defId, _count );
     }
+    public void GameMapAddEctivityCountAck( IODefine.BodyData _data )
+    {
+        AddEctivityCount_ack backData = (AddEctivityCount_ack)_data.body;
+        if (backData.nErrorCode == 90005051)
+            GetMapData( ).SetPveEctivityCount( backData.nMapID, backData.nCount, backData.nBuyCount );
+    }
     #endregion
 
 

@@ -67,6 +67,8 @@ public class PveEctivityMap : BaseMap
     #region 活动地图
     public void AddActivtityCount( int _defId , int _count )
     {
+        Protocol.GameMap.AddEctivityCount m_Data = PackBuild.GetPackBuild( ).GetGameMapAddEctivityCount( _defId , _count );
+        Client.GetIO( ).SendIoMsg( m_Data.nMsgID , m_Data );
     }
     #endregion
     #region Listen

@@ -65,6 +65,7 @@ namespace GameServer
             On<Protocol.GameMap.LeaveMap>(P.MAP_LEAVE, OnMapLeave);
             On<Protocol.GameMap.MopUpMap>(P.MAP_MOPUPMAP, OnMopUp);
             On<Protocol.GameMap.MopUpMapCencel>(P.MAP_CANCELMOPUPMAP, OnMopUpCancel);
+            On<Protocol.GameMap.AddEctivityCount>(P.MAP_ADDECTIVITYCOUNT, OnAddEctivityCount);
             On<Protocol.User.setmopupmapend>(P.USER_SETMOPUPMAPEND, OnMopUpFinish);
             On<Protocol.User.buyfightsign>(P.USER_BUYFIGHTSIGN, OnBuyFightSign);
             // mail, visits, friends, ranking

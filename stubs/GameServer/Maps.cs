@@ -622,6 +622,42 @@ namespace GameServer
         }
 
         /// <summary>
+        /// Extra attempts at an event stage: each costs the row's expense in money, and at most the
+        /// row's purchase are bought between two daily resets.
+        /// </summary>
+        private void OnAddEctivityCount(Session s, Protocol.GameMap.AddEctivityCount r)
+        {
+            Account a = s.Account;
+            int code = 90005051;
+            Table ect = Data.Get("PveEctivityMap");
+            long cost = (long)ect.Int(r.nMapID, "expense") * r.nCount;
+            int[] row;
+            if (r.nCount <= 0 || !ect.Has(r.nMapID) || !a.Ectivity.TryGetValue(r.nMapID, out row))
+            {
+                code = CodeNoConfig;
+                row = new int[2];
+            }
+            else if (row[1] + r.nCount > ect.Int(r.nMapID, "purchase"))
+            {
+                code = 90005052;
+            }
+            else if (!Has(a, Res.Money, cost))
+            {
+                code = CodeNoRmb;
+            }
+            if (code == 90005051)
+            {
+                row[0] += r.nCount;
+                row[1] += r.nCount;
+            }
+            s.Send(new Protocol.GameMap.AddEctivityCount_ack { nMsgID = P.MAP_ADDECTIVITYCOUNT_ACK, nErrorCode = code, nMapID = r.nMapID, nCount = row[0], nBuyCount = row[1] });
+            if (code == 90005051)
+            {
+                Pay(a, Res.Money, cost);
+            }
+        }
+
+        /// <summary>
         /// A new day: daily purchase counts and event-stage attempts start again
         /// (MAP_PVEECTIVITY_RESET flag 1), finished daily tasks come back (TASK_MODIFY add).
         /// </summary>

@@ -368,6 +368,36 @@ public class MapBattleJobsTests
         }
     }
 
+    [Fact]
+    public void BuyingActivityAttemptsPaysMoneyAndAddsThemToTheRow()
+    {
+        using (World w = new World())
+        {
+            Enter(w, "player01", a => { });
+            w.Do("ui ShowPanel MapDailyMenu");
+            w.Do("MapDailyMenu SetAllMap");
+            // The dialog offers the 5 a day; the minus button brings it to 2, at 20 money each.
+            w.Do("MapDailyList20001 AddCountShow");
+            for (int i = 0; i < 3; i++)
+            {
+                w.Do("MapDailyAddCount CutCountShow");
+            }
+            w.Do("MapDailyAddCount AddCount");
+            w.Until(() => Text("MapDailyList20001/Count") == "5", "bought attempts on the row");
+            Assert.False(Shown("MapDailyAddCount"));
+            Assert.Equal(460, w.Account("player01").Money);
+
+            // 3 are left to buy today; typing past them (39) is refused: nothing paid, the dialog stays.
+            w.Do("MapDailyList20001 AddCountShow");
+            w.Do("MapDailyAddCount/Input OnInput 9");
+            w.Do("MapDailyAddCount AddCount");
+            w.Wait(0.5f);
+            Assert.True(Shown("MapDailyAddCount"));
+            Assert.Equal(460, w.Account("player01").Money);
+            Assert.Equal(new[] { 5, 2 }, w.Account("player01").Ectivity[20001]);
+        }
+    }
+
     static void Sweeper(Account a)
     {
         a.Lv = 5;
