@@ -632,7 +632,7 @@ namespace GameServer
             Table ect = Data.Get("PveEctivityMap");
             long cost = (long)ect.Int(r.nMapID, "expense") * r.nCount;
             int[] row;
-            if (r.nCount <= 0 || !ect.Has(r.nMapID) || !a.Ectivity.TryGetValue(r.nMapID, out row))
+            if (r.nCount <= 0 || !a.Ectivity.TryGetValue(r.nMapID, out row))
             {
                 code = CodeNoConfig;
                 row = new int[2];
