@@ -39,9 +39,12 @@ public class AudioManager : MonoBehaviour
 		}
 		StopBackground ();
 		m_AudioMgr = null;
-		// Instance is cleared whenever any copy is destroyed, including a duplicate that removes
-		// itself in Awake.
-		m_pInstance = null;
+		// Instance is cleared only when the copy it points to is destroyed, not by a duplicate
+		// that removes itself in Awake.
+		if (m_pInstance == this)
+		{
+			m_pInstance = null;
+		}
 	}
 	
 
