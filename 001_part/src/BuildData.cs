@@ -619,7 +619,7 @@ public class BuildData
             long BeginTm       = data.i64BeginTm;
             int ResNum         = data.iResNum;
 
-            int gainsResNum  = GetBuliderGainsNum(i64DefLvId, LastSumTm, LastGainsTm, BeginTm, ResNum); // 建筑产能(变化量)
+            int gainsResNum  = GetBuliderGainsNum(i64DefLvId, LastGainsTm, LastSumTm, BeginTm, ResNum); // 建筑产能(变化量)
             // The total is the newly produced amount plus the stock carried over from the last
             // sync.
             iResNum          = gainsResNum + ResNum; // 获得资源量 + 上一次记录的库存值
@@ -653,7 +653,7 @@ public class BuildData
         // time.
         if (iNow - _LastGainsTm < 0) // 超时 (改了一个时间，才有可能出现这种情况)
         {
-            iGainsNumPast = (int)((i64CurTime - _LastSumTm) / 60 * iGainsOfOneMinute) + _Resnum; // 到上次统计时间为止已经产出的 资源
+            iGainsNumPast = (int)((i64CurTime - _LastSumTm) / 60 * iGainsOfOneMinute); // 到上次统计时间为止已经产出的 资源
             iGainsNumNow = (int)((iNow - _BeginTime) / 60 * iGainsOfOneMinute); // 到现在为止产出的
         }
         else

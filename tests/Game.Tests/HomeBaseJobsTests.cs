@@ -367,6 +367,23 @@ public class HomeBaseJobsTests
         }
     }
 
+    // A producer synced with a minute of stock (200 a minute): a minute later it holds 400, its
+    // stock counted once.
+    [Fact]
+    public void AProducersStockIsCountedOnce()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero", a =>
+            {
+                a.Buildings[2] = new gs::GameServer.Building { Id = 2, DefId = 20202, Lv = 1, X = 30, Y = 30, LastGainsTm = w.Server.Now() - 60 };
+                a.NextBuildId = 3;
+            }, () => Builds().BuildDataMap.Count == 2);
+            Engine.RunFrame(61f);
+            Assert.Equal(400, Builds().GetGainsNum(2));
+        }
+    }
+
     // O5: the selected building's info button opens BulidInfoUI with its level and, for a gold
     // store, a bar of the gold held against the store's capacity from the building table.
     [Fact]
