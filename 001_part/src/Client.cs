@@ -961,18 +961,17 @@ public class Client
             sRetunTimer = string.Empty;
         }
 		sRetunTimer = sRetunTimer + iMin + GetLanguageById(502);
-		// When hours and minutes are both zero the text is cleared, even if a day count was
-		// present; a whole number of days therefore shows as empty.
-		if (iHour <=0 && iMin == 0)
+		// When days, hours and minutes are all zero the text is cleared, so the output begins
+		// with seconds.
+		if (iDaily <=0 && iHour <=0 && iMin == 0)
 		{
             sRetunTimer = string.Empty;
 		}
 		if (bIsNeedSec)
         {
             sRetunTimer = sRetunTimer + iSec + GetLanguageById(503);
-            // When the seconds are shown and the minutes and seconds are both zero, the result is
-            // "0" no matter what the days or hours are.
-            if (iMin <= 0 && iSec == 0)
+            // When the seconds are shown and the whole duration is zero, the result is "0".
+            if (iDaily <= 0 && iHour <= 0 && iMin <= 0 && iSec == 0)
             {
                 sRetunTimer = "0";
             }

@@ -176,6 +176,7 @@ public class ShopJobsTests
             w.Until(() => TipShown(10061), "tip 10061");
             UILabel time = LabelOf("proList_btn/time");
             Assert.Equal(Client.GetTimeShowType(86400, false), time.text);
+            Assert.Equal("1" + Tid(500) + "0" + Tid(501) + "0" + Tid(502), time.text);    // a whole day
             Assert.True(w.Account("player01").ShieldEndTm > 0);
             w.Until(() => Data().GetUserBaseData().nMoney == money - 100, "shield paid");
             Assert.Equal(money - 100, w.Account("player01").Money);
