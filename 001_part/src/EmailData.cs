@@ -94,9 +94,9 @@ public class EmailData
 
     public void InitEmilData(byte[] b)
     {
-        // The index is reset but the map is not cleared, so reloading overwrites entries 1..n and
-        // keeps any higher ones from before.
+        // The index is reset and the map is cleared, so a reload holds only the mails just read.
         iIndex = 0;
+        mAllEmailData.dEmailInfoMap.dEmailInfo.Clear();
         MemClass emailMem = new MemClass(b);
 
         mAllEmailData.iNew = emailMem.getInt();
@@ -171,6 +171,7 @@ public class EmailData
     public void SetEMailData(byte[] b)
     {
         int iPKDataIndex = 0;
+        mPKDateMap.dPKOneDate.Clear();
         MemClass emailMem = new MemClass(b);
         // The leading flag only decides whether the map listener is notified at the end. The
         // reports are parsed either way.
