@@ -70,7 +70,7 @@ public class Listener
         {
             return;
         }
-        ArrayList arr = CallFun[lType];
+        ArrayList arr = new ArrayList(CallFun[lType]);
         int leng = arr.Count;
         for (int i = 0; i < leng; ++i)
         {
