@@ -470,6 +470,7 @@ public class MapData
             int add1 = note.GetInt("increase1");
             int add2 = note.GetInt("increase2");
             int buycount = _PveEctivitySingleData.iBuyCount;
+            tempAdd = _PveEctivitySingleData.iCount;
             if (_type % 10 > 0)
             {
 
