@@ -382,7 +382,7 @@ public class PackBuild
     public Protocol.Soldier.UpLevel_Ack GetSoldierUpLevelAckPack(int errCode, int buildid, long soldierId, int level)
     {
         Protocol.Soldier.UpLevel_Ack msg;
-        msg.nMsgID = Protocol._MESSAGE_ID.BUILDPRO_UPLEVEL_ACK;
+        msg.nMsgID = Protocol._MESSAGE_ID.SOLDIER_UPLEVEL_ACK;
         msg.nErrorCode = errCode;
         msg.nBuildID = buildid;
         msg.nSoidierId = soldierId;
