@@ -298,11 +298,10 @@ public class SoldierData
 	public void CutDownSoldier(int _buildId, long defid, int num)
 	{
 		
-		if ( AllCreatSoldierList.ContainsKey(_buildId))
+		if ( AllCreatSoldierList.ContainsKey(_buildId) && AllCreatSoldierList[_buildId].ContainsKey(defid))
 		{
 			Dictionary<long, CreatSoldierData> tempdata = AllCreatSoldierList[_buildId];
-			// Throws KeyNotFoundException if the building exists but has no entry for defid. The
-			// count is clamped at 0.
+			// The count is clamped at 0.
 			int count = tempdata[defid].iNum;
 			int total = count - num;
 			if (total <= 0)
@@ -317,9 +316,9 @@ public class SoldierData
 		cutdowndata senddata;
 		senddata = new cutdowndata();
 		senddata.id = _buildId;
-		// This read runs even when the building key is missing, so an unknown building throws here
-		// after nothing has changed.
-		senddata.data = AllCreatSoldierList[_buildId][defid];
+		// When the building or entry is missing, listeners receive an empty entry (count 0) after
+		// nothing has changed.
+		senddata.data = (AllCreatSoldierList.ContainsKey(_buildId) && AllCreatSoldierList[_buildId].ContainsKey(defid)) ? AllCreatSoldierList[_buildId][defid] : new CreatSoldierData { lSoldierDefid = defid };
 			SoldierDataListener.CallAllFun( senddata , (int)ListenerTpye.Del );	
 		
 	}
@@ -405,9 +404,9 @@ public class SoldierData
 		cutdowndata senddata;
 		senddata = new cutdowndata();
 		senddata.id = buildId;
-		// Throws if the building or entry is missing, including when the entry was just removed
-		// above.
-		senddata.data = AllCreatSoldierList[buildId][defid];
+		// An empty entry (count 0) if the building or entry is missing, including when the entry
+		// was just removed above.
+		senddata.data = (AllCreatSoldierList.ContainsKey(buildId) && AllCreatSoldierList[buildId].ContainsKey(defid)) ? AllCreatSoldierList[buildId][defid] : new CreatSoldierData { lSoldierDefid = defid };
 		senddata.num = num;
 		senddata.defId = defid;
 		SoldierDataListener.CallAllFun(senddata, (int)ListenerTpye.Num);
