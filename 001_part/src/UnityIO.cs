@@ -26,6 +26,7 @@ public class UnityIO
 
     public virtual void Close()
     {
+        if (m_Socket == null) return;
         m_Socket.close();
     }
 
