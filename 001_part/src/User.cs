@@ -762,9 +762,14 @@ public class User : MonoBehaviour
 
         int iNum = 0;
 
+        foreach (UserResInBuild resInBuild in lList)
+        {
+            resInBuild.m_iCurResCount = 0;
+        }
+
         // iListCount counts down with iPos, so the division always uses the number of buildings
         // still unfilled. The loop stops once nothing is left, and any buildings not yet reached
-        // keep the m_iCurResCount they had before.
+        // stay at zero.
         for (int iPos = 0, iTotal = iListCount; iPos < iTotal && (iListCount > 0 && iCurCount > 0); ++iPos, --iListCount)
         {
             UserResInBuild obj = lList[iPos];

@@ -109,6 +109,19 @@ public class SoldierHeroJobsTests
         }
     }
 
+    // Training that spends the last elixir leaves none in the stores' counts.
+    [Fact]
+    public void SpendingTheLastElixirEmptiesTheStores()
+    {
+        using (World w = new World())
+        {
+            EnterBase(w, a => a.Elixir = 50);
+            TrainTwo(w);
+            w.Until(() => Data().GetUserBaseData().userRes.i64Elixir == 0, "elixir spent");
+            Assert.Equal(0, Client.GetUser().GetUserResInBuild(User.StoreResName.ELIXIR, 1).m_iCurResCount);
+        }
+    }
+
     static void Sure(World w, string what)
     {
         w.Until(() => GameObject.Find("MsgTip_TwoBtn(Clone)") != null, what);
