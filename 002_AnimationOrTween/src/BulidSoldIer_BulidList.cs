@@ -48,7 +48,7 @@ public class BulidSoldIer_BulidList : UnityEngine.MonoBehaviour {
     void SetCutDownTime(float time)
     {
         // Progress is the remaining time over the full training time, kept between 0 and 1, so 30
-        // of 60 gives 0.5. The value is not stored anywhere.
+        // of 60 gives 0.5. The value is shown on the slider.
         float f = time / iNeedTime;
         if (f > 1)
         {
@@ -58,6 +58,7 @@ public class BulidSoldIer_BulidList : UnityEngine.MonoBehaviour {
         {
             f = 0;
         }
+        mSlider.sliderValue = f;
         Client.print("SetCutDownTime" + time);
 
     }
