@@ -122,8 +122,9 @@ public class CallHeroUI : MonoBehaviour
         int iCost = 2000;
         if (iCost > Client.GetResource())
         {
-            // The buy tip is shown, but the reset request is still sent either way.
+            // The buy tip is shown and the reset request is not sent.
             Client.GetUI().SendMessage("ShowBuyFeatsTip", iCost);
+            return;
         }
         mHeroManager.ResetHero();
     }
