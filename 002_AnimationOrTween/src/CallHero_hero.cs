@@ -178,8 +178,9 @@ public class CallHero_hero : MonoBehaviour
 
         if (Client.GetResource() < iCost)
         {
-            // The buy tip is shown when resources are short, but the hire request is still sent.
+            // The buy tip is shown when resources are short, and no hire request is sent.
             Client.GetUI().SendMessage("ShowBuyFeatsTip", iCost);
+            return;
         }
 
         mHeroManager.EmployHero(iHeroIndex);
