@@ -34,6 +34,11 @@ public class EventToMoveCamera : MonoBehaviour
             }
             bIsDraging = false;
         }
+        else if (bIsDraging && Input.GetMouseButtonUp(0))
+        {
+            cam.OnMouseUpFun();
+            bIsDraging = false;
+        }
         //为了防止主城的东西挡住地图，就没用使用UICamera.hoveredObject，只好使用以下代码盗取事件
         if (Time.frameCount % 6 == 0)
         {
