@@ -304,10 +304,10 @@ public class FightManager : MonoBehaviour
             {
                 if (iCaleType == CaleType.ATT)
                 {
-                    allAtk = CaleAtkAndHpBySkill(skillAtk, skillProtionVal, iCurDamage, iSufficiency);
+                    allAtk += CaleAtkAndHpBySkill(skillAtk, skillProtionVal, iCurDamage, iSufficiency);
                 }
                 else{
-                    allAtk = CaleAtkAndHpBySkill(skillHp, skillProtionVal, iCurDamage, iSufficiency);
+                    allAtk += CaleAtkAndHpBySkill(skillHp, skillProtionVal, iCurDamage, iSufficiency);
                 }
                 continue;
             }
@@ -317,10 +317,10 @@ public class FightManager : MonoBehaviour
             }
             if (iCaleType == CaleType.ATT)
             {
-                allAtk = CaleAtkAndHpBySkill(skillAtk, skillProtionVal, iCurDamage, iSufficiency);
+                allAtk += CaleAtkAndHpBySkill(skillAtk, skillProtionVal, iCurDamage, iSufficiency);
             }
             else{
-                allAtk = CaleAtkAndHpBySkill(skillHp, skillProtionVal, iCurDamage, iSufficiency);
+                allAtk += CaleAtkAndHpBySkill(skillHp, skillProtionVal, iCurDamage, iSufficiency);
             }
 
         }
@@ -579,10 +579,6 @@ public class FightManager : MonoBehaviour
         int iAllHp = CaleAttackAndHp(iId, fightData.GetGroup(), fightData.GetFighterType(), dbNote.GetInt("Hitpoints"), CaleType.HP, dbNote);
 		
         fightData.SetLife(iAllHp); 
-
-		// The life value set here replaces the hero-adjusted HP from the line above with the raw
-		// Hitpoints.
-		fightData.SetLife(dbNote.GetInt("Hitpoints"));
 		
 		fightData.SetFighterType(FightManager.FighterType.SOLDIER);
 
