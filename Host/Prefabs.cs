@@ -51,6 +51,7 @@ namespace Host
             { UI + "BulidInfoUI", BulidInfoPanel },
             { UI + "LevelUp_progress_parent", LevelUpProgress },
             { UI + "LevelUp_open_icon", LevelUpOpenIcon },
+            { UI + "LevelUp_openBulid_info", LevelUpOpenBulidInfo },
             { UI + "QueueParentUI", QueuePanel },
             { UI + "Queue", () => QueueRow(Node(null, "Queue")).gameObject },
             { UI + "TaskInform", TaskInform },
@@ -871,6 +872,18 @@ namespace Host
             icon.mName = Label(go, "Name");
             icon.mNewObj = Node(go, "New");
             icon.mNumObj = Node(go, "NumObj");
+            return go;
+        }
+
+        // One unlocked tower's info on the upgrade panel.
+        static GameObject LevelUpOpenBulidInfo()
+        {
+            GameObject go = Node(null, "LevelUp_openBulid_info");
+            LevelUp_openBulid_info info = go.AddComponent<LevelUp_openBulid_info>();
+            info.mFightType = Label(go, "FightType");
+            info.mHobby = Label(go, "Hobby");
+            info.mHurt = Label(go, "Hurt");
+            info.mScope = Label(go, "Scope");
             return go;
         }
 

@@ -329,8 +329,9 @@ public class LevelUpUI : MonoBehaviour {
 	public void SetOpenInfo()
 	{
 		ClearOpenInfo();
-		// Only ids from 1 to 60 add anything.
-		if(iNextDefId>60 || iNextDefId<1)
+		mOpenInfParent.SetActive(true);
+		// Only next levels from 1 to 60 add anything.
+		if(iNextDefId%100>60 || iNextDefId%100<1)
 			return;
 		AddOpenInfoPreinst(iNextDefId);
 	}

@@ -185,6 +185,28 @@ public class HomeBaseJobsTests
         }
     }
 
+    // A tower's upgrade panel, opened after a gold mine's (which hides the unlock area), shows the
+    // tower its next level brings.
+    [Fact]
+    public void ATowersUpgradePanelShowsItsNextLevel()
+    {
+        using (World w = new World())
+        {
+            w.EnterHome("player01", "secret1", "Hero", a =>
+            {
+                a.Buildings[2] = new gs::GameServer.Building { Id = 2, DefId = 90101, Lv = 1, X = 30, Y = 30 };
+                a.Buildings[3] = new gs::GameServer.Building { Id = 3, DefId = 20102, Lv = 1, X = 40, Y = 30 };
+                a.NextBuildId = 4;
+            }, () => Manager().BulidObjList.ContainsKey(3));
+            w.Do("OpMapArea OnSelectBuild 3");
+            w.Do("FunctionBtn1/FunctionBtn OnClick");
+            w.Do("LevelUpUI/Close OnClick");
+            w.Do("OpMapArea OnSelectBuild 2");
+            Assert.DoesNotContain("Exception", ShopJobsTests.Log(() => w.Do("FunctionBtn1/FunctionBtn OnClick")));
+            Assert.NotNull(GameObject.Find("LevelUpUI/OpenInfParent/LevelUp_openBulid_info9010102"));
+        }
+    }
+
     // B3 at the top: the main building at the highest level a player can reach shows its buttons
     // (the upgrade's cost from the next row), and the server refuses the upgrade beyond (70002211).
     [Fact]
