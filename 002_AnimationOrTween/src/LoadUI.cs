@@ -193,7 +193,10 @@ public class LoadUI : MonoBehaviour {
     public void WriterInfoInTxt(string userId,string password)
     {
         PlayerPrefs.SetString("userId", userId);
-        PlayerPrefs.SetString("password", password);
+        if (PlayerPrefs.GetInt("rememberPassword") == RememberType.YES)
+            PlayerPrefs.SetString("password", password);
+        else
+            PlayerPrefs.DeleteKey("password");
     }
 
     public void ReadUserInfoInTxt()

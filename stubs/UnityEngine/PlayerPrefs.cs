@@ -45,6 +45,14 @@ namespace UnityEngine
             Save(store);
         }
 
+        public static void DeleteKey(string key)
+        {
+            Store store = Load();
+            store.Ints.Remove(key);
+            store.Strings.Remove(key);
+            Save(store);
+        }
+
         internal static void Forget()
         {
             s_store = null;
