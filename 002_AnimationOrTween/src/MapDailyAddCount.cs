@@ -98,6 +98,14 @@ public class MapDailyAddCount : MonoBehaviour
 		int result;
 		Int32.TryParse(str,out result);
 		
+		if(result <= 0)
+		{
+			result = 1;
+		}
+		if(result > iShowMaxCount)
+		{
+			result = iShowMaxCount;
+		}
 		Client.GetOpMap().GetComponent<GameMapManager>().AddActivtityCount(iDefId,result);
 	}
 

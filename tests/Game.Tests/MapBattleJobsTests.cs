@@ -387,14 +387,13 @@ public class MapBattleJobsTests
             Assert.False(Shown("MapDailyAddCount"));
             Assert.Equal(460, w.Account("player01").Money);
 
-            // 3 are left to buy today; typing past them (39) is refused: nothing paid, the dialog stays.
+            // 3 are left to buy today; typing past them (39) buys just those 3.
             w.Do("MapDailyList20001 AddCountShow");
             w.Do("MapDailyAddCount/Input OnInput 9");
             w.Do("MapDailyAddCount AddCount");
-            w.Wait(0.5f);
-            Assert.True(Shown("MapDailyAddCount"));
-            Assert.Equal(460, w.Account("player01").Money);
-            Assert.Equal(new[] { 5, 2 }, w.Account("player01").Ectivity[20001]);
+            w.Until(() => Text("MapDailyList20001/Count") == "8", "the 3 left bought");
+            Assert.Equal(400, w.Account("player01").Money);
+            Assert.Equal(new[] { 8, 5 }, w.Account("player01").Ectivity[20001]);
         }
     }
 
