@@ -72,6 +72,7 @@ public class MapOpenAndMop : MonoBehaviour
         if (data.dPveEndData.ContainsKey(_mapId))
         {
             bIsCanMop = true;
+            mMop.isEnabled = true;
         }
     }
 

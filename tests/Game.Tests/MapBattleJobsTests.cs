@@ -409,6 +409,7 @@ public class MapBattleJobsTests
         Enter(w, "player01", setup);
         StageDialog(w, 1);
         w.Until(() => GameObject.Find("MapOpenAndMop") != null, "stage dialog");
+        Assert.True(GameObject.Find("MapOpenAndMop/Mop").GetComponent<UIImageButton>().isEnabled);    // a cleared stage can be swept
         w.Do("MapOpenAndMop OnSubmit 2");
         w.Do("MapOpenAndMop BeginMop");
     }
