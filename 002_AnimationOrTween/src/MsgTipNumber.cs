@@ -70,8 +70,8 @@ public class MsgTipNumber : MonoBehaviour
             case 1000:
                 {
                     aSide = UIAnchor.Side.BottomLeft;
-                    aOffset.x = -m_fOffset;
-                    aOffset.y = -m_fOffset;
+                    aOffset.x = m_fOffset;
+                    aOffset.y = m_fOffset;
                 }
                 break;
             case 2000:
