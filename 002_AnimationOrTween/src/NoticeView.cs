@@ -55,11 +55,14 @@ public class NoticeView : MonoBehaviour {
 
 	void ShowText()
 	{
-		// With no notices the frame stays empty and m_NoticeIsDone stays false, so the close
-		// button never closes the title view.
+		// With no notices the frame stays empty and m_NoticeIsDone is set at once, so the close
+		// button can close the title view.
 		ArrayList   mlist = Client.GetUser().GetUserData().GetUserNoticeData().GetArraylist();
 		if(mlist.Count == 0)
+		{
+			m_NoticeIsDone = true;
 			return;
+		}
 		ClearMap();
 		StartCoroutine(AddPrefab(mlist));
 	}
