@@ -87,15 +87,18 @@ public class Pkrizhi : MonoBehaviour
     }
 
     /// <summary>
-    /// Hides all three rows and then shows only the row for index; indexes above 2 hide every row.
-    /// The entries are shown in separate calls, so after parsing only the last row read is left
-    /// visible.
+    /// Index 0 hides all three rows first; each call then shows the row for index, and indexes
+    /// above 2 show no row. The entries are shown in separate calls, so after parsing every row
+    /// read (up to three) is left visible.
     /// </summary>
     public void SetMailData(int index, SynMailData _SynMailData22)
     {
-        m_rizhi1.gameObject.SetActive(false);
-        m_rizhi2.gameObject.SetActive(false);
-        m_rizhi3.gameObject.SetActive(false);
+        if (index == 0)
+        {
+            m_rizhi1.gameObject.SetActive(false);
+            m_rizhi2.gameObject.SetActive(false);
+            m_rizhi3.gameObject.SetActive(false);
+        }
         switch (index)
         {
             case 0:
