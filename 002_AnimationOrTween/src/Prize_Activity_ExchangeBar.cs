@@ -124,17 +124,32 @@ public class Prize_Activity_ExchangeBar : MonoBehaviour {
 		{
 		case 0:
             // Displays the amount held over the amount needed, for example "3/5".
-            label01.text = m_EXData.GetMaterialNum(eBar.iMaterial01)+ "/" + num;
+            label01.text = m_EXData.GetMaterialNum(GetSlotMaterial(eBar))+ "/" + num;
 			break;
 		case 1:
-            label02.text = m_EXData.GetMaterialNum(eBar.iMaterial02) + "/" + num;
+            label02.text = m_EXData.GetMaterialNum(GetSlotMaterial(eBar)) + "/" + num;
 			break;
 		case 2:
-            label03.text = m_EXData.GetMaterialNum(eBar.iMaterial03) + "/" + num;
+            label03.text = m_EXData.GetMaterialNum(GetSlotMaterial(eBar)) + "/" + num;
 			break;
 		}
 		
 	}
+    //取出当前显示位置对应的物品id
+    private int GetSlotMaterial(ExchangeActivityData.Bar eBar)
+    {
+        int[] ids = { eBar.iMaterial01, eBar.iMaterial02, eBar.iMaterial03 };
+        int slot = 0;
+        foreach (int id in ids)
+        {
+            if (id == 0)
+                continue;
+            if (slot == mSpriteIndex)
+                return id;
+            slot++;
+        }
+        return 0;
+    }
     //显示物品名字
     void ShowName(int num)
     {
@@ -142,8 +157,8 @@ public class Prize_Activity_ExchangeBar : MonoBehaviour {
             return;
         ArrayList list = Client.GetUser().GetUserData().GetExchangeData().GetData();                        //取出兑换条数据
         ExchangeActivityData.Bar eBar = (ExchangeActivityData.Bar)((ExchangeActivityData.ExchangeData)list[0]).bars[mIndex];//取出对应兑换条加数据
-        // The name text id is taken as the first material's id plus the slot offset.
-        string _strName = Client.GetLanguageById(eBar.iMaterial01 + mSpriteIndex);
+        // The name text id is the id of the material shown in this slot.
+        string _strName = Client.GetLanguageById(GetSlotMaterial(eBar));
         if (_strName != null)
             mName[mSpriteIndex].GetComponent<UILabel>().text = _strName;
     }

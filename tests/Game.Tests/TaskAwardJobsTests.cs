@@ -157,7 +157,9 @@ public class TaskAwardJobsTests
     {
         using (World w = new World())
         {
-            w.EnterHome("player01", "secret1", "Hero", a => a.Materials[0] = 5);
+            // The third bar has no first material, so its slots show the second and the third.
+            w.Server.Activities[0].Bars[2] = new[] { 0, 0, 8002, 2, 8003, 1, 9001 };
+            w.EnterHome("player01", "secret1", "Hero", a => { a.Materials[0] = 5; a.Materials[1] = 1; });
             Assert.Equal(5, Data().GetUserFlag().iMaterial1);
             int gold = Client.GetMoney();
             w.Do("mainUI/role/Prize_Login_btn OnClick");
@@ -167,6 +169,8 @@ public class TaskAwardJobsTests
             Assert.Equal("5/5", Text("qiandao/Prize_Activity/Bar0/Show01/Num"));
             Assert.True(GameObject.Find("qiandao/Prize_Activity/Bar0/Button").GetComponent<UIImageButton>().isEnabled);
             Assert.False(GameObject.Find("qiandao/Prize_Activity/Bar1/Button").GetComponent<UIImageButton>().isEnabled);
+            Assert.Equal("1/2", Text("qiandao/Prize_Activity/Bar2/Show01/Num"));
+            Assert.Equal(Tid(8002), Text("qiandao/Prize_Activity/Bar2/Name1"));
 
             w.Do("qiandao/Prize_Activity/Bar0 ClickButton");
             w.Until(() => Shown("huanqujiangli") && Data().GetUserFlag().iMaterial1 == 0, "reward shown, material spent");
