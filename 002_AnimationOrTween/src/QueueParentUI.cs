@@ -56,13 +56,11 @@ public class QueueParentUI : MonoBehaviour {
 	//添加队列 _index队列位置 time 时间
 	public void AddPreafab(int type,int index,int time){
 		// Existing indices are only updated, never rebuilt, so a queue's type is fixed when it is
-		// first created. Hidden items ignore time updates.
+		// first created. Hidden items still take time updates.
 		if (mQueue_list.ContainsKey (index)) {
 			GameObject item = mQueue_list[index];
-			if (!item.activeSelf) {
-				return;
-			}//队列加速
-			item.GetComponentInChildren<Queue>().SetCutDownTimeBegin(time);
+			//队列加速
+			item.GetComponent<Queue>().SetCutDownTimeBegin(time);
 			// The clear-success tip shows only for the queue the player asked to clear, and only
 			// once its time reaches zero.
 			if(m_TipClearID == index && time < 1){
