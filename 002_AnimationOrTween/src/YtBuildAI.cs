@@ -739,6 +739,10 @@ public class YtPursueState : YtAIState
         base.Enter();
         // If the target is already in reach or missing, no path is searched, and the state hands
         // over at once.
+        if (this.GetAI().GetCurTarget() != null)
+        {
+            this.GetTargetWidth();
+        }
         if (this.CheckTargetDis())
         {
             this.EndState();
