@@ -178,6 +178,10 @@ public class YtFight : MonoBehaviour
             FindPathOutSizePos = pStartPoint;
             pStartPoint = pActivityPoint;
         }
+        else
+        {
+            FindPathOutSizePos = null;
+        }
 	    // Both ends are adjusted toward each other; the finish is computed from the already
 	    // adjusted start.
 	    pStartPoint = GetFightManager().GetMapManger().GetPathEndPoint(pFinalPoint, pStartPoint, 1);

@@ -65,6 +65,10 @@ public class YtFightHomeSoldier : YtFight
             FindPathOutSizePos = pStartPoint;
             pStartPoint = pActivityPoint;
         }
+        else
+        {
+            FindPathOutSizePos = null;
+        }
         // Uses 0 as the last argument where combat uses 1, and has no same-cell shortcut, so only
         // flyers get the direct two-point path.
         pStartPoint = GetBuildManger().GetMapManger().GetPathEndPoint(pFinalPoint, pStartPoint, 0);
