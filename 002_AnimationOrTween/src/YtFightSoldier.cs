@@ -41,9 +41,9 @@ public class YtFightSoldier : YtFight
 
     public override bool InFindEnemyRange(YtFight pFight)
     {
-        // Zero or negative wander range accepts any fighter; otherwise only fighters at least that
-        // far away pass.
-        return (GetAI().GetWanderRange() <= 0 || GetAI().GetWanderRange() <= GetDistance(pFight));
+        // Zero or negative wander range accepts any fighter; otherwise only fighters within that
+        // distance pass.
+        return (GetAI().GetWanderRange() <= 0 || GetDistance(pFight) <= GetAI().GetWanderRange());
     }
 
 }
