@@ -183,6 +183,7 @@ public class taskList : MonoBehaviour {
 				result = GetBulidMaxLv(nId);
 				break;
 			case (int)TaskData.TaskNeedData.QUICKEN_TASK:
+			case (int)TaskData.TaskNeedData.QUICKEN:
 				result = _taskData.iQuickenCount;
 				break;
 		}
