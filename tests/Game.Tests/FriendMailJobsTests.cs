@@ -84,7 +84,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H1_FriendsAndRequestsArriveAtLoginAndOnRequest()
+    public void FriendsAndRequestsArriveAtLoginAndOnRequest()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -116,7 +116,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H2_RecommendedPlayersFillTheFindTab()
+    public void RecommendedPlayersFillTheFindTab()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -132,7 +132,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H3_SearchByNameShowsThePlayer()
+    public void SearchByNameShowsThePlayer()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -144,7 +144,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H3_EmptyOwnOrUnknownNameGivesItsTip()
+    public void EmptyOwnOrUnknownNameGivesItsTip()
     {
         using (World w = new World())
         {
@@ -163,7 +163,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H4_SendARequestTheOtherIsTold()
+    public void SendARequestTheOtherIsTold()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -180,7 +180,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H4_AFriendIsNotAskedAgain()
+    public void AFriendIsNotAskedAgain()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -195,7 +195,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H5_AcceptARequestBothAreFriends()
+    public void AcceptARequestBothAreFriends()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -214,7 +214,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H6_IgnoreOneRequest()
+    public void IgnoreOneRequest()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -230,7 +230,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H7_IgnoreAllRequests()
+    public void IgnoreAllRequests()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -251,7 +251,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H8_RemoveAFriendTheOtherIsTold()
+    public void RemoveAFriendTheOtherIsTold()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -274,7 +274,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void H9_O17_VisitAFriendLeaveAndVisitAgain()
+    public void VisitAFriendLeaveAndVisitAgain()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -299,7 +299,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void I1_I3_MailAndBattleLogAtLoginAndANewMail()
+    public void MailAndBattleLogAtLoginAndANewMail()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -340,7 +340,7 @@ public class FriendMailJobsTests
     // A raid while the defender is logged in: its battle log is pushed at the fight's end, and the
     // row shows the attacker; its Revenge opens the attacker's base.
     [Fact]
-    public void I1_F5_BattleLogPushedDuringTheSessionShowsTheAttacker()
+    public void BattleLogPushedDuringTheSessionShowsTheAttacker()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -363,7 +363,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void I2_SendAMailToAFriend()
+    public void SendAMailToAFriend()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -384,7 +384,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void I2_EmptyTextOrNoReceiverIsNotSent()
+    public void EmptyTextOrNoReceiverIsNotSent()
     {
         using (World w = new World())
         using (WirePlayer bob = WirePlayer.Enter(w, "bob001", "secret2", "Bob"))
@@ -403,7 +403,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void I4_BugReportIsKept()
+    public void BugReportIsKept()
     {
         using (World w = new World())
         {
@@ -418,7 +418,7 @@ public class FriendMailJobsTests
     }
 
     [Fact]
-    public void I4_TooShortOrTooLongIsNotSent()
+    public void TooShortOrTooLongIsNotSent()
     {
         using (World w = new World())
         {

@@ -68,7 +68,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G1_BrowseFillsTheCategoriesFromTheTables()
+    public void BrowseFillsTheCategoriesFromTheTables()
     {
         using (World w = new World())
         {
@@ -101,7 +101,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G1_ABuildingTheMainLevelDoesNotAllowCannotBePlaced()
+    public void ABuildingTheMainLevelDoesNotAllowCannotBePlaced()
     {
         using (World w = new World())
         {
@@ -123,7 +123,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G2_ABoughtResourcePackTakesMoneyAndGivesGold()
+    public void ABoughtResourcePackTakesMoneyAndGivesGold()
     {
         using (World w = new World())
         {
@@ -144,7 +144,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G2_WithoutEnoughMoneyThePackIsRefused()
+    public void WithoutEnoughMoneyThePackIsRefused()
     {
         using (World w = new World())
         {
@@ -163,7 +163,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G3_AShieldStartsTheRolesCountdown()
+    public void AShieldStartsTheRolesCountdown()
     {
         using (World w = new World())
         {
@@ -187,7 +187,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G3_WithoutEnoughMoneyNoShield()
+    public void WithoutEnoughMoneyNoShield()
     {
         using (World w = new World())
         {
@@ -204,7 +204,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G4_G5_AnUnpaidRechargeCreditsNothingAndSendsNoReceipt()
+    public void AnUnpaidRechargeCreditsNothingAndSendsNoReceipt()
     {
         using (World w = new World())
         {
@@ -229,7 +229,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G4_AButtonWithoutAnAmountStartsNoPurchase()
+    public void AButtonWithoutAnAmountStartsNoPurchase()
     {
         using (World w = new World())
         {
@@ -243,7 +243,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G5_APaidPurchaseIsCheckedAndCredited()
+    public void APaidPurchaseIsCheckedAndCredited()
     {
         using (World w = new World())
         {
@@ -272,7 +272,7 @@ public class ShopJobsTests
     }
 
     [Fact]
-    public void G6_TheMMPaymentReportIsRecordedNotCredited()
+    public void TheMMPaymentReportIsRecordedNotCredited()
     {
         using (World w = new World())
         {

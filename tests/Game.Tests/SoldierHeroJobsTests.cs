@@ -95,7 +95,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void D1_TrainSoldiersUntilTheServerFinishesThem()
+    public void TrainSoldiersUntilTheServerFinishesThem()
     {
         using (World w = new World())
         {
@@ -149,7 +149,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void D1_NotEnoughElixirShowsTheTipAndTrainsNothing()
+    public void NotEnoughElixirShowsTheTipAndTrainsNothing()
     {
         using (World w = new World())
         {
@@ -166,7 +166,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void D2_CancelOneSoldierInTraining()
+    public void CancelOneSoldierInTraining()
     {
         using (World w = new World())
         {
@@ -181,7 +181,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void D2_ReleaseWithoutAPressCancelsNothing()
+    public void ReleaseWithoutAPressCancelsNothing()
     {
         using (World w = new World())
         {
@@ -195,7 +195,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void D3_FinishTrainingNowForMoney()
+    public void FinishTrainingNowForMoney()
     {
         using (World w = new World())
         {
@@ -212,7 +212,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void D3_WithoutMoneyTheQueueStays()
+    public void WithoutMoneyTheQueueStays()
     {
         using (World w = new World())
         {
@@ -228,7 +228,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void D4_UpgradeInfantryInTheLaboratory()
+    public void UpgradeInfantryInTheLaboratory()
     {
         using (World w = new World())
         {
@@ -246,7 +246,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void D4_NotEnoughElixirSendsNoUpgrade()
+    public void NotEnoughElixirSendsNoUpgrade()
     {
         using (World w = new World())
         {
@@ -265,7 +265,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void O6_SoldierInfoShowsTheCharactersrRow()
+    public void SoldierInfoShowsTheCharactersrRow()
     {
         using (World w = new World())
         {
@@ -305,7 +305,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E1_HireARecruit()
+    public void HireARecruit()
     {
         using (World w = new World())
         {
@@ -321,7 +321,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E1_NotEnoughFeatsShowsTheTipAndHiresNobody()
+    public void NotEnoughFeatsShowsTheTipAndHiresNobody()
     {
         using (World w = new World())
         {
@@ -337,7 +337,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E2_RefreshTheRecruitList()
+    public void RefreshTheRecruitList()
     {
         using (World w = new World())
         {
@@ -355,7 +355,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E2_NotEnoughFeatsKeepsTheList()
+    public void NotEnoughFeatsKeepsTheList()
     {
         using (World w = new World())
         {
@@ -379,7 +379,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E3_SwapSincerityForAHero()
+    public void SwapSincerityForAHero()
     {
         using (World w = new World())
         {
@@ -394,7 +394,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E3_WithoutSincerityNoHero()
+    public void WithoutSincerityNoHero()
     {
         using (World w = new World())
         {
@@ -417,7 +417,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E13_ViewAHeroAndARecruit()
+    public void ViewAHeroAndARecruit()
     {
         using (World w = new World())
         {
@@ -438,7 +438,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E4_FireAHero()
+    public void FireAHero()
     {
         using (World w = new World())
         {
@@ -451,7 +451,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E4_CancelTheTipKeepsTheHero()
+    public void CancelTheTipKeepsTheHero()
     {
         using (World w = new World())
         {
@@ -466,7 +466,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E5_SetAHeroToWork()
+    public void SetAHeroToWork()
     {
         using (World w = new World())
         {
@@ -478,7 +478,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E6_StrengthenTheCap()
+    public void StrengthenTheCap()
     {
         using (World w = new World())
         {
@@ -495,7 +495,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E6_EquipmentMayNotPassTheHeroLevel()
+    public void EquipmentMayNotPassTheHeroLevel()
     {
         using (World w = new World())
         {
@@ -513,7 +513,7 @@ public class SoldierHeroJobsTests
     // E6 at the top: a cap at the highest level a player can reach shows the next row's values, and
     // the server refuses strengthening it beyond (70006162).
     [Fact]
-    public void E6_TheTopLevelIsShownAndNotPassed()
+    public void TheTopLevelIsShownAndNotPassed()
     {
         using (World w = new World())
         {
@@ -540,7 +540,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E7_E8_PracticeAndCancelIt()
+    public void PracticeAndCancelIt()
     {
         using (World w = new World())
         {
@@ -556,7 +556,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E7_NotEnoughGoldStartsNoPractice()
+    public void NotEnoughGoldStartsNoPractice()
     {
         using (World w = new World())
         {
@@ -569,7 +569,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E9_BuyAPracticeSlot()
+    public void BuyAPracticeSlot()
     {
         using (World w = new World())
         {
@@ -583,7 +583,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E9_WithoutMoneyNoSlot()
+    public void WithoutMoneyNoSlot()
     {
         using (World w = new World())
         {
@@ -598,7 +598,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E10_E11_BuyADrugAndUseIt()
+    public void BuyADrugAndUseIt()
     {
         using (World w = new World())
         {
@@ -618,7 +618,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E11_WithoutADrugNothingChanges()
+    public void WithoutADrugNothingChanges()
     {
         using (World w = new World())
         {
@@ -634,7 +634,7 @@ public class SoldierHeroJobsTests
     // Drug 2 (500 experience) takes the level-1 hero to level 3: the screen shows it, and the
     // cap (level 1) may now be strengthened.
     [Fact]
-    public void E11_ADrugLevelUpAllowsStrengthening()
+    public void ADrugLevelUpAllowsStrengthening()
     {
         using (World w = new World())
         {
@@ -653,7 +653,7 @@ public class SoldierHeroJobsTests
     }
 
     [Fact]
-    public void E12_LevelUpASkill()
+    public void LevelUpASkill()
     {
         using (World w = new World())
         {
