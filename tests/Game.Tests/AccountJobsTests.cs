@@ -1,7 +1,7 @@
 using UnityEngine;
 using Xunit;
 
-// A: the account jobs, from the Host's scene against the server stand-in.
+// The account jobs, from the Host's scene against the server stand-in.
 public class AccountJobsTests
 {
     // The message tip with this id is on screen.

@@ -8,7 +8,7 @@ using Xunit;
 using Wire = gs::GameServer.Wire;
 using P = Protocol._MESSAGE_ID;
 
-// H and I: the friend, visit, mail and bug-report jobs, from the Host's scene against the server
+// The friend, visit, mail and bug-report jobs, from the Host's scene against the server
 // stand-in. The other player is a raw wire client (WirePlayer) logged in to the same server.
 public class FriendMailJobsTests
 {
@@ -327,7 +327,7 @@ public class FriendMailJobsTests
             w.Until(() => UnityEngine.Object.FindObjectsOfType(typeof(Pkrizhi_list_parent)).Length == 1, "battle log row");
             Assert.Equal("Bob", ((Pkrizhi_list_parent)UnityEngine.Object.FindObjectsOfType(typeof(Pkrizhi_list_parent))[0]).mName.text);
 
-            // I3: a mail while logged in is pushed and listed on the mail tab.
+            // A mail while logged in is pushed and listed on the mail tab.
             w.Do("mail/GameObject/Mail_yeqian/Radio1 OnClick");
             bob.Send(P.USER_SENDMAIL, new gs::Protocol.User.sendmail { nReceiveUserID = Id(w, "player01"), nText = "second one" });
             w.Until(() => Mails().mAllEmailData.dEmailInfoMap.dEmailInfo.Count == 2, "new mail pushed");

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-// B, C, O: the home base jobs (buildings, work queues, the selected building), from the Host's
+// The home base jobs (buildings, work queues, the selected building), from the Host's
 // scene against the server stand-in.
 public class HomeBaseJobsTests
 {
@@ -207,7 +207,7 @@ public class HomeBaseJobsTests
         }
     }
 
-    // B3 at the top: the main building at the highest level a player can reach shows its buttons
+    // The main building at the highest level a player can reach shows its buttons
     // (the upgrade's cost from the next row), and the server refuses the upgrade beyond (70002211).
     [Fact]
     public void TheTopLevelShowsItsButtonsAndIsNotUpgraded()
@@ -369,7 +369,7 @@ public class HomeBaseJobsTests
         }
     }
 
-    // O3, O8: selecting a producer shows its action buttons (info, upgrade, collect); after
+    // Selecting a producer shows its action buttons (info, upgrade, collect); after
     // 120 s of game time the producers' icons are refreshed without a throw.
     [Fact]
     public void SelectABuildingAndShowItsProduction()
@@ -406,7 +406,7 @@ public class HomeBaseJobsTests
         }
     }
 
-    // O5: the selected building's info button opens BulidInfoUI with its level and, for a gold
+    // The selected building's info button opens BulidInfoUI with its level and, for a gold
     // store, a bar of the gold held against the store's capacity from the building table.
     [Fact]
     public void ViewABuildingsInfo()
@@ -427,7 +427,7 @@ public class HomeBaseJobsTests
         }
     }
 
-    // O18: the home map's cranes and clouds (SceneEffectMove, each an Anieffect), and the frames of
+    // The home map's cranes and clouds (SceneEffectMove, each an Anieffect), and the frames of
     // a gold mine (its row's AnimationFrames) turning over.
     [Fact]
     public void SceneEffectsAndABuildingsFramesRun()
@@ -442,7 +442,7 @@ public class HomeBaseJobsTests
         }
     }
 
-    // O1: a drag on the ground moves the main camera against it (100 pixels at the start zoom are
+    // A drag on the ground moves the main camera against it (100 pixels at the start zoom are
     // 100 * 2 * 945 / 640 world units); past the map's edge MoveCamera.CameraPosReSet holds it.
     [Fact]
     public void PanTheMap()
@@ -465,7 +465,7 @@ public class HomeBaseJobsTests
         }
     }
 
-    // O2: the zoom slider's drag sets the main camera's orthographic size between MoveCamera's
+    // The zoom slider's drag sets the main camera's orthographic size between MoveCamera's
     // minSize and maxSize.
     [Fact]
     public void ZoomWithTheSlider()

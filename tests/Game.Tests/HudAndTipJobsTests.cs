@@ -3,7 +3,7 @@ using UnityEngine;
 using Xunit;
 using static World;
 
-// The rest of issue 12: the notice board, server messages, the HUD pushes, message tips, the
+// The notice board, server messages, the HUD pushes, message tips, the
 // activity drop and task progress, from the Host's scene against the server stand-in.
 public class HudAndTipJobsTests
 {
@@ -13,7 +13,7 @@ public class HudAndTipJobsTests
         return frames.Length == 1 ? (NoticeContextFrame)frames[0] : null;
     }
 
-    // M1: with a notice on the server the loading waits for the board: its title row, the
+    // With a notice on the server the loading waits for the board: its title row, the
     // notice's text, back to the titles, and closing it ends the loading.
     [Fact]
     public void NoticeBoardHoldsTheLoadingUntilClosed()
@@ -43,7 +43,7 @@ public class HudAndTipJobsTests
             Assert.False(Shown("gonggao"));
         }
     }
-    // O13: the fight-sign tip (type 103) opens the two-button window with its price; OK runs the
+    // The fight-sign tip (type 103) opens the two-button window with its price; OK runs the
     // callback it was given (buy one lot), the close button runs none and the window is reused.
     [Fact]
     public void MessageTipWindowRunsItsButtonCallback()
@@ -72,7 +72,7 @@ public class HudAndTipJobsTests
         }
     }
 
-    // M2: the server refuses a lot over the limit with a clew; its tip shows and nothing changes.
+    // The server refuses a lot over the limit with a clew; its tip shows and nothing changes.
     [Fact]
     public void ServerClewShowsItsTip()
     {
@@ -89,7 +89,7 @@ public class HudAndTipJobsTests
         }
     }
 
-    // M3: an award's pushes (gold, elixir, feats, money, level and experience), a lot of fight
+    // An award's pushes (gold, elixir, feats, money, level and experience), a lot of fight
     // signs and a build's queue reach UserData and the HUD's labels; the level-up shows its tip.
     [Fact]
     public void HudFollowsThePushes()
@@ -131,7 +131,7 @@ public class HudAndTipJobsTests
         }
     }
 
-    // K6: a won stage during the activity drops a material (the server's DropMaterial, run here as
+    // A won stage during the activity drops a material (the server's DropMaterial, run here as
     // its stage end would): the drop push shows tip 10081 with the amount and the material's name,
     // and the material push counts it.
     [Fact]
@@ -151,7 +151,7 @@ public class HudAndTipJobsTests
         }
     }
 
-    // J2: the HUD task line counts the player level task (100004, level 3) and moves on with the
+    // The HUD task line counts the player level task (100004, level 3) and moves on with the
     // level push.
     [Fact]
     public void TaskProgressFollowsTheLevel()
@@ -178,7 +178,7 @@ public class HudAndTipJobsTests
         }
     }
 
-    // O14: a friend request arriving puts the request count's badge on the friend button.
+    // A friend request arriving puts the request count's badge on the friend button.
     [Fact]
     public void AFriendRequestShowsTheCountBadge()
     {

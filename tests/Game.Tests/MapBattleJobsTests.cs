@@ -6,7 +6,7 @@ using static AccountJobsTests;
 using static World;
 using Account = gs::GameServer.Account;
 
-// F: the map and battle jobs, from the Host's scene against the server stand-in.
+// The map and battle jobs, from the Host's scene against the server stand-in.
 public class MapBattleJobsTests
 {
     const string Ground = "-1120,0,1120";   // a free tile of the battle map (tile 2,2)

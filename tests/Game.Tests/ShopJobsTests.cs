@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 using static World;
 
-// G: the shop and payment jobs, from the Host's scene against the server stand-in.
+// The shop and payment jobs, from the Host's scene against the server stand-in.
 public class ShopJobsTests
 {
     static UILabel LabelOf(string path)

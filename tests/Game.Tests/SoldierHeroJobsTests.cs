@@ -11,7 +11,7 @@ using Equip = gs::GameServer.Equip;
 using Hero = gs::GameServer.Hero;
 using RecruitSlot = gs::GameServer.RecruitSlot;
 
-// D and E: the soldier and hero jobs, from the Host's scene against the server stand-in.
+// The soldier and hero jobs, from the Host's scene against the server stand-in.
 public class SoldierHeroJobsTests
 {
     const int Barracks = 2, Camp = 3, Lab = 4, Altar = 5;
@@ -510,7 +510,7 @@ public class SoldierHeroJobsTests
         }
     }
 
-    // E6 at the top: a cap at the highest level a player can reach shows the next row's values, and
+    // A cap at the highest level a player can reach shows the next row's values, and
     // the server refuses strengthening it beyond (70006162).
     [Fact]
     public void TheTopLevelIsShownAndNotPassed()

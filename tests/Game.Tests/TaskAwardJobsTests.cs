@@ -4,11 +4,11 @@ using UnityEngine;
 using Xunit;
 using static World;
 
-// J, K, L, M, N and the O jobs of issue 12: tasks, awards, the activity, ranking, notices, tips,
+// Tasks, awards, the activity, ranking, notices, tips,
 // the HUD pushes and the tutorial, from the Host's scene against the server stand-in.
 public class TaskAwardJobsTests
 {
-    // J1: building the elixir mine finishes task 100001: TASK_MODIFY {3, 2, 1 100002}; the finished
+    // Building the elixir mine finishes task 100001: TASK_MODIFY {3, 2, 1 100002}; the finished
     // and the new task each wait in TaskInform until it is closed.
     [Fact]
     public void TaskChangesArriveThroughTaskInform()
@@ -33,7 +33,7 @@ public class TaskAwardJobsTests
         }
     }
 
-    // J3, O19: the daily list holds a row per daily task; the task list folds and unfolds.
+    // The daily list holds a row per daily task; the task list folds and unfolds.
     [Fact]
     public void DailyListAndTaskListFold()
     {
@@ -64,7 +64,7 @@ public class TaskAwardJobsTests
         }
     }
 
-    // K1: the day's award is claimed once: the index turns negative, the award's gold arrives;
+    // The day's award is claimed once: the index turns negative, the award's gold arrives;
     // a second claim gets 90001201 and nothing more.
     [Fact]
     public void DailySignInAwardOnce()
@@ -91,7 +91,7 @@ public class TaskAwardJobsTests
         }
     }
 
-    // K2: the first timed award after its countdown, then the next one's countdown; a claim before
+    // The first timed award after its countdown, then the next one's countdown; a claim before
     // the time is refused by the button and, when sent, by the server.
     [Fact]
     public void TimedAwardAfterItsCountdown()
@@ -121,7 +121,7 @@ public class TaskAwardJobsTests
         }
     }
 
-    // K3: a code is exchanged once; an unknown or used code gets 90000320.
+    // A code is exchanged once; an unknown or used code gets 90000320.
     [Fact]
     public void ExchangeCodeOnce()
     {
@@ -149,7 +149,7 @@ public class TaskAwardJobsTests
         }
     }
 
-    // K4, K5: the activity tab shows the server's bars; bar 0 (5 of material 8001) is exchanged for
+    // The activity tab shows the server's bars; bar 0 (5 of material 8001) is exchanged for
     // award 9001 (its gold and its material column in the reward popup), the material push empties
     // the count; a second try is short of material (tip 90009014, nothing taken).
     [Fact]
@@ -190,7 +190,7 @@ public class TaskAwardJobsTests
         }
     }
 
-    // L1: the ranking lists the named players by cups, one row each.
+    // The ranking lists the named players by cups, one row each.
     [Fact]
     public void ArenaRanking()
     {
@@ -210,7 +210,7 @@ public class TaskAwardJobsTests
         }
     }
 
-    // O20: a drag on the ranking moves the view camera that shows its rows against the drag.
+    // A drag on the ranking moves the view camera that shows its rows against the drag.
     [Fact]
     public void ScrollTheRanking()
     {
@@ -227,7 +227,7 @@ public class TaskAwardJobsTests
         }
     }
 
-    // N1, O12: the saved step 26 is shown on the first stage's button once the campaign menu
+    // The saved step 26 is shown on the first stage's button once the campaign menu
     // makes it: the step goes to the server and input is locked to it (another button is
     // ignored); its click moves on to step 28 and unlocks.
     [Fact]
