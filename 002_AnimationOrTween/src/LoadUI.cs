@@ -43,13 +43,13 @@ public class LoadUI : MonoBehaviour {
     }
     public void GetRememberCheckBox()
     {
-    int iRemTextPassWord = PlayerPrefs.GetInt("rememberUserId");
-    int iRemTextNews = PlayerPrefs.GetInt("rememberPassword");
-    if(iRemTextPassWord == RememberType.NO)
+    int iRemUserId = PlayerPrefs.GetInt("rememberUserId");
+    int iRemPassword = PlayerPrefs.GetInt("rememberPassword");
+    if(iRemUserId == RememberType.NO)
     {
         mUserCheckIn.startsChecked = false;
     }
-    if(iRemTextNews == RememberType.NO)
+    if(iRemPassword == RememberType.NO)
     {
         mPasswordChaenkIn.startsChecked = false;
     }

@@ -38,18 +38,18 @@ public class Prize_Login_List : MonoBehaviour
 		UnityXmlNote xmlAward = Client.GetDB().Award.Get(awardid);
 		if(xmlAward == null)
 			return;
-		int money = xmlAward.GetInt("Gold");
-		int gem = xmlAward.GetInt("Elixir");
+		int gold = xmlAward.GetInt("Gold");
+		int elixir = xmlAward.GetInt("Elixir");
 		int feats = xmlAward.GetInt("Feats");
 		int exp = xmlAward.GetInt("Exp");
-		int moneyb = xmlAward.GetInt("Money");
+		int money = xmlAward.GetInt("Money");
 		// Slots fill in call order, not type order, so gold, elixir, exp, feats and then money
 		// take the first free labels. The second argument is the icon type given to GetMoneyIcon.
-		SetAwardShow(money,1);
-		SetAwardShow(gem,2);
+		SetAwardShow(gold,1);
+		SetAwardShow(elixir,2);
 		SetAwardShow(exp,5);
 		SetAwardShow(feats,4);
-		SetAwardShow(moneyb,3);
+		SetAwardShow(money,3);
 		SetAwardHied();
     }
 

@@ -29,19 +29,17 @@ public class Prize_time_ui : MonoBehaviour {
 			return ;
 		}
 		int iGold = pNode.GetInt("Gold");
-		// The Elixir column is read into iExp and the Exp column into iElixir. The values are
-		// passed on in that crossed order.
-		int iExp = pNode.GetInt("Elixir");
-		int iElixir = pNode.GetInt("Exp");
+		int iElixir = pNode.GetInt("Elixir");
+		int iExp = pNode.GetInt("Exp");
         int iFeats = pNode.GetInt("Feats");
         int iCardPoint = pNode.GetInt("Money");
 		
 		
 		// Slots fill in call order and skip amounts under 1, so the visible slots are packed with
-		// no gaps. Elixir is read but never shown here.
+		// no gaps. Exp is read but never shown here.
 		SetAllAwardHid();
 		SetAwardShowPrize(iGold,1);
-		SetAwardShowPrize(iExp,2);
+		SetAwardShowPrize(iElixir,2);
         SetAwardShowPrize(iCardPoint, 3);
         SetAwardShowPrize(iFeats, 4);
 		

@@ -71,20 +71,20 @@ public class Shop_Gold_btn : UnityEngine.MonoBehaviour {
         int Price = Node.GetInt("Price");
         string Icon = Node.GetString("Icon");
         int num = 0;
-        int equip = Node.GetInt("Gold");
-        int stce = Node.GetInt("Elixir");
+        int gold = Node.GetInt("Gold");
+        int elixir = Node.GetInt("Elixir");
         int feats = Node.GetInt("Feats");
         // If a row lists more than one resource, the last positive one checked wins, so Feats
         // beats Elixir, which beats Gold.
-        if (equip > 0)
+        if (gold > 0)
         {
             iResType = 528;
-            num = equip;
+            num = gold;
         }
-        if (stce > 0)
+        if (elixir > 0)
         {
             iResType = 529;
-            num = stce; 
+            num = elixir; 
         }
         if (feats > 0)
         {
