@@ -17,19 +17,19 @@ public class Bug_mail : MonoBehaviour
 
     public void SendBugMail()
     {
-        string tmp = mTextLabel.text;
-        if (tmp.Length < 10 )
+        string sText = mTextLabel.text;
+        if (sText.Length < 10 )
         {
             Client.ShowMsgTip( 10078, string.Empty+ 10);
             return;
         }
-        if (tmp.Length > 100 )
+        if (sText.Length > 100 )
         {
             return;
         }
         
         
-        Protocol.User.Bug bug= PackBuild.GetPackBuild().GetUserBug(tmp);;
+        Protocol.User.Bug bug= PackBuild.GetPackBuild().GetUserBug(sText);;
         Client.GetIO().SendIoMsg(bug.nMsgID, bug);
         Client.GetIO().NoAckMsg();
         ClickClose();

@@ -46,8 +46,8 @@ public class FriendManager : MonoBehaviour {
 			return ;
 		}
 		
-		Protocol.User.friend_applyfriend sClearmsg = PackBuild.GetPackBuild().GetApplyFriendPack(_userId);
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_applyfriend msg = PackBuild.GetPackBuild().GetApplyFriendPack(_userId);
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 	
 	//加好友
@@ -85,8 +85,8 @@ public class FriendManager : MonoBehaviour {
 			return ;
 		}
 		
-		Protocol.User.friend_deletefriend sClearmsg = PackBuild.GetPackBuild().GetDeleteFriendPack(_userId);
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_deletefriend msg = PackBuild.GetPackBuild().GetDeleteFriendPack(_userId);
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 	
 	public void DelFriend_Ack(IODefine.BodyData _data)
@@ -117,8 +117,8 @@ public class FriendManager : MonoBehaviour {
 		// pile up depends on how AddCallBack treats a repeat.
 		Client.GetIO().AddCallBack(Protocol._MESSAGE_ID.FRIEND_SERCHFRIENDBYNKNAME_ACK, SerchFriendByNkName_Ack);
 		
-		Protocol.User.friend_serchfriendbynkname sClearmsg = PackBuild.GetPackBuild().GetSerchFriendByNamePack(sNkName);
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_serchfriendbynkname msg = PackBuild.GetPackBuild().GetSerchFriendByNamePack(sNkName);
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 	
 	public void SerchFriendByNkName_Ack(IODefine.BodyData _data)
@@ -163,8 +163,8 @@ public class FriendManager : MonoBehaviour {
 			return ;
 		}
 		
-		Protocol.User.friend_agreeapplyfriend sClearmsg = PackBuild.GetPackBuild().GetAgreeApplyFriendPack(_userId);
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_agreeapplyfriend msg = PackBuild.GetPackBuild().GetAgreeApplyFriendPack(_userId);
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 	
 	public void AgreetTo_Ack(IODefine.BodyData _data)
@@ -200,8 +200,8 @@ public class FriendManager : MonoBehaviour {
 			return ;
 		}
 		
-		Protocol.User.friend_ignoreapplyfriend sClearmsg = PackBuild.GetPackBuild().GetfIgnoreApplyFriendPack(_userId);
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_ignoreapplyfriend msg = PackBuild.GetPackBuild().GetfIgnoreApplyFriendPack(_userId);
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 	
 	public void Slightly_Ack(IODefine.BodyData _data)
@@ -230,8 +230,8 @@ public class FriendManager : MonoBehaviour {
 	//忽略所有人
 	public void SlightlyAll()
 	{
-		Protocol.User.friend_ignoreallapplyfriend sClearmsg = PackBuild.GetPackBuild().GetIgnoreallApplyFriendPack();
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_ignoreallapplyfriend msg = PackBuild.GetPackBuild().GetIgnoreallApplyFriendPack();
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 	
 	public void SlightlyAll_Ack(IODefine.BodyData _data)
@@ -270,8 +270,8 @@ public class FriendManager : MonoBehaviour {
 	}
 	public void CompareNodesCallBack()
 	{
-		Protocol.User.friend_comparenotes sClearmsg = PackBuild.GetPackBuild().GeFriendComparenotesPack(CompareUserId);
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_comparenotes msg = PackBuild.GetPackBuild().GeFriendComparenotesPack(CompareUserId);
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 	public void CompareNotes_ACK(IODefine.BodyData _data)
 	{
@@ -298,8 +298,8 @@ public class FriendManager : MonoBehaviour {
 	//获取数据
 	public void GetFriendDataAtOnce()
 	{
-		Protocol.User.friend_getsyndata sClearmsg = PackBuild.GetPackBuild().GetGetSyndataPack();
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_getsyndata msg = PackBuild.GetPackBuild().GetGetSyndataPack();
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 
 	public void InitFriendData(IODefine.BodyData _data)
@@ -314,8 +314,8 @@ public class FriendManager : MonoBehaviour {
 	
 	public void GetRecommentList()
 	{
-		Protocol.User.friend_getrecommentlist sClearmsg = PackBuild.GetPackBuild().GetGetRecommentListPack();
-	    Client.GetIO().SendIoMsg(sClearmsg.nMsgID, sClearmsg);
+		Protocol.User.friend_getrecommentlist msg = PackBuild.GetPackBuild().GetGetRecommentListPack();
+	    Client.GetIO().SendIoMsg(msg.nMsgID, msg);
 	}
 	
 	public void InitReSetFriendData(IODefine.BodyData _data)

@@ -61,23 +61,23 @@ public class FriendUI : MonoBehaviour {
 		
 	public void FindFriendBtn()
 	{
-		string iUserId = mFindFriend.text;
+		string sNkName = mFindFriend.text;
 
-        if (string.IsNullOrEmpty(iUserId))
+        if (string.IsNullOrEmpty(sNkName))
         {
             Client.ShowMsgTip(10000001);
             return ;
         }
 
         // Searching for the player's own name is refused with a tip before any request is sent.
-        if (string.Equals(iUserId, Client.GetMyName()))
+        if (string.Equals(sNkName, Client.GetMyName()))
         {
             Client.ShowMsgTip(90007183);
             return;
         }
 
 		if (friendManager != null) {
-				friendManager.SerchFriendByNkName (iUserId);
+				friendManager.SerchFriendByNkName (sNkName);
 		}
 	}
 

@@ -383,11 +383,11 @@ public class HeroManager : MonoBehaviour {
     public void BackIntensifyHeroEquip(object _data)
     {
         // HeroData must pass a boxed int here.
-        int _dada = (int)_data;
+        int _heroId = (int)_data;
 
         if(Client.Find("HeroUI") != null)
         {
-            Client.Find("HeroUI").GetComponent<HeroUI>().mEquipment.GetComponent<HeroUI_equipmentUI>().SetHeroEquipmentData(_dada);
+            Client.Find("HeroUI").GetComponent<HeroUI>().mEquipment.GetComponent<HeroUI_equipmentUI>().SetHeroEquipmentData(_heroId);
         }
 
         if(Client.Find("IntensifyUI") != null)

@@ -294,30 +294,30 @@ public class TaskInform : MonoBehaviour
     {
         // Names are read from the level-1 row; for example id 102 gives 10201.
         int iSoldierId = soldierId * 100 + 1;
-        string sSoldierId = string.Empty;
+        string sSoldierName = string.Empty;
         UnityXmlNote xml = Client.GetDB().CHARACTERSR.Get(iSoldierId);
         if (xml == null)
         {
-            return sSoldierId;
+            return sSoldierName;
         }
         int iNameTIDValue = xml.GetInt("TID");
-        sSoldierId = Client.GetLanguageById(iNameTIDValue);
-        return sSoldierId;
+        sSoldierName = Client.GetLanguageById(iNameTIDValue);
+        return sSoldierName;
     }
 
     //获得建筑物名
     public string GetBulidNameById(int bulidId)
     {
         int iBulidId = bulidId * 100 + 1;
-        string sbulidId = string.Empty;
+        string sBulidName = string.Empty;
         UnityXmlNote xml = Client.GetDB().BUILDDATADB.Get(iBulidId);
         if (xml == null)
         {
-            return sbulidId;
+            return sBulidName;
         }
         int iNameTIDValue = xml.GetInt("TID");
-        sbulidId = Client.GetLanguageById(iNameTIDValue);
-        return sbulidId;
+        sBulidName = Client.GetLanguageById(iNameTIDValue);
+        return sBulidName;
     }
 
 

@@ -159,9 +159,9 @@ public class shop_bulid_btn : UnityEngine.MonoBehaviour {
         }
         m_name.text = Client.GetLanguageById(name);
         // The table stores build time in minutes, and the formatter takes seconds.
-        string ff = Client.GetTimeShowType(time * 60, false);
-        if (ff == string.Empty) { ff = "null"; }
-        m_time.text = ff;
+        string sTime = Client.GetTimeShowType(time * 60, false);
+        if (sTime == string.Empty) { sTime = "null"; }
+        m_time.text = sTime;
         m_cost.text = cost.ToString();
         m_bulidnum.text = curbulidNum.ToString() + "/" + maxNum.ToString();
         SetBuildTipInfo(nInfoId);

@@ -69,7 +69,7 @@ public class taskList : MonoBehaviour {
 		UnityXmlNote TaskDataNote = GetDataInTaskDB(I64DefId);
 		// TaskDataNote is used without a null check, so a task id missing from the table throws
 		// here.
-		int nextTask = TaskDataNote.GetInt("TID");
+		int nameTid = TaskDataNote.GetInt("TID");
 		int nextTaskInfo = TaskDataNote.GetInt("InfoTID");
 		
 		if(iIndex == 0)
@@ -96,7 +96,7 @@ public class taskList : MonoBehaviour {
 		}
 		string nextTaskIDName = Client.GetReplaceString( Client.GetLanguageById(nextTaskInfo),_value );
 
-		mName.text = Client.GetLanguageById(nextTask);
+		mName.text = Client.GetLanguageById(nameTid);
 		mInfo.text = nextTaskIDName;
 		
 		SetCountShow(iCurCount,iMaxCount);
@@ -199,8 +199,8 @@ public class taskList : MonoBehaviour {
 	public int GetFinishAsk(long defId)
 	{
 		int result = 0;	
-		int get = 0;
-		int get1 = 0;
+		int armyLv = 0;
+		int armyStarLv = 0;
 		UnityXmlNote TaskDataNote = GetDataInTaskDB(defId);
 		for(int i = (int)TaskData.TaskNeedData.USERMONEY;i<(int)TaskData.TaskNeedData.END;i++)
 		{
@@ -217,16 +217,16 @@ public class taskList : MonoBehaviour {
 					result = i;
 					if(i == (int)TaskData.TaskNeedData.ARMYLV)
 					{
-						get = nGetInt;
+						armyLv = nGetInt;
 					}
 					if(i == (int)TaskData.TaskNeedData.ARMYSTARLV)
 					{
-						get1 = nGetInt;
+						armyStarLv = nGetInt;
 					}
 				}
 			}
 		}
-		if(get > 0 && get1 > 0)
+		if(armyLv > 0 && armyStarLv > 0)
 		{
 			result = (int)TaskData.TaskNeedData.ARMYLV;
 		}
