@@ -538,12 +538,12 @@ public class SoldierData
 				int _num = _data.iNum;
 				int _level = GetSoldierLvById(_defid);
 				long _id = _defid * 100 + _level;
-					int _space = 0;
+					int _time = 0;
 					UnityXmlNote _tempdata = Client.GetDB().CHARACTERSR.Get(_id);
-					_space = _tempdata.GetInt("TrainingTime");
+					_time = _tempdata.GetInt("TrainingTime");
 				// Gives the total seconds for the building, TrainingTime multiplied by count; 30
 				// times 4 gives 120.
-				int _number = _space * _num;
+				int _number = _time * _num;
 				used += _number;
 			}
 		}

@@ -229,21 +229,21 @@ public class DragBuild : MonoBehaviour
         Vector3 pBuildPos = this.transform.localPosition;
         
         // Time.deltaTime is in seconds and the speed is per millisecond, hence the factor 1000.
-        float iTimeGetDistance = m_fAniMoveSpeed * Time.deltaTime * 1000;
+        float fFrameDistance = m_fAniMoveSpeed * Time.deltaTime * 1000;
         // On reaching the peak the direction flips, so the building falls back to where it
         // started.
-        if ((iTimeGetDistance + pBuildPos.y) >= (m_pBuildLocalPos.y + m_fAniMoveDistance))
+        if ((fFrameDistance + pBuildPos.y) >= (m_pBuildLocalPos.y + m_fAniMoveDistance))
         {
             m_iAniChangFlag = -1;
         }
-        pBuildPos.y += iTimeGetDistance * m_iAniChangFlag;
+        pBuildPos.y += fFrameDistance * m_iAniChangFlag;
         this.transform.localPosition = pBuildPos;
 
         //动画
         if (m_pBaseBuild.m_gAnimation != null)
         {
             Vector3 pAniPos = m_pBaseBuild.m_gAnimation.transform.localPosition;
-            pAniPos.y += iTimeGetDistance * m_iAniChangFlag;
+            pAniPos.y += fFrameDistance * m_iAniChangFlag;
             m_pBaseBuild.m_gAnimation.transform.localPosition = pAniPos;
         }
         // Snaps to the rest position so rounding cannot leave the building below its base; the

@@ -638,9 +638,9 @@ public class GameMapManager : MonoBehaviour
         else if (iStar == 3)
             f3XS = 1f;
 
-        float ifs = fK * (fSw - (1f / (1f + Mathf.Pow(10, (iR2 - iR1) / 400f)))) * f3XS;
+        float fCup = fK * (fSw - (1f / (1f + Mathf.Pow(10, (iR2 - iR1) / 400f)))) * f3XS;
         // Ceil rounds up, so a loss of -20.4 becomes -20 and a win of 9.1 becomes 10.
-        int iCup = (int)Mathf.Ceil(ifs);
+        int iCup = (int)Mathf.Ceil(fCup);
         return iCup;
     }
     #endregion

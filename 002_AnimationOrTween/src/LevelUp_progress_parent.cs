@@ -171,37 +171,37 @@ public class LevelUp_progress_parent : MonoBehaviour
     public int GetNumById(long defId, int type)
     {
         int iNum = 0;
-        UnityXmlNote todo = GetBulidDataInDB(defId);
+        UnityXmlNote buildNote = GetBulidDataInDB(defId);
 
         switch (type)
         {
             case 1:
-                iNum = todo.GetInt("Hitpoints");
+                iNum = buildNote.GetInt("Hitpoints");
                 break;
 
             case 2:
-                iNum = todo.GetInt("ResourcePer");
+                iNum = buildNote.GetInt("ResourcePer");
                 break;
 
             case 3:
-                iNum = todo.GetInt("MaxStoredGold");
+                iNum = buildNote.GetInt("MaxStoredGold");
                  break;
 
             case 4:
-                iNum = todo.GetInt("MaxStoredElixir");
+                iNum = buildNote.GetInt("MaxStoredElixir");
                 break;
 
             case 5:
-                iNum = todo.GetInt("HousingSpace");
+                iNum = buildNote.GetInt("HousingSpace");
                 break;
 
             case 6:
-                iNum = todo.GetInt("Damage");
+                iNum = buildNote.GetInt("Damage");
                 break;
 
 
             case 7:
-                iNum = todo.GetInt("Bunker");
+                iNum = buildNote.GetInt("Bunker");
                 break;
 
         }

@@ -170,8 +170,8 @@ public class MapEnableShow : MonoBehaviour
         {
             // Markers are created lazily the first time a tile is flagged, then reused.
             GameObject go = LoadMapBlock(iId);
-            tk2dSprite ttt = go.GetComponentInChildren<tk2dSprite>();
-            oTemp = new OneBlock().Init(0, go, ttt);
+            tk2dSprite sprite = go.GetComponentInChildren<tk2dSprite>();
+            oTemp = new OneBlock().Init(0, go, sprite);
             AllBlockMap.Add(iId, oTemp);
         }
         return oTemp;

@@ -69,8 +69,8 @@ public class Pkrizhi : MonoBehaviour
             soldierdata.iLv = 0;
             // The soldier block is prefixed with its byte length, so dividing by the struct size
             // gives the record count. The records are read only to move the cursor past them.
-            int iLLL = _Mem.getInt()/Marshal.SizeOf(soldierdata.GetType());
-            for (int i = 0; i < iLLL; )
+            int iCount = _Mem.getInt()/Marshal.SizeOf(soldierdata.GetType());
+            for (int i = 0; i < iCount; )
             {
                 if (!_Mem.isEnoughRead(Marshal.SizeOf(soldierdata.GetType())))
                 {

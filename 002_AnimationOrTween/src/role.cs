@@ -334,9 +334,9 @@ public class role : MonoBehaviour
     {
          // The cap is recalculated from the buildings, and the warning colour is applied again
          // because the cap may now be above or below the current amount.
-         int num1 = Client.GetUser().GetUserData().GetBulidData().GetBulidMoneyMax();
-         mMaxMoney.text = num1.ToString();
-         iMaxMoney = num1;
+         int maxMoney = Client.GetUser().GetUserData().GetBulidData().GetBulidMoneyMax();
+         mMaxMoney.text = maxMoney.ToString();
+         iMaxMoney = maxMoney;
          if (iCurMoney >= iMaxMoney)
          {
              mMaxMoney.color = Color.red;
@@ -353,9 +353,9 @@ public class role : MonoBehaviour
 
     public void SetMaxElixir()
     {
-        int num2 = Client.GetUser().GetUserData().GetBulidData().GetBulidJadeMax();
-        mMaxElixir.text = num2.ToString();
-        iMaxElixir = num2;
+        int maxElixir = Client.GetUser().GetUserData().GetBulidData().GetBulidJadeMax();
+        mMaxElixir.text = maxElixir.ToString();
+        iMaxElixir = maxElixir;
         if (iCurElixir >= iMaxElixir)
         {
             mMaxElixir.color = Color.red;

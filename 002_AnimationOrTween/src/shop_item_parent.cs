@@ -176,22 +176,22 @@ public class shop_item_parent : MonoBehaviour
         UnityEngine.Vector3 tp1 = new UnityEngine.Vector3(0, 0, -3);
 
         UnityEngine.Transform tr = Client.Find("Shop_time_uigrid").transform;
-        UnityEngine.GameObject tga = Client.LoadPrefab(tr, Client.GetUIPath() + "Shop_Gold_btn", tp1, tr.rotation);
-        tga.name = "Shop_Gold_btn" + count;
+        UnityEngine.GameObject btnGo = Client.LoadPrefab(tr, Client.GetUIPath() + "Shop_Gold_btn", tp1, tr.rotation);
+        btnGo.name = "Shop_Gold_btn" + count;
         count++;
-        tga.transform.localPosition = tp1;
-        tga.transform.localScale = new UnityEngine.Vector3(1, 1, 1);
+        btnGo.transform.localPosition = tp1;
+        btnGo.transform.localScale = new UnityEngine.Vector3(1, 1, 1);
         if (type == 1)
         {
-            tga.GetComponentInChildren<Shop_Gold_btn>().SetGoldShopData(defid);
+            btnGo.GetComponentInChildren<Shop_Gold_btn>().SetGoldShopData(defid);
         }
         else
         {
-            tga.GetComponentInChildren<Shop_Gold_btn>().SetProtectData(defid);
+            btnGo.GetComponentInChildren<Shop_Gold_btn>().SetProtectData(defid);
         }
         grid.repositionNow = true;
         // Add throws if the same id is added twice during one fill.
-        m_bulid_list.Add(defid, tga);
+        m_bulid_list.Add(defid, btnGo);
     }
 
     public void AddPreinstall(long defid)
@@ -199,14 +199,14 @@ public class shop_item_parent : MonoBehaviour
         UnityEngine.Vector3 tp1 = new UnityEngine.Vector3(0, 0, -3);
 
         UnityEngine.Transform tr = Client.Find("Shop_time_uigrid").transform;
-        UnityEngine.GameObject tga = Client.LoadPrefab(tr, Client.GetUIPath() + "Shop_Bulid_btn_parent", tp1, tr.rotation);
-        tga.name = "Shop_Bulid_btn_parent" + count;
+        UnityEngine.GameObject btnGo = Client.LoadPrefab(tr, Client.GetUIPath() + "Shop_Bulid_btn_parent", tp1, tr.rotation);
+        btnGo.name = "Shop_Bulid_btn_parent" + count;
         count++;
-        tga.transform.localPosition = tp1;
-        tga.transform.localScale = new UnityEngine.Vector3(1, 1, 1);
-        tga.GetComponentInChildren<shop_bulid_btn>().SetBulidData(defid);
+        btnGo.transform.localPosition = tp1;
+        btnGo.transform.localScale = new UnityEngine.Vector3(1, 1, 1);
+        btnGo.GetComponentInChildren<shop_bulid_btn>().SetBulidData(defid);
         grid.repositionNow =true ;
-        m_bulid_list.Add(defid, tga);
+        m_bulid_list.Add(defid, btnGo);
     }
 
     public void ReMoveItem(long id)
