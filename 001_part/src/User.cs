@@ -407,7 +407,7 @@ public class User : MonoBehaviour
     {
         queue msg = (queue)_data.body;
 
-        pUserData.ChangeQueue((int)msg.nIndex, (int)msg.nType, msg.nSecond);
+        pUserData.ChangeQueue(msg.nIndex, msg.nType, msg.nSecond);
 
     }
     #endregion

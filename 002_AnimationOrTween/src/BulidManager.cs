@@ -365,12 +365,12 @@ public class BulidManager : MonoBehaviour
             if(null == g)
             {
                 Client.print(e.ToString());
-                g = (GameObject)LoadBuildPrefab(sBuildPrefabPath);
+                g = LoadBuildPrefab(sBuildPrefabPath);
                 bInit= false;
             }
         }
        
-        BaseBuild b =  (BaseBuild)g.GetComponent<BaseBuild>();
+        BaseBuild b =  g.GetComponent<BaseBuild>();
         b.m_bNoInitShow = bInit;
         b.Init(defId, this , mapMgr , x , y , isCreate);
 
@@ -438,7 +438,7 @@ public class BulidManager : MonoBehaviour
             BulidCreateList.Remove(GetBuildOpId(data.iX, data.iY));
             gCurCreateBuil = null;
         }
-        BaseBuild b  = (BaseBuild)go.GetComponent<BaseBuild>();
+        BaseBuild b  = go.GetComponent<BaseBuild>();
         b.SetBuildId(data.iID);
         b.PutDownThisPos(data.iX, data.iY , false);
         BulidObjList[data.iID] = go;
@@ -556,7 +556,7 @@ public class BulidManager : MonoBehaviour
         GameObject go = BulidObjList[data.iID];
         long defId = GetBuildData().GetBuildDataID(data);
 
-        BaseBuild b= (BaseBuild) go.GetComponentInChildren<BaseBuild>();
+        BaseBuild b= go.GetComponentInChildren<BaseBuild>();
         b.InitShow(defId);
         b.OnLevelSucced();
 
@@ -937,11 +937,11 @@ public class BulidManager : MonoBehaviour
     {
         UnityXmlNote root = Client.GetDB().CHARACTERSR.Get(defId);
         string sPath = Client.GetSoldierPath() + root.GetString("SWF");
-        GameObject g = (GameObject)Client.LoadPrefab(mGame.transform, sPath , vPos, mGame.transform.rotation);
+        GameObject g = Client.LoadPrefab(mGame.transform, sPath , vPos, mGame.transform.rotation);
         g.name = "Soldier" + defId;
         g.transform.localPosition = vPos;
 
-        BaseSoldier b = (BaseSoldier)g.GetComponent<BaseSoldier>();
+        BaseSoldier b = g.GetComponent<BaseSoldier>();
         b.Init(defId);
         g.AddComponent<YtFightHomeSoldier>();
 

@@ -126,7 +126,7 @@ public class BulidSoldier : MonoBehaviour {
 		Dictionary<long,SoldierData.UserSoldier> dic = GetUserData().GetSoldierData().UserSoldierDataList;
 		if(dic.ContainsKey(_key))
 		{
-			UserSoldier mUserSoldier = dic[_key] as UserSoldier;
+			UserSoldier mUserSoldier = dic[_key];
 			
 			level =  mUserSoldier.iLv;
 			

@@ -1058,7 +1058,7 @@ public class FightManager : MonoBehaviour
 		// Only non-wall, non-trap defenders are counted toward the defense total.
 		if(!IsTrapOrWallBuild(fightData.GetFightBaseData().i64DefID))
 		{
-			if(fightData.GetGroup()==(ushort)FightGroup.DEFENSE )
+			if(fightData.GetGroup()==FightGroup.DEFENSE )
 			{
 				m_iCurDefenseCount++;
 			}

@@ -25,7 +25,7 @@ public class LevelUp_progress_parent : MonoBehaviour
 
         BuildData.BuildBaseData data = Client.GetUser().GetUserData().GetBulidData().GetBuildData(bulidId);
         long bulidid = data.i64DefID;
-        int lv = (int)(data.iLv);
+        int lv = data.iLv;
         i64DefId = bulidid * 100  + lv ;
 
         mProgressIcon.spriteName = GetIcon(type);
@@ -105,7 +105,7 @@ public class LevelUp_progress_parent : MonoBehaviour
 
         BuildData.BuildBaseData data = Client.GetUser().GetUserData().GetBulidData().GetBuildData(bulidId);
         long bulidid = data.i64DefID;
-        int lv = (int)(data.iLv);
+        int lv = data.iLv;
         i64DefId = bulidid * 100 + lv;
         int nextLv = lv + 1;
         if (nextLv > 60)

@@ -277,7 +277,7 @@ public class MapMenu : MonoBehaviour
 			if(Client.GetMoney() < 200)
 			{
 				int money = 200 - Client.GetMoney();
-				Client.GetUI().SendMessage("ShowBuyMoneyTip",(object)money);
+				Client.GetUI().SendMessage("ShowBuyMoneyTip",money);
 				return;
 			}
 			Client.GetOpMap().GetComponent<GameMapManager>().OpenMap((int)FightMapId, 0);

@@ -15,7 +15,7 @@ public class NoticeView : MonoBehaviour {
 	public Transform m_pViewUILeftTop;
 	public Transform m_pViewUIRightBottom;
 	public GameObject m_CloseButton;
-	public int m_Type = (int)NoticeViewType.TypeTitle;
+	public int m_Type = NoticeViewType.TypeTitle;
 	public Dictionary<int, GameObject> mRankDataMap = new Dictionary<int, GameObject>();
 
 	private GameObject m_Parent_TextFrame;
@@ -28,7 +28,7 @@ public class NoticeView : MonoBehaviour {
 	{
 		pUIViewport = Client.GetViewUICamera().GetComponent<UIViewport>();
 		pUIDraggableCamera = Client.GetViewUICamera().GetComponent<UIDraggableCamera>();
-		m_Type = (int)NoticeViewType.TypeTitle;
+		m_Type = NoticeViewType.TypeTitle;
 	}
 
 	/// <summary>
@@ -188,14 +188,14 @@ public class NoticeView : MonoBehaviour {
 	/// </summary>
 	public void ClickCloseSure()
 	{
-		if(m_Type == (int)NoticeViewType.TypeTitle)
+		if(m_Type == NoticeViewType.TypeTitle)
 		{
 			if(m_NoticeIsDone)
 			{
 				StartCoroutine(CloseTitleView());
 			}
 		}
-		else if(m_Type == (int)NoticeViewType.TypeContent)
+		else if(m_Type == NoticeViewType.TypeContent)
 		{
 			StartCoroutine(ChangeTitleContentView());
 		}
@@ -231,13 +231,13 @@ public class NoticeView : MonoBehaviour {
 		m_Parent_TextFrame.SetActive(bActive);
 		if(bActive)
 		{
-			m_Type = (int)NoticeViewType.TypeTitle;
+			m_Type = NoticeViewType.TypeTitle;
 			m_CloseButton.GetComponentInChildren<UILabel>().text = Client.GetLanguageById(914);
 			Client.GetViewCameraControl().ResetPosition(mViewCamPos);
 		}
 		else
 		{
-			m_Type = (int)NoticeViewType.TypeContent;
+			m_Type = NoticeViewType.TypeContent;
 			m_CloseButton.GetComponentInChildren<UILabel>().text = Client.GetLanguageById(915);
 		}
 	}

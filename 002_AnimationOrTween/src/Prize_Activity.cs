@@ -56,7 +56,7 @@ public class Prize_Activity : MonoBehaviour {
         string s = Client.GetLanguageById(553);          //秒 字符串
         // Time is packed as decimal digits; 20240315 gives year 20, month 24, day 3 and 15 in the
         // last slot, so the unit split follows the server's digit layout exactly.
-        return "" + time / (long)1000000 + y + (time / 10000) % 100 + m + (time % 10000) / 100 + d + time % 100 + s;
+        return "" + time / 1000000 + y + (time / 10000) % 100 + m + (time % 10000) / 100 + d + time % 100 + s;
     }
 	//显示兑换活动界面
 	void ShowExchangeActivity(object data)
@@ -103,7 +103,7 @@ public class Prize_Activity : MonoBehaviour {
 		{
 			Prize_Activity_ExchangeBar eBar = m_ExchangeBars[iNum].GetComponent<Prize_Activity_ExchangeBar>();
 			eBar.SetSpriteIndex(0);
-			eBar.ShowSpriteOrLabel((ExchangeActivityData.Bar)list[i],(int)Prize_Activity_ExchangeBar.FreshType.label);//刷新label显示数量
+			eBar.ShowSpriteOrLabel((ExchangeActivityData.Bar)list[i],Prize_Activity_ExchangeBar.FreshType.label);//刷新label显示数量
 			eBar.FreshButton();//是否显示按钮
 			iNum++;
 		}

@@ -36,7 +36,7 @@ public class Prize_Activity_ExchangeBar : MonoBehaviour {
 	/// </summary>
 	private bool IsHide;               //按钮是否显示
 
-    private int mFreshType = (int)FreshType.normal;    //刷新类型
+    private int mFreshType = FreshType.normal;    //刷新类型
 
     private ExchangeActivityData m_EXData;
 
@@ -165,16 +165,16 @@ public class Prize_Activity_ExchangeBar : MonoBehaviour {
 	//刷新图标文本
     void FreshMaterial(string iMaterialName, int iMaterailNum)
     {
-        if ((mFreshType == (int)FreshType.normal) || (mFreshType == (int)FreshType.sprite))
+        if ((mFreshType == FreshType.normal) || (mFreshType == FreshType.sprite))
         {
             ShowSprite(iMaterialName);
         }
-        if ((mFreshType == (int)FreshType.normal) || (mFreshType == (int)FreshType.label))
+        if ((mFreshType == FreshType.normal) || (mFreshType == FreshType.label))
         {
             ShowLabel(iMaterailNum);
         }
 		//更新name
-		if ((mFreshType == (int)FreshType.normal) || (mFreshType == (int)FreshType.name))
+		if ((mFreshType == FreshType.normal) || (mFreshType == FreshType.name))
 		{
 			ShowName(iMaterailNum);
 		}
@@ -230,7 +230,7 @@ public class Prize_Activity_ExchangeBar : MonoBehaviour {
     public void ShowBar(ExchangeActivityData.Bar eE, int iIndex)
 	{
 		Init(iIndex);
-		ShowSpriteOrLabel(eE,(int)FreshType.normal);
+		ShowSpriteOrLabel(eE,FreshType.normal);
 		if(eE.iReward != 0)
 		{
 			m_Reward.GetComponentInChildren<UISprite>().spriteName = m_EXData.GetRewardName(eE.iReward);

@@ -90,7 +90,7 @@ public class SoldierLevelUp : MonoBehaviour {
 		if(dic.ContainsKey(_key))
 		{
 
-			UserSoldier mUserSoldier = dic[_key] as UserSoldier;
+			UserSoldier mUserSoldier = dic[_key];
 			
 			level =  mUserSoldier.iLv;
 			

@@ -45,7 +45,7 @@ public class loading : MonoBehaviour
     /// </summary>  
     public void StartLoadSecne()
     {
-        m_iLoadingType = (int)LoadingType.SECNE;
+        m_iLoadingType = LoadingType.SECNE;
         Init();
 
 
@@ -88,7 +88,7 @@ public class loading : MonoBehaviour
             mStepValue += mStepAddValue;
         }
 
-        if (m_iLoadingType == (int)LoadingType.SECNE)
+        if (m_iLoadingType == LoadingType.SECNE)
         {
             if (async.progress >= 1)
             {
@@ -124,7 +124,7 @@ public class loading : MonoBehaviour
 
     public void SetStart()
     {
-        m_iLoadingType = (int)LoadingType.NORMAL;
+        m_iLoadingType = LoadingType.NORMAL;
         Init();
     }
     public void SetProgress(float val)
@@ -141,7 +141,7 @@ public class loading : MonoBehaviour
         m_bLoading = false;
         if (m_bIsEnd)
         {
-            if (m_iLoadingType == (int)LoadingType.NORMAL)
+            if (m_iLoadingType == LoadingType.NORMAL)
             {
                 Client.GetUIMgr().DestroyPanel("LoadUIPlane");
                 Client.GetUIMgr().DestroyPanel("UILoading");
@@ -166,7 +166,7 @@ public class loading : MonoBehaviour
     public void ShowAnnouncement()
     {
         m_bLoading = false;
-        if (m_iLoadingType == (int)LoadingType.NORMAL)
+        if (m_iLoadingType == LoadingType.NORMAL)
         {
             Client.print("OnProgressEnd");
             UserNotice notice = Client.GetUser().GetUserData().GetUserNoticeData();

@@ -16,7 +16,7 @@ public class right_btn1 : MonoBehaviour
         Dictionary<int, BuildData.BuildBaseData> _hashTable = Client.GetUser().GetUserData().GetBulidData().BuildDataMap;
         foreach (int _defId in _hashTable.Keys)
         {
-            BuildData.BuildBaseData _buildData = ((BuildData.BuildBaseData)_hashTable[_defId]);
+            BuildData.BuildBaseData _buildData = _hashTable[_defId];
 
             if (_buildData.i64DefID == _handHeroId)
             {

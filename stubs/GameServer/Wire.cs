@@ -207,13 +207,13 @@ namespace GameServer
 
         public Writer Int(int v)
         {
-            m_Mem.append((object)v);
+            m_Mem.append(v);
             return this;
         }
 
         public Writer Long(long v)
         {
-            m_Mem.append((object)v);
+            m_Mem.append(v);
             return this;
         }
 

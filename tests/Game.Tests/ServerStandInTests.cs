@@ -19,7 +19,7 @@ public class ServerStandInTests
         ushort code = (ushort)((len ^ IODefine.HEAD_CODE1) & IODefine.HEAD_CODE2);
         MemoryStream m = new MemoryStream();
         BinaryWriter w = new BinaryWriter(m);
-        w.Write((ushort)IODefine.HEAD_MARK);
+        w.Write(IODefine.HEAD_MARK);
         w.Write(code);
         w.Write(len);
         w.Write(body);
@@ -31,7 +31,7 @@ public class ServerStandInTests
     {
         byte[] head = ReadExactly(s, 6);
         ushort len = BitConverter.ToUInt16(head, 4);
-        Assert.Equal((ushort)IODefine.HEAD_MARK, BitConverter.ToUInt16(head, 0));
+        Assert.Equal(IODefine.HEAD_MARK, BitConverter.ToUInt16(head, 0));
         Assert.Equal((ushort)((len ^ IODefine.HEAD_CODE1) & IODefine.HEAD_CODE2), BitConverter.ToUInt16(head, 2));
         body = ReadExactly(s, len);
         return BitConverter.ToInt32(body, 0);
