@@ -731,7 +731,7 @@ public class HeroData
         _heroInfo.iLv = 1;
         _heroInfo.iExp = 0;
         _heroInfo.iQuality = _UnityXmlNote.GetInt("Rank");
-        _heroInfo.iATK = _UnityXmlNote.GetInt("ATK"); ;
+        _heroInfo.iATK = _UnityXmlNote.GetInt("ATK");
         _heroInfo.iHP = _UnityXmlNote.GetInt("HP");
         int skill1 = _UnityXmlNote.GetInt("Skill1");
         int skill2 = _UnityXmlNote.GetInt("Skill2");
@@ -805,7 +805,7 @@ public class HeroData
         _HeroEquipmentData.iDefID = defId / 100;
         _HeroEquipmentData.iLv = 1;
         _HeroEquipmentData.iStar = 0;
-        _HeroEquipmentData.iATK = _UnityXmlNote.GetInt("EquipATK"); ;
+        _HeroEquipmentData.iATK = _UnityXmlNote.GetInt("EquipATK");
         _HeroEquipmentData.iHP = _UnityXmlNote.GetInt("EquipHP");
         return _HeroEquipmentData;
     }

@@ -29,7 +29,7 @@ public class Bug_mail : MonoBehaviour
         }
         
         
-        Protocol.User.Bug bug= PackBuild.GetPackBuild().GetUserBug(sText);;
+        Protocol.User.Bug bug= PackBuild.GetPackBuild().GetUserBug(sText);
         Client.GetIO().SendIoMsg(bug.nMsgID, bug);
         Client.GetIO().NoAckMsg();
         ClickClose();

@@ -81,7 +81,7 @@ public class GameMapManager : MonoBehaviour
     {
         return Client.GetUser()
                           .GetUserData( )
-                          .GetMapData(); ;
+                          .GetMapData();
     }
     public BaseMap GetMapType( int defID )
     {

@@ -62,7 +62,7 @@ public class SoldierManager : MonoBehaviour
 		UnityXmlNote note=GetXmlNote(defid);
 		if(note == null)
 		{
-			return iTime;;
+			return iTime;
 		}
 		iTime=note.GetInt("TrainingTime");
 		return iTime;
