@@ -151,7 +151,7 @@ public class EmailData
                 _DestEmailInfo.sSenderName = _SynUserEmail.sSenderName;
                 break;
             case EmailType.MailType_System:
-                _DestEmailInfo.sSenderName = Client.GetLanguageById(7000);
+                _DestEmailInfo.sSenderName = Client.GetLanguageById(VarDef.MAIL_SYSTEM_SENDNAME_TID);
                 break;
             default:
                 break;

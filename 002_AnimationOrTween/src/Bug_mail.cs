@@ -18,12 +18,12 @@ public class Bug_mail : MonoBehaviour
     public void SendBugMail()
     {
         string sText = mTextLabel.text;
-        if (sText.Length < 10 )
+        if (sText.Length < VarDef.MAIL_BUG_MIN_NUM )
         {
-            Client.ShowMsgTip( 10078, string.Empty+ 10);
+            Client.ShowMsgTip( VarDef.MSG_BUG_MAIL_MIN_COUNT, string.Empty+ VarDef.MAIL_BUG_MIN_NUM);
             return;
         }
-        if (sText.Length > 100 )
+        if (sText.Length > VarDef.MAIL_BUG_MAX_NUM )
         {
             return;
         }
@@ -33,7 +33,7 @@ public class Bug_mail : MonoBehaviour
         Client.GetIO().SendIoMsg(bug.nMsgID, bug);
         Client.GetIO().NoAckMsg();
         ClickClose();
-        Client.ShowMsgTip(  10079);
+        Client.ShowMsgTip(  VarDef.MSG_BUG_MAIN_SUCCESS);
      
 
     }

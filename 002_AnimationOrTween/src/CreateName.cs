@@ -18,19 +18,19 @@ public class CreateName : MonoBehaviour
         Client.print("inputName : " + iName);
 		if (string.IsNullOrEmpty(iName))
 		{
-            Client.ShowMsgTip(10000001);
+            Client.ShowMsgTip(VarDef.CREATNAME_EMPTY);
             return;
 		}
         // Names must have 2 to 5 characters, counted as UTF-16 code units; an empty label gets its
         // own message first.
-        if (iName.Length < 2)
+        if (iName.Length < VarDef.CREATENAME_MIN)
         {
-            Client.ShowMsgTip(10083);
+            Client.ShowMsgTip(VarDef.MSG_CREATENAME_MIN);
             return;
         }
-        if (iName.Length > 5)
+        if (iName.Length > VarDef.CREATENAME_MAX)
         {
-            Client.ShowMsgTip(10084);
+            Client.ShowMsgTip(VarDef.MSG_CREATENAME_MAX);
             return;
         }
         Client.GetIO().CreateName(iName);

@@ -43,8 +43,8 @@ public class LoadUI : MonoBehaviour {
     }
     public void GetRememberCheckBox()
     {
-    int iRemUserId = PlayerPrefs.GetInt("rememberUserId");
-    int iRemPassword = PlayerPrefs.GetInt("rememberPassword");
+    int iRemUserId = PlayerPrefs.GetInt(VarDef.PLAYERPREFS_REM_USERID);
+    int iRemPassword = PlayerPrefs.GetInt(VarDef.PLAYERPREFS_REM_PASSWORD);
     if(iRemUserId == RememberType.NO)
     {
         mUserCheckIn.startsChecked = false;
@@ -66,7 +66,7 @@ public class LoadUI : MonoBehaviour {
             iRem =RememberType.NO  ; 
             mPasswordChaenkIn.isChecked = false;
         }
-     PlayerPrefs.SetInt("rememberUserId", iRem);
+     PlayerPrefs.SetInt(VarDef.PLAYERPREFS_REM_USERID, iRem);
     }
 
     public void  OnRemPasswordActivate(bool mCheck)
@@ -85,7 +85,7 @@ public class LoadUI : MonoBehaviour {
          {
             iRem = RememberType.NO  ;  
          }
-         PlayerPrefs.SetInt("rememberPassword",iRem);
+         PlayerPrefs.SetInt(VarDef.PLAYERPREFS_REM_PASSWORD,iRem);
     }
    
     public void Init()
@@ -192,21 +192,21 @@ public class LoadUI : MonoBehaviour {
     //游戏中将user 信息写入配置文件
     public void WriterInfoInTxt(string userId,string password)
     {
-        PlayerPrefs.SetString("userId", userId);
-        if (PlayerPrefs.GetInt("rememberPassword") == RememberType.YES)
-            PlayerPrefs.SetString("password", password);
+        PlayerPrefs.SetString(VarDef.PLAYERPREFS_USERID, userId);
+        if (PlayerPrefs.GetInt(VarDef.PLAYERPREFS_REM_PASSWORD) == RememberType.YES)
+            PlayerPrefs.SetString(VarDef.PLAYERPREFS_PASSWORD, password);
         else
-            PlayerPrefs.DeleteKey("password");
+            PlayerPrefs.DeleteKey(VarDef.PLAYERPREFS_PASSWORD);
     }
 
     public void ReadUserInfoInTxt()
     {
-        if (PlayerPrefs.GetInt("rememberUserId") == RememberType.YES)
+        if (PlayerPrefs.GetInt(VarDef.PLAYERPREFS_REM_USERID) == RememberType.YES)
         {
-            mUserId.label .text = PlayerPrefs.GetString("userId");
-            if (PlayerPrefs.GetInt("rememberPassword") == RememberType.YES )
+            mUserId.label .text = PlayerPrefs.GetString(VarDef.PLAYERPREFS_USERID);
+            if (PlayerPrefs.GetInt(VarDef.PLAYERPREFS_REM_PASSWORD) == RememberType.YES )
             {
-                string pwd = PlayerPrefs.GetString("password");
+                string pwd = PlayerPrefs.GetString(VarDef.PLAYERPREFS_PASSWORD);
                 sPasswordHide = SetPasswordHide(pwd);
                 sPassword = pwd;
                 mPassword.label .text =  SetPasswordHide(sPasswordHide);  

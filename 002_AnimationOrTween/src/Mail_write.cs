@@ -50,22 +50,22 @@ public class Mail_write : MonoBehaviour {
     public void SendMail()
     {
         int Coin = Client.GetMoney();
-        if (Coin < 1)
+        if (Coin < VarDef.MAIL_SEND_COST)
         {
-            int iAutoBuyMoney = 1 - Coin;
+            int iAutoBuyMoney = VarDef.MAIL_SEND_COST - Coin;
             Client.GetUI().SendMessage("ShowBuyMoneyTip", iAutoBuyMoney);
             return;
         }
 
         if (string.IsNullOrEmpty(mInfo.text))
         {
-            Client.ShowMsgTip(10000100);
+            Client.ShowMsgTip(VarDef.MAIL_WRITE_CONTENTEMPTY);
             return;
         }
 
         if (string.IsNullOrEmpty(mName.text))
         {
-            Client.ShowMsgTip(10000101);
+            Client.ShowMsgTip(VarDef.MAIL_WRITE_NAMEEMPTY);
             return;
         }
 

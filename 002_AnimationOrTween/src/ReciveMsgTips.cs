@@ -19,8 +19,8 @@ public class ReciveMsgTips : MonoBehaviour
 	{
 		// The callback must be added before ShowMsgTip, or the shown tip has nothing bound to its
 		// button.
-		pMsgTipMgr.AddMsgCallBack(1006006,new MsgTipManager.Fun_MsgCallBack(def.OneButtonDisConnect));
-		pMsgTipMgr.ShowMsgTip(1006006);
+		pMsgTipMgr.AddMsgCallBack(VarDef.MSG_NO_CONNECT_NET,new MsgTipManager.Fun_MsgCallBack(def.OneButtonDisConnect));
+		pMsgTipMgr.ShowMsgTip(VarDef.MSG_NO_CONNECT_NET);
 	}
 	
 	//当用户第一次点击返回键
