@@ -193,7 +193,7 @@ public class BuildData
 
             // 10101 is the main base definition. It is cached here so GetMainBuildData can skip
             // its scan.
-            if (defId == 10101) // 大本营
+            if (defId == VarDef.DEFINE_MAIN_BUILD_ID) // 大本营
             {
                 MainBuildData = data;
             }
@@ -410,7 +410,7 @@ public class BuildData
             // cache.
             foreach (BuildBaseData data in BuildDataMap.Values)
             {
-                if (data.i64DefID == 10101)
+                if (data.i64DefID == VarDef.DEFINE_MAIN_BUILD_ID)
                 {
                     return data;
                 }

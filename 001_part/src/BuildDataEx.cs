@@ -132,7 +132,7 @@ public class BuildDataEx
             data.iY = y;
             BuildDataMap[id] = data;
 
-            if (defId == 10101) // 大本营
+            if (defId == VarDef.DEFINE_MAIN_BUILD_ID) // 大本营
             {
                 MainBuildData = data;
             }

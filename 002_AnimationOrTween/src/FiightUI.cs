@@ -547,8 +547,8 @@ public class FiightUI : MonoBehaviour {
 	public void ClickFindPveMap(){
 		// Switching maps costs 200 of the gold currency; with less, a tip is shown and nothing
 		// changes.
-		if (Client.GetMoney () < 200) {
-				Client.ShowMsgTip(10000200);
+		if (Client.GetMoney () < VarDef.FIGHT_PVPCOST_MONEY) {
+				Client.ShowMsgTip(VarDef.PVP_OPENMAP_MONEYSHORT);
 				return ;
 		}
 		Client.GetFightOpMap().GetComponent<FightManager>().FlishFight();
@@ -579,7 +579,7 @@ public class FiightUI : MonoBehaviour {
         BaseMap.FightBulidData FightBulidDataObj;
         FightBulidDataObj = new BaseMap.FightBulidData();
         FightBulidDataObj.iID = 1;
-        FightBulidDataObj.i64DefID = 10101;
+        FightBulidDataObj.i64DefID = VarDef.DEFINE_MAIN_BUILD_ID;
         FightBulidDataObj.iDead = 1;
         FightBulidDataObj.iGold = 5;
         FightBulidDataObj.iElixir = 5;

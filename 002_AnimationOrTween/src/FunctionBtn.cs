@@ -210,7 +210,7 @@ public class FunctionBtn:MonoBehaviour
         long _bulidDefId = _BuildData.i64DefID;
         int _level = _BuildData.iLv;
         // Level is capped at 59, so the next-level row never goes past 60.
-        if (_level >= 60)
+        if (_level >= VarDef.BUILD_MAX_LV)
         {
             _level = 59;
         }

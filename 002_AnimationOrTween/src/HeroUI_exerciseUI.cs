@@ -20,7 +20,7 @@ public class HeroUI_exerciseUI : HeroUI_page
     //侠客建筑等级 (修炼表按建筑等级)
     UnityXmlNote GetDrillNote()
     {
-        int _lv = Client.GetUser().GetUserData().GetBulidData().GetBulidMaxLv(60101, false);
+        int _lv = Client.GetUser().GetUserData().GetBulidData().GetBulidMaxLv(VarDef.DEFINE_HERO_BUILD_ID, false);
         return Client.GetDB().HERODRILL.Get(_lv);
     }
 

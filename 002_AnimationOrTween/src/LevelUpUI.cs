@@ -73,7 +73,7 @@ public class LevelUpUI : MonoBehaviour {
 		// Row for the current level; used for the name, icon and type branch.
 		long nextId = defId * 100 + level;
 		// Level 60 is the cap: shows a tip and hides the panel without filling it.
-		if(level >= 60)
+		if(level >= VarDef.BUILD_MAX_LV)
 		{
 			Client.ShowMsgTip(90006204);
 			Client.HidePanel("LevelUpUI");
@@ -246,7 +246,7 @@ public class LevelUpUI : MonoBehaviour {
 				}
 			}
 
-			string info = Client.GetLanguageById(20000011);
+			string info = Client.GetLanguageById(VarDef.LEVELUP_OPNE_BUILD);
 			info =  Client.GetReplaceString(info,curlv.ToString());
 			mInfo1.GetComponent<UILabel>().text = info;
 		}
@@ -301,7 +301,7 @@ public class LevelUpUI : MonoBehaviour {
 		}
 		if(index != 0) {
 			defId = (int)solider[index][0];
-			string info = Client.GetLanguageById(20000012);
+			string info = Client.GetLanguageById(VarDef.LEVELUP_OPEN_SOLIDER);
 			info =  Client.GetReplaceString(info,index.ToString());
 			mInfo2.GetComponent<UILabel>().text = info;
 		}
@@ -331,7 +331,7 @@ public class LevelUpUI : MonoBehaviour {
 		ClearOpenInfo();
 		mOpenInfParent.SetActive(true);
 		// Only next levels from 1 to 60 add anything.
-		if(iNextDefId%100>60 || iNextDefId%100<1)
+		if(iNextDefId%100>VarDef.BUILD_MAX_LV || iNextDefId%100<1)
 			return;
 		AddOpenInfoPreinst(iNextDefId);
 	}

@@ -108,12 +108,12 @@ public class LevelUp_progress_parent : MonoBehaviour
         int lv = data.iLv;
         i64DefId = bulidid * 100 + lv;
         int nextLv = lv + 1;
-        if (nextLv > 60)
+        if (nextLv > VarDef.BUILD_MAX_LV)
         {
-            nextLv = 60;
+            nextLv = VarDef.BUILD_MAX_LV;
         }
         i64NextDefId = bulidid  * 100 + nextLv;
-        i64MaxDefId  = bulidid * 100 + 60;
+        i64MaxDefId  = bulidid * 100 + VarDef.BUILD_MAX_LV;
         SetType(type);
     }
 

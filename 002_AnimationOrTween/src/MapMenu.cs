@@ -167,7 +167,7 @@ public class MapMenu : MonoBehaviour
 			Vector3 pos = new Vector3(mMapMenu_pve.transform.localScale.x,mMapMenu_pve.transform.localScale.y,mMapMenu_pve.transform.localScale.x);
 			mMapMenu_pve.transform.localScale = pos;
 		}
-		mPvpCost.text = ""+200;
+		mPvpCost.text = ""+VarDef.FIGHT_PVPCOST_MONEY;
 		mCup.text = ""+Client.GetUser().GetUserData().GetUserBaseData().nCup; 
 		MapData.PveData userMapData;
 		MapData.PveMopUpData userPveMopUpData;
@@ -270,13 +270,13 @@ public class MapMenu : MonoBehaviour
 			Client.ShowMsgTip(10067);
 			return;
 		}
-		long FightMapId = 30001;
+		long FightMapId = VarDef.PVP_MAP_ID;
 		int shield = Client.GetUser().GetUserData().GetUserBaseData().nShield;
 		if(shield <= 0)
 		{
-			if(Client.GetMoney() < 200)
+			if(Client.GetMoney() < VarDef.FIGHT_PVPCOST_MONEY)
 			{
-				int money = 200 - Client.GetMoney();
+				int money = VarDef.FIGHT_PVPCOST_MONEY - Client.GetMoney();
 				Client.GetUI().SendMessage("ShowBuyMoneyTip",money);
 				return;
 			}
@@ -292,7 +292,7 @@ public class MapMenu : MonoBehaviour
 	{
 		// The listener must pass a boxed long; any other type throws on unboxing.
 		long value = (long)_data;
-		mFightSign.text = ""+value+"/"+360;
+		mFightSign.text = ""+value+"/"+VarDef.MAX_FIGHT_SIGN;
 	}
 
 	public void SetPveAllStar()

@@ -86,7 +86,7 @@ public class intensifyUIFunUI : MonoBehaviour {
 
 		// Next-level stats are only filled below level 60; at 60 the after labels keep their
 		// previous text.
-		if( iEquipLv < 60 ) {
+		if( iEquipLv < VarDef.HERO_EQUIP_MAX_LV ) {
 			SetNextLvData(_nextLv);//设置强化成功的属性
 		}
 

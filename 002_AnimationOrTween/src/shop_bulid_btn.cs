@@ -42,7 +42,7 @@ public class shop_bulid_btn : UnityEngine.MonoBehaviour {
         if (m_bdmg != null)
         {
             // Ids whose value divided by 100 is 60101 need player level 10 or higher.
-            if (m_bulideid / 100 == 60101 && Client.GetLevel() < 10)
+            if (m_bulideid / 100 == VarDef.DEFINE_HERO_BUILD_ID && Client.GetLevel() < 10)
             {
                 Client.ShowMsgTip(90001132);
                 return;
@@ -182,7 +182,7 @@ public class shop_bulid_btn : UnityEngine.MonoBehaviour {
                 mNumOver.SetActive(false);
                 
                 int mainLv = m_bdmg.GetCanBuildMainBuildLv(m_bulideid);
-                string str = Client.GetLanguageById(20000001);
+                string str = Client.GetLanguageById(VarDef.SHOP_MAINBUILD_ENOUGHLV);
                 str = Client.GetReplaceString(str, mainLv.ToString());
                 mCondition.GetComponent<UILabel>().text = str;
             
