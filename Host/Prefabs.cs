@@ -51,7 +51,7 @@ namespace Host
             { UI + "BulidInfoUI", BulidInfoPanel },
             { UI + "LevelUp_progress_parent", LevelUpProgress },
             { UI + "LevelUp_open_icon", LevelUpOpenIcon },
-            { UI + "LevelUp_openBulid_info", LevelUpOpenBulidInfo },
+            { UI + "LevelUp_openBulid_info", () => OpenBulidInfo(Node(null, "LevelUp_openBulid_info")).gameObject },
             { UI + "QueueParentUI", QueuePanel },
             { UI + "Queue", () => QueueRow(Node(null, "Queue")).gameObject },
             { UI + "TaskInform", TaskInform },
@@ -838,11 +838,7 @@ namespace Host
             ui.mInfo = Label(go, "Info");
             ui.mIcon = Node(go, "Icon");
             ui.grid = Part<UIGrid>(go, "BulidInfoUI_res_praent");
-            ui.mFightBulidInfo = Part<LevelUp_openBulid_info>(go, "FightInfo");
-            ui.mFightBulidInfo.mFightType = Label(ui.mFightBulidInfo.gameObject, "FightType");
-            ui.mFightBulidInfo.mHobby = Label(ui.mFightBulidInfo.gameObject, "Hobby");
-            ui.mFightBulidInfo.mHurt = Label(ui.mFightBulidInfo.gameObject, "Hurt");
-            ui.mFightBulidInfo.mScope = Label(ui.mFightBulidInfo.gameObject, "Scope");
+            ui.mFightBulidInfo = OpenBulidInfo(Node(go, "FightInfo"));
             ui.mFight = Node(go, "Fight");
             ui.mHandSolider = Part<UIGrid>(go, "HandSolider");
             return go;
@@ -875,16 +871,15 @@ namespace Host
             return go;
         }
 
-        // One unlocked tower's info on the upgrade panel.
-        static GameObject LevelUpOpenBulidInfo()
+        // A tower's fight info (on the info panel, and one unlocked tower's on the upgrade panel).
+        static LevelUp_openBulid_info OpenBulidInfo(GameObject go)
         {
-            GameObject go = Node(null, "LevelUp_openBulid_info");
             LevelUp_openBulid_info info = go.AddComponent<LevelUp_openBulid_info>();
             info.mFightType = Label(go, "FightType");
             info.mHobby = Label(go, "Hobby");
             info.mHurt = Label(go, "Hurt");
             info.mScope = Label(go, "Scope");
-            return go;
+            return info;
         }
 
         // The work queue panel: the list's grid, the add row and the tabs (their Start fills the
