@@ -2,6 +2,7 @@ using UnityEngine;
 
 public class ClientGameManager : MonoBehaviour {
 	bool m_bSceneLoaded = false;
+	bool m_bSceneLoading = false;
 
 	void Start () {
 		// The loading panel is shown and then hidden at once, before the login UI appears.
@@ -22,6 +23,7 @@ public class ClientGameManager : MonoBehaviour {
 	public void Reset()
 	{
 		m_bSceneLoaded = false;
+		m_bSceneLoading = false;
 	}
 	
 	public void LoadSuccess()
@@ -87,14 +89,15 @@ public class ClientGameManager : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// The flag is set before loading begins, so a second login or register request during loading
-	/// cannot start another scene build.
+	/// The loading flag is set before loading begins, so a second login or register request during
+	/// loading starts no other scene build and waits in the first one's place; loading sets
+	/// m_bSceneLoaded once the scene is built.
 	/// </summary>
 	public void LoadScene()
 	{
-		if(!m_bSceneLoaded)
+		if(!m_bSceneLoading)
 		{
-			m_bSceneLoaded = true;
+			m_bSceneLoading = true;
 			
 			// ÏÔÊ¾¹¹Ôì³¡¾°
 			Client.GetUser().ShowLoadingLoadScene();

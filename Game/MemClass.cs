@@ -89,11 +89,11 @@ public class MemClass
 	public void append(String str)
 	{
 		byte[] bytes = Encoding.UTF8.GetBytes(str);
+		// The length prefix is a 4-byte int, written before the text. An empty string writes the
+		// prefix 0 alone.
+		append(bytes.Length);
 		if(bytes != null && bytes.Length > 0)
 		{
-			// The length prefix is a 4-byte int, written before the text. An empty string writes
-			// nothing, not even a prefix.
-			append(bytes.Length);
 			CheckBuf(bytes.Length + 1);
 			Array.Copy(bytes, 0, m_Buf, m_BufPos, bytes.Length);	
 			m_BufPos = m_BufPos + bytes.Length;

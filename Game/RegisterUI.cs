@@ -83,7 +83,7 @@ public class RegisterUI : MonoBehaviour {
         {
             return;
         }
-        bIsLock = false;
+        bIsLock = true;
         Client.GetIO().UserIOConnect();
         Client.GetIO().Fastregi(new ClientIO.Fun_CallBack(ReturnQuickm));
     }
@@ -129,7 +129,7 @@ public class RegisterUI : MonoBehaviour {
     /// </summary>  
     private void WriterInfoInTxt(string userId, string password)
     {
-        string path = "Assets/Resources/" + Client.GetDBPath() + "user.txt";
+        string path = Application.persistentDataPath + "/user.txt";
 		UTF8Encoding utf8 = new UTF8Encoding (false);//避免生成的TXT文档含有BOM头
         File.WriteAllText(path, string.Empty, Encoding.UTF8);//清空当前文件。
 		StreamWriter file =   new StreamWriter(path , false, utf8);

@@ -33,7 +33,7 @@ public class UnitySocket
             {
                 try
                 {
-                    // In any other state the loop spins without waiting.
+                    // Once closed (a failed connect closes the socket) the thread ends.
                     int iostate = socket.GetUnityIoState();
                     if (IODefine.SocketState.SocketState_Connecting == iostate)
                     {
@@ -43,6 +43,10 @@ public class UnitySocket
                     else if (IODefine.SocketState.SocketState_Connected == iostate)
                     {
                         socket.ReceiveMsg();
+                    }
+                    else
+                    {
+                        break;
                     }
                 }
                 catch (Exception e)
@@ -206,8 +210,7 @@ public class UnitySocket
         public void ReceiveMsg()
         {
             IODefine.SocketData sData = new IODefine.SocketData();
-            // Blocks until data arrives; a zero-length read adds nothing and leaves parsing to the
-            // carried bytes.
+            // Blocks until data arrives.
             int len = mSocket.Receive(bytes, IODefine.BUF_SIZE, 0);
             // Nothing read: the server closed the connection; the thread's catch closes the socket.
             if (len == 0)

@@ -96,6 +96,7 @@ public class loading : MonoBehaviour
                 if (loadedSceneDelegate!=null && !delegateOnce)
                 {
                     delegateOnce = true;
+                    Client.GetGameMgr().SetSceneLoaded(true);
                     loadedSceneDelegate(mLoginParam);
                     mLoginParam = null;
                 }

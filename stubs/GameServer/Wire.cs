@@ -218,8 +218,8 @@ namespace GameServer
         }
 
         /// <summary>
-        /// Count then UTF-8 bytes. Unlike the client's MemClass.append(string), an empty string is
-        /// written as count 0, because the client's getString always reads a count.
+        /// Count then UTF-8 bytes, as the client's MemClass.append(string) writes them; an empty
+        /// string is count 0.
         /// </summary>
         public Writer Str(string s)
         {

@@ -1,6 +1,8 @@
 // Stand-in for Unity's UnityEngine.Application and AsyncOperation: level changes (no scene files:
 // the old scene's objects are destroyed and Engine.LevelLoaded lets the host build the new one),
-// Quit and the frame-rate setting.
+// Quit, the frame-rate setting and the app's writable folder.
+using System.IO;
+
 namespace UnityEngine
 {
     public static class Application
@@ -24,6 +26,12 @@ namespace UnityEngine
             AsyncOperation op = new AsyncOperation();
             Engine.s_levelLoads.Add(new Engine.LevelLoad(name, op, Engine.s_iFrameCount));
             return op;
+        }
+
+        /// <summary>The app's writable folder: the one PlayerPrefs persist in.</summary>
+        public static string persistentDataPath
+        {
+            get { return Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(Engine.PlayerPrefsPath))).FullName; }
         }
 
         /// <summary>Asks the host's frame loop to stop.</summary>

@@ -1,3 +1,7 @@
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
 using UnityEngine;
 using Xunit;
 
@@ -74,15 +78,63 @@ public class AccountJobsTests
         {
             w.Do("LoadUI ClickRegister");
             w.Do("RegisterUI ClickQuickLogin");
+            w.Do("RegisterUI ClickQuickLogin");   // before the answer: nothing more is sent
             w.Until(() => PlayerPrefs.GetString("userId") != "", "quick account remembered");
             string id = PlayerPrefs.GetString("userId");
             Assert.NotNull(w.Account(id));
+            w.Wait(0.5f);
+            Assert.Single(w.Server.Accounts);
+            string file = Path.Combine(Application.persistentDataPath, "user.txt");
+            Assert.Equal(new[] { id, w.Account(id).Password }, File.ReadAllLines(file));
+            File.Delete(file);
 
             w.Restart();
             Assert.Equal(id, Client.Find("LoadUI").GetComponent<LoadUI>().GetUserId());
             w.Do("LoadUI ClickLoading");
             w.Until(() => w.Account(id).EnteredScreen || GameObject.Find("MsgTip_CreateName") != null, "logged in with the quick account");
         }
+    }
+
+    // The second tap comes while the main scene loads for the first: it waits in its place.
+    [Fact]
+    public void RegisterTappedTwiceWhileTheSceneLoadsRegistersOnce()
+    {
+        using (World w = new World())
+        {
+            w.Do("LoadUI ClickRegister");
+            w.Do("RegisterUI/UserId OnInput player05");
+            w.Do("RegisterUI/Password1 OnInput secret5");
+            w.Do("RegisterUI/Password2 OnInput secret5");
+            w.Do("RegisterUI ClickRegister");
+            w.Do("RegisterUI ClickRegister");
+            w.Until(() => w.Account("player05") != null && GameObject.Find("LoadUI/Login/UserId") != null, "registered");
+            w.Wait(0.5f);
+            Assert.False(TipShown(70000050));   // name taken: a second registration
+        }
+    }
+
+    // Catches the socket thread, which reports the failed connect.
+    class FailedIO : UnityIO
+    {
+        public Thread m_Thread;
+        public override void DisConnected()
+        {
+            m_Thread = Thread.CurrentThread;
+            base.DisConnected();
+        }
+    }
+
+    [Fact]
+    public void AFailedConnectEndsTheSocketThread()
+    {
+        TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
+        FailedIO io = new FailedIO();
+        io.Connect("127.0.0.1", port);
+        SpinWait.SpinUntil(() => io.m_Thread != null, 5000);
+        Assert.True(io.m_Thread.Join(5000));
     }
 
     [Fact]

@@ -90,6 +90,20 @@ public class OwnClassesTests
         Assert.Equal(new float[] { 0 }, aOnce);
     }
 
+    // The wire's strings: a count, then the text; an empty one keeps its count, so what follows reads right.
+    [Fact]
+    public void AnEmptyStringReadsBackAndSoDoesWhatFollows()
+    {
+        MemClass b = new MemClass();
+        b.append("");
+        b.append("ab");
+        b.append(7);
+        MemClass r = new MemClass(b.getBytes());
+        Assert.Equal("", r.getString());
+        Assert.Equal("ab", r.getString());
+        Assert.Equal(7, r.getInt());
+    }
+
     [Fact]
     public void ClientDBBuildsItsDerivedTablesFromTheShippedTables()
     {
