@@ -5,7 +5,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Runtime.InteropServices;
-using System.Text;
 
 namespace GameServer
 {
@@ -217,15 +216,11 @@ namespace GameServer
             return this;
         }
 
-        /// <summary>
-        /// Count then UTF-8 bytes, as the client's MemClass.append(string) writes them; an empty
-        /// string is count 0.
-        /// </summary>
+        /// <summary>Count then UTF-8 bytes, by the client's MemClass.append(string); null is empty.</summary>
         public Writer Str(string s)
         {
-            byte[] b = Encoding.UTF8.GetBytes(s ?? string.Empty);
-            Int(b.Length);
-            return Raw(b);
+            m_Mem.append(s ?? string.Empty);
+            return this;
         }
 
         public Writer Raw(byte[] b)
